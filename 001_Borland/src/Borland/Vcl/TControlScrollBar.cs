@@ -1,0 +1,1128 @@
+namespace Borland.Vcl
+{
+    using System;
+    using Borland.Delphi;
+    using Borland.Vcl.Units;
+    using System.ComponentModel;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+    using System.Threading;
+
+    [TUnitName("Borland.Vcl.Forms")]
+    public partial class TControlScrollBar : MarshalByRefObject, IPersistent
+    {
+        [CLSCompliant(false), ComVisible(false)]
+        public partial class ControlScrollBarClass : ClassFactoryBase
+        {
+            public ControlScrollBarClass()
+            {
+                this.FInstanceTypeHandle = typeof(Borland.Vcl.TControlScrollBar).TypeHandle;
+            }
+
+            static ControlScrollBarClass()
+            {
+                ny = new Borland.Vcl.TControlScrollBar.ControlScrollBarClass();
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.TControlScrollBar).TypeHandle);
+            }
+
+            internal virtual object CreateInstance(TScrollingWinControl AControl, TScrollBarKind AKind)
+            {
+                object Result = new Borland.Vcl.TControlScrollBar(AControl, AKind);
+                return Result;
+
+            }
+        }
+
+        /// <summary>
+        /// Defaults: a page increment of 80 and a line increment of 8, a 10 ms smooth-step delay, 4
+        /// line sub-steps and 12 page sub-steps. The colour is inherited from the parent.
+        /// </summary>
+        internal TControlScrollBar(TScrollingWinControl AControl, TScrollBarKind AKind)
+        {
+            TPersistentHelper.Create(this);
+            this.FControl = AControl;
+            this.FKind = AKind;
+            this.FPageIncrement = ((TScrollBarInc)(80));
+            // The line increment starts at one tenth of the page increment, the same ratio Update
+            // keeps in smooth mode.
+            this.FIncrement = ((TScrollBarInc)((ushort)(((ushort)(this.FPageIncrement)) / ((ushort)(10)))));
+            this.FVisible = true;
+            this.FDelay = ((int)(10));
+            this.FLineDiv = ((byte)(4));
+            this.FPageDiv = ((byte)(12));
+            this.FColor = TColor.clBtnHighlight;
+            this.FParentColor = true;
+            this.FUpdateNeeded = true;
+
+        }
+
+        /// <summary>
+        /// In auto-scroll mode, the range is rebuilt from the child controls as the farthest edge
+        /// of the left- or top-anchored children, plus the total size of right- or bottom-aligned
+        /// children, plus Margin. The result goes through DoSetRange, which also refreshes the
+        /// bars.
+        /// </summary>
+        internal void CalcAutoRange()
+        {
+            if (this.FControl.FAutoScroll)
+            {
+                if (this.FControl.AutoScrollEnabled())
+                {
+                    RangeMargins NewRange = default(RangeMargins);
+                    NewRange.NewRange = ((int)(0));
+                    NewRange.AlignMargin = ((int)(0));
+                    int i = ((int)((int)(0)));
+                    int stop = ((int)(this.FControl.ControlCount - 1));
+                    if (i <= stop)
+                    {
+                        stop++;
+                        do
+                        {
+                            if (Kind == TScrollBarKind.sbHorizontal)
+                            {
+                                Borland.Vcl.TControlScrollBar.AddHorizontalExtent(ref NewRange, this, FControl.get_Controls(i));
+                            }
+                            else
+                            {
+                                Borland.Vcl.TControlScrollBar.AddVerticalExtent(ref NewRange, this, FControl.get_Controls(i));
+                            }
+
+                        }
+                        while (++i != stop);
+                    }
+
+                    // Example: a child at Left 50 with Width 200 and the position at 0 gives 250.
+                    // A right-aligned child 40 wide adds 40, and a Margin of 10 adds 10, for a
+                    // range of 300.
+                    DoSetRange(((int)(((int)(NewRange.NewRange + NewRange.AlignMargin)) + ((int)(Margin)))));
+                }
+                else
+                {
+                    // When auto scrolling is disabled on the control, the range drops to zero and
+                    // the bar shows nothing to scroll.
+                    DoSetRange((int)0);
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// Returns the client size along this bar's axis. With ControlSB false, it is corrected for
+        /// whether the window's own scroll bar is present (AssumeSB says whether to assume one).
+        /// </summary>
+        internal int ControlSize(bool ControlSB, bool AssumeSB)
+        {
+            ScrollBarState r = default(ScrollBarState);
+            r.AssumeSB = AssumeSB;
+            r.ControlSB = ControlSB;
+            // BorderAdjust is 1 only when the masked window style bits are set. It reduces the
+            // scroll-bar size correction by one pixel.
+            r.BorderAdjust = ((int)((((uint)(Windows.GetWindowLong(this.FControl.Handle, (-16))) & 8650752)) == 0 ? 0 : 1));
+            int Result;
+            if (this.Kind == TScrollBarKind.sbVertical)
+            {
+                Result = ((int)(FControl.ClientHeight + Borland.Vcl.TControlScrollBar.GetScrollBarAdjustment(this, ref r, ((ushort)(0)), ((ushort)(21)))));
+            }
+            else
+            {
+                Result = ((int)(FControl.ClientWidth + Borland.Vcl.TControlScrollBar.GetScrollBarAdjustment(this, ref r, ((ushort)(1)), ((ushort)(20)))));
+            }
+
+            return Result;
+
+        }
+
+        /// <summary>
+        /// Negative ranges are stored as 0, so FRange is never negative.
+        /// </summary>
+        internal void DoSetRange(int Value)
+        {
+            this.FRange = Value;
+            if (this.FRange < 0)
+            {
+                this.FRange = 0;
+            }
+
+            this.FControl.UpdateScrollBars();
+        }
+
+        internal int GetScrollPos()
+        {
+            int Result = 0;
+            if (this.@Visible)
+            {
+                Result = this.Position;
+            }
+
+            return Result;
+        }
+
+        internal bool NeedsScrollBarVisible()
+        {
+            // The bar is needed only when the content is strictly larger than the client area
+            // measured as if no window scroll bar were shown.
+            bool Result = (this.FRange > this.ControlSize(false, false));
+            return Result;
+        }
+
+        internal bool IsIncrementStored()
+        {
+            // In smooth mode Update recalculates Increment from the page increment, so the value
+            // is not saved.
+            bool Result = !this.Smooth;
+            return Result;
+        }
+
+        internal void ScrollMessage(ref TWMScroll Msg)
+        {
+            // Smooth mode covers only line and page scroll codes (0 to 3); thumb, top and bottom
+            // codes always take the direct path below, even when smooth is on.
+            if (this.FSmooth && Msg.ScrollCode >= 0 && Msg.ScrollCode < 4)
+            {
+                uint Current = 0;
+                uint Last;
+                int Total;
+                uint Elapsed;
+                int Index;
+                uint Delay;
+                int Remainder;
+                switch (Msg.ScrollCode)
+                {
+                    case ((short)(0)):
+                    case ((short)(1)):
+                        // Line scroll in smooth mode: Increment is split into FLineDiv equal steps
+                        // plus a remainder. With Increment 8 and FLineDiv 4, that is four steps of
+                        // 2 and a remainder of 0.
+                        Index = ((int)((int)(((uint)(this.FIncrement)) / ((uint)(this.FLineDiv)))));
+                        Remainder = ((int)(((int)(this.FIncrement)) % ((int)(this.FLineDiv))));
+                        Total = ((int)(this.FLineDiv));
+                        break;
+                    default:
+                        // Page scroll in smooth mode: FPageIncrement is split into FPageDiv steps.
+                        // With the default 80 and FPageDiv 12, each step is 6 and the remainder is
+                        // 8.
+                        Total = ((int)((int)(this.FPageIncrement)));
+                        Remainder = ((int)(((int)(Total)) % ((int)(this.FPageDiv))));
+                        Index = ((int)((int)(((int)(Total)) / ((int)(this.FPageDiv)))));
+                        // Total is reused as the step count once the per-step size has been taken
+                        // from the page increment.
+                        Total = ((int)(this.FPageDiv));
+                        break;
+                }
+
+                // Last starts at zero, so the first step's elapsed time is the full tick count,
+                // which normally exceeds FDelay, so the first step usually runs without sleeping.
+                Last = ((uint)(0));
+                // When Total is zero no stepped movement happens and only the remainder below is
+                // applied.
+                if (Total > 0)
+                {
+                    do
+                    {
+                        Current = Windows.GetTickCount();
+                        {
+                            // Unsigned subtraction keeps the elapsed value right even when
+                            // GetTickCount wraps past its maximum.
+                            uint TEMP10 = Current - Last;
+                            Elapsed = TEMP10;
+                            // Sleeping the rest of FDelay spaces the steps at least FDelay
+                            // milliseconds apart, so the scroll is seen as an animation rather
+                            // than one jump.
+                            if (Elapsed < this.FDelay)
+                            {
+                                Delay = ((uint)(((uint)(this.FDelay)) - ((uint)(Elapsed))));
+                                Thread.Sleep((int)((int)(Delay)));
+                            }
+
+                        }
+
+                        Last = ((uint)(Current));
+                        // SetPosition clamps each step to 0..FCalcRange, so steps past either end
+                        // leave the position unchanged.
+                        switch (Msg.ScrollCode)
+                        {
+                            case ((short)(0)):
+                                this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(Index)))));
+                                break;
+                            case ((short)(1)):
+                                this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(Index)))));
+                                break;
+                            case ((short)(2)):
+                                this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(Index)))));
+                                break;
+                            case ((short)(3)):
+                                this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(Index)))));
+                                break;
+                        }
+
+                        ((TWinControl)this.FControl).Update();
+                    }
+                    while ((Total-- > 1));
+                }
+
+                // The remainder is applied once, after the loop, so the total distance equals the
+                // full increment. With a page increment of 80 that is 12 times 6 plus 8.
+                if (Remainder > 0)
+                {
+                    switch (Msg.ScrollCode)
+                    {
+                        case ((short)(0)):
+                            this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(Remainder)))));
+                            break;
+                        case ((short)(1)):
+                            this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(Remainder)))));
+                            break;
+                        case ((short)(2)):
+                            this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(Remainder)))));
+                            break;
+                        case ((short)(3)):
+                            this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(Remainder)))));
+                            break;
+                    }
+                }
+            }
+            else
+            {
+                switch (Msg.ScrollCode)
+                {
+                    case ((short)(0)):
+                        this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(((ushort)(this.FIncrement)))))));
+                        break;
+                    case ((short)(1)):
+                        this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(((ushort)(this.FIncrement)))))));
+                        break;
+                    case ((short)(2)):
+                        // Page scroll in normal mode moves by the full client size
+                        // (ControlSize(true, false)), not by FPageIncrement.
+                        this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(this.ControlSize(true, false))))));
+                        break;
+                    case ((short)(3)):
+                        this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(this.ControlSize(true, false))))));
+                        break;
+                    case ((short)(4)):
+                        // Scroll messages carry only a 16-bit position, so for ranges above 32767
+                        // the 32-bit track position is read back from the window.
+                        if (((int)(this.FCalcRange)) > ((int)(((short)(32767)))))
+                        {
+                            this.SetPosition(((int)(Borland.Vcl.TControlScrollBar.GetThumbTrackPosition(ref Msg, this))));
+                        }
+                        else
+                        {
+                            this.SetPosition(((int)(((int)(Msg.Pos)))));
+                        }
+
+                        break;
+                    case ((short)(5)):
+                        // With Tracking off, thumb-track messages are ignored and content moves
+                        // only when the thumb is released (code 4).
+                        if (this.FTracking)
+                        {
+                            if (((int)(this.FCalcRange)) > ((int)(((short)(32767)))))
+                            {
+                                this.SetPosition(((int)(Borland.Vcl.TControlScrollBar.GetThumbTrackPosition(ref Msg, this))));
+                            }
+                            else
+                            {
+                                this.SetPosition(((int)(((int)(Msg.Pos)))));
+                            }
+                        }
+
+                        break;
+                    case ((short)(6)):
+                        this.SetPosition((int)0);
+                        break;
+                    case ((short)(7)):
+                        // FCalcRange is the largest reachable position, so scrolling to the bottom
+                        // sets the position to that maximum.
+                        this.SetPosition(((int)((int)(this.FCalcRange))));
+                        break;
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// A size of 0 means use the system metric: it is applied for the window update, then 0 is
+        /// stored again so the bar keeps following the system value.
+        /// </summary>
+        internal void SetButtonSize(int Value)
+        {
+            if (((int)((int)(Value))) != ((int)(ButtonSize)))
+            {
+                var temp = ((int)(Value));
+                if (temp == 0)
+                {
+                    Value = ((int)(MultiMon.GetSystemMetrics(ab.SysConsts[((int)((int)(Kind)))])));
+                }
+
+                this.FButtonSize = ((int)(Value));
+                this.FUpdateNeeded = true;
+                this.FControl.UpdateScrollBars();
+                if (temp == 0)
+                {
+                    this.FButtonSize = ((int)(0));
+                }
+            }
+        }
+
+        internal void SetColor(TColor Value)
+        {
+            if (Value != this.Color)
+            {
+                this.FColor = Value;
+                // An explicit colour stops the bar from inheriting its parent colour.
+                this.FParentColor = false;
+                this.FUpdateNeeded = true;
+                this.FControl.UpdateScrollBars();
+            }
+        }
+
+        internal void SetParentColor(bool Value)
+        {
+            if (this.ParentColor != Value)
+            {
+                this.FParentColor = Value;
+                if (Value)
+                {
+                    // The colour setter clears FParentColor, and it is turned back on above only
+                    // when the colour is unchanged; otherwise ParentColor ends up false.
+                    this.Color = TColor.clBtnHighlight;
+                }
+            }
+        }
+
+        /// <summary>
+        /// While the owning control is being read from a stream, the position is stored raw, with
+        /// no clamping, scrolling or window call, because FCalcRange and the window handle may not
+        /// be ready yet.
+        /// </summary>
+        internal void SetPosition(int Value)
+        {
+            if ((TComponentHelper.get_ComponentState(this.FControl) & TComponentState.csReading) != 0)
+            {
+                this.FPosition = ((int)(Value));
+            }
+            else
+            {
+                // Clamp to 0..FCalcRange. FCalcRange is zero when the bar is hidden or the content
+                // fits, so the position then always becomes 0.
+                if (((int)(Value)) > ((int)(this.FCalcRange)))
+                {
+                    Value = ((int)((int)(this.FCalcRange)));
+                }
+                else if (((int)(Value)) < ((int)(0)))
+                {
+                    Value = ((int)(0));
+                }
+
+                ushort Code;
+                if (this.Kind == TScrollBarKind.sbHorizontal)
+                {
+                    Code = ((ushort)(((ushort)(0))));
+                }
+                else
+                {
+                    Code = ((ushort)(((ushort)(1))));
+                }
+
+                if (((int)(Value)) != ((int)(this.FPosition)))
+                {
+                    int old = ((int)(this.FPosition));
+                    this.FPosition = ((int)(Value));
+                    if (this.Kind == TScrollBarKind.sbHorizontal)
+                    {
+                        // Content moves opposite to the position change. Raising the position from
+                        // 10 to 30 calls ScrollBy with -20.
+                        this.FControl.ScrollBy(((int)(((int)(old)) - ((int)(Value)))), ((int)((int)(0))));
+                    }
+                    else
+                    {
+                        this.FControl.ScrollBy(((int)((int)(0))), ((int)(((int)(old)) - ((int)(Value)))));
+                    }
+
+                    // At design time the form designer is told of the change so the new position
+                    // is seen as a modification.
+                    if ((TComponentHelper.get_ComponentState(this.FControl) & TComponentState.csDesigning) != 0)
+                    {
+                        TCustomForm ParentForm = Borland.Vcl.Units.Forms.GetParentForm(this.FControl, false);
+                        if ((ParentForm != null) && ParentForm.@Designer != null)
+                        {
+                            ((IDesignerNotify)ParentForm.@Designer).@Modified();
+                        }
+                    }
+                }
+
+                // The window's scroll position is synced even when FPosition did not change, so a
+                // clamped value or a stale bar is still corrected.
+                if (((int)(Windows.GetScrollPos(this.FControl.Handle, Code))) != ((int)(this.FPosition)))
+                {
+                    Windows.SetScrollPos(this.FControl.Handle, ((ushort)(Code)), ((int)(this.FPosition)), (LongBool)(-1));
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// Setting Range explicitly turns off the control's AutoScroll, so CalcAutoRange stops
+        /// overwriting it. This is also why the range is saved only when AutoScroll is off.
+        /// </summary>
+        internal void SetRange(int Value)
+        {
+            this.FControl.FAutoScroll = false;
+            this.FScaled = true;
+            this.DoSetRange(((int)((int)(Value))));
+        }
+
+        /// <summary>
+        /// As with ButtonSize, 0 is applied as the system metric for the update and then stored as
+        /// 0.
+        /// </summary>
+        internal void SetSize(int Value)
+        {
+            if (((int)((int)(Value))) != ((int)(Size)))
+            {
+                var temp = ((int)(Value));
+                if (temp == 0)
+                {
+                    Value = ((int)(MultiMon.GetSystemMetrics(ac.SysConsts[((int)((int)(Kind)))])));
+                }
+
+                this.FSize = ((int)(Value));
+                this.FUpdateNeeded = true;
+                this.FControl.UpdateScrollBars();
+                if (temp == 0)
+                {
+                    this.FSize = ((int)(0));
+                }
+            }
+        }
+
+        internal void SetStyle(TScrollBarStyle Value)
+        {
+            if (this.Style != Value)
+            {
+                this.FStyle = Value;
+                this.FUpdateNeeded = true;
+                this.FControl.UpdateScrollBars();
+            }
+        }
+
+        internal void SetThumbSize(int Value)
+        {
+            if (((int)((int)(Value))) != ((int)(ThumbSize)))
+            {
+                this.FThumbSize = ((int)((int)(Value)));
+                this.FUpdateNeeded = true;
+                this.FControl.UpdateScrollBars();
+            }
+        }
+
+        /// <summary>
+        /// The window bars are refreshed on every call, even when the visibility is unchanged.
+        /// </summary>
+        internal void SetVisible(bool Value)
+        {
+            this.FVisible = Value;
+            this.FControl.UpdateScrollBars();
+        }
+
+        internal bool IsRangeStored()
+        {
+            bool Result = !this.FControl.AutoScroll;
+            return Result;
+        }
+
+        /// <summary>
+        /// Recomputes FCalcRange (the maximum position) and pushes range, page and position to the
+        /// window's scroll bar. The order matters: FCalcRange must be set before SetPosition
+        /// re-clamps.
+        /// </summary>
+        internal unsafe void Update(bool ControlSB, bool AssumeSB)
+        {
+            this.FCalcRange = 0;
+            ushort Code = ((ushort)(((ushort)(0))));
+            if (this.Kind == TScrollBarKind.sbVertical)
+            {
+                Code = ((ushort)(((ushort)(1))));
+            }
+
+            if (this.@Visible)
+            {
+                // The maximum position is the content range minus the visible size. With a range
+                // of 1000 and a client size of 300, FCalcRange is 700.
+                this.FCalcRange = ((int)(((int)(((int)(this.get_Range())) - ((int)(this.ControlSize(ControlSB, AssumeSB)))))));
+                if (((int)(this.FCalcRange)) < ((int)(0)))
+                {
+                    this.FCalcRange = 0;
+                }
+            }
+
+            tagSCROLLINFO si = default(tagSCROLLINFO);
+            si.cbSize = ((uint)(sizeof(tagSCROLLINFO)));
+            si.fMask = ((uint)(23));
+            si.nMin = ((int)(0));
+            // When nothing can scroll, nMax is 0 so the system can hide or disable the bar.
+            if (((int)(this.FCalcRange)) > 0)
+            {
+                si.nMax = ((int)((int)(this.get_Range())));
+            }
+            else
+            {
+                si.nMax = ((int)(0));
+            }
+
+            // The page is one larger than the client size because nMax is inclusive. A range of
+            // 1000 and a page of 301 then give a maximum thumb position of 700, which matches
+            // FCalcRange.
+            si.nPage = ((uint)(((int)(this.ControlSize(ControlSB, AssumeSB))) + 1));
+            si.nPos = ((int)((int)(this.FPosition)));
+            si.nTrackPos = ((int)((int)(this.FPosition)));
+            // The flag is cleared before the system call, so any property change during the update
+            // marks the bar dirty again.
+            this.FUpdateNeeded = false;
+            Windows.SetScrollInfo(this.FControl.Handle, Code, ref si, (LongBool)(-1));
+            // Re-setting the current position clamps it to the new FCalcRange and scrolls the
+            // content if the range shrank below it.
+            SetPosition((int)(FPosition));
+            // The page increment follows the client size at 90 percent. A client size of 300 gives
+            // 270, and smooth mode then derives a line increment of 27.
+            this.FPageIncrement = ((TScrollBarInc)(((ushort)(((int)((int)(((int)(this.ControlSize(true, false))) * 9))) / 10))));
+            if (this.Smooth)
+            {
+                this.FIncrement = ((TScrollBarInc)((ushort)(((ushort)(this.FPageIncrement)) / ((ushort)(10)))));
+            }
+
+        }
+
+        /// <summary>
+        /// Copying from another bar sets Range, which also turns off AutoScroll on this bar's
+        /// control.
+        /// </summary>
+        public virtual void Assign(MarshalByRefObject Source)
+        {
+            if (Source is TControlScrollBar)
+            {
+                this.Visible = ((TControlScrollBar)Source).@Visible;
+                this.set_Range(((TControlScrollBar)Source).get_Range());
+                this.Position = ((TControlScrollBar)Source).Position;
+                this.set_Increment(((TControlScrollBar)Source).FIncrement);
+            }
+            else
+            {
+                TPersistentHelper.Assign(this, Source);
+            }
+
+        }
+
+        /// <summary>
+        /// For right-to-left reading, the horizontal bar starts at the far end. SetPosition clamps
+        /// Range down to FCalcRange.
+        /// </summary>
+        public void ChangeBiDiPosition()
+        {
+            if (this.Kind == TScrollBarKind.sbHorizontal && this.IsScrollBarVisible())
+            {
+                if (!FControl.UseRightToLeftScrollBar())
+                {
+                    this.Position = (int)0;
+                }
+                else
+                {
+                    this.Position = ((int)((int)(this.get_Range())));
+                }
+            }
+        }
+
+        [Browsable(false)]
+        public TScrollBarKind Kind
+        {
+            get
+            {
+                TScrollBarKind Result = this.FKind;
+                return Result;
+            }
+        }
+
+        /// <summary>
+        /// This is true only when the bar is enabled and the window style actually shows the
+        /// matching system scroll bar.
+        /// </summary>
+        public bool IsScrollBarVisible()
+        {
+            int Mask = ((int)(1048576));
+            if (Kind == TScrollBarKind.sbVertical)
+            {
+                Mask = ((int)(2097152));
+            }
+
+            int TEMP100;
+            if (this.Visible && (((uint)(Windows.GetWindowLong(this.FControl.Handle, (-16)))) & ((uint)(Mask))) != 0)
+            {
+                TEMP100 = 1;
+            }
+            else
+            {
+                TEMP100 = 0;
+            }
+            bool Result = TEMP100 != 0;
+            return Result;
+        }
+
+        [Browsable(false)]
+        public int ScrollPos
+        {
+            get
+            {
+                int Result = this.GetScrollPos();
+                return Result;
+            }
+
+        }
+
+        [Browsable(true), DefaultValue(0)]
+        public int ButtonSize
+        {
+            get
+            {
+                int Result = this.FButtonSize;
+                return Result;
+            }
+
+            set
+            {
+                this.SetButtonSize(((int)((int)(value))));
+            }
+        }
+
+        [Browsable(true), DefaultValue((int)TColor.clBtnHighlight)]
+        public TColor Color
+        {
+            get
+            {
+                TColor Result = this.FColor;
+                return Result;
+            }
+
+            set
+            {
+                this.SetColor(((TColor)(((TColor)value))));
+            }
+        }
+
+        public TScrollBarInc get_Increment()
+        {
+            TScrollBarInc Result = this.FIncrement;
+            return Result;
+        }
+
+        public void set_Increment(TScrollBarInc Value)
+        {
+            this.FIncrement = ((TScrollBarInc)(((TScrollBarInc)Value)));
+        }
+
+        public bool stored_Increment()
+        {
+            bool Result = this.IsIncrementStored();
+            return Result;
+        }
+
+        [DefaultValue((short)0), Browsable(true)]
+        public ushort Margin
+        {
+            get
+            {
+                ushort Result = this.FMargin;
+                return Result;
+            }
+
+            set
+            {
+                this.FMargin = ((ushort)(((ushort)value)));
+            }
+        }
+
+        [DefaultValue((short)(-1)), Browsable(true)]
+        public bool ParentColor
+        {
+            get
+            {
+                bool Result = this.FParentColor;
+                return Result;
+            }
+
+            set
+            {
+                this.SetParentColor(value);
+            }
+        }
+
+        [DefaultValue(0), Browsable(true)]
+        public int Position
+        {
+            get
+            {
+                int Result = this.FPosition;
+                return Result;
+            }
+
+            set
+            {
+                this.SetPosition(((int)((int)(value))));
+            }
+        }
+
+        public int get_Range()
+        {
+            int Result = this.FRange;
+            return Result;
+        }
+
+        public void set_Range(int Value)
+        {
+            this.SetRange(((int)((int)(Value))));
+        }
+
+        public bool stored_Range()
+        {
+            bool Result = this.IsRangeStored();
+            return Result;
+        }
+
+        [Browsable(true), DefaultValue((short)0)]
+        public bool Smooth
+        {
+            get
+            {
+                bool Result = this.FSmooth;
+                return Result;
+            }
+
+            set
+            {
+                this.FSmooth = value;
+            }
+        }
+
+        [Browsable(true), DefaultValue(0)]
+        public int Size
+        {
+            get
+            {
+                int Result = this.FSize;
+                return Result;
+            }
+
+            set
+            {
+                this.SetSize(((int)((int)(value))));
+            }
+        }
+
+        [Browsable(true), DefaultValue((short)0)]
+        public TScrollBarStyle Style
+        {
+            get
+            {
+                TScrollBarStyle Result = this.@FStyle;
+                return Result;
+            }
+
+            set
+            {
+                this.SetStyle(((TScrollBarStyle)value));
+            }
+        }
+
+        [Browsable(true), DefaultValue(0)]
+        public int ThumbSize
+        {
+            get
+            {
+                int Result = this.FThumbSize;
+                return Result;
+            }
+
+            set
+            {
+                this.SetThumbSize(((int)((int)(value))));
+            }
+        }
+
+        [DefaultValue((short)0), Browsable(true)]
+        public bool Tracking
+        {
+            get
+            {
+                bool Result = this.FTracking;
+                return Result;
+            }
+
+            set
+            {
+                this.FTracking = value;
+            }
+        }
+
+        [Browsable(true), DefaultValue((short)(-1))]
+        public bool Visible
+        {
+            get
+            {
+                bool Result = this.@FVisible;
+                return Result;
+            }
+
+            set
+            {
+                this.SetVisible(value);
+            }
+        }
+
+        protected internal virtual void @AssignTo(MarshalByRefObject Dest)
+        {
+            TPersistentHelper.AssignTo(this, Dest);
+        }
+
+        void IPersistent.AssignTo(MarshalByRefObject Dest)
+        {
+            this.AssignTo(Dest);
+        }
+
+        protected internal virtual void @DefineProperties(TFiler Filer)
+        {
+            TPersistentHelper.DefineProperties(this, Filer);
+        }
+
+        void IPersistent.DefineProperties(TFiler Filer)
+        {
+            this.DefineProperties(Filer);
+        }
+
+        protected internal virtual MarshalByRefObject GetOwner()
+        {
+            MarshalByRefObject Result = TPersistentHelper.GetOwner(this);
+            return Result;
+        }
+
+        MarshalByRefObject IPersistent.GetOwner()
+        {
+            MarshalByRefObject Result = this.GetOwner();
+            return Result;
+        }
+
+        public virtual string GetNamePath()
+        {
+            string Result = TPersistentHelper.GetNamePath(this);
+            return Result;
+        }
+
+        public virtual IDesignerNotify GetRootDesigner()
+        {
+            IDesignerNotify Result = TPersistentHelper.GetRootDesigner(this);
+            return Result;
+        }
+
+        public void @Free()
+        {
+            TObjectHelper.Free(this);
+        }
+
+        [return: TAliasType(typeof(Borland.Delphi.ClassFactoryBase))]
+        public Borland.Delphi.ClassFactoryBase ClassType()
+        {
+            Borland.Delphi.ClassFactoryBase Result = TObjectHelper.ClassType(this);
+            return Result;
+        }
+
+        [TMethod(4u)]
+        public static string ClassName(TControlScrollBar.ControlScrollBarClass Self)
+        {
+            string Result = TObjectHelper.ClassName(Self);
+            return Result;
+        }
+
+        [TMethod(4u)]
+        public static bool ClassNameIs(TControlScrollBar.ControlScrollBarClass Self, [In] string Name)
+        {
+            bool Result = TObjectHelper.ClassNameIs(Self, Name);
+            return Result;
+        }
+
+        [TMethod(4u)]
+        [return: TAliasType(typeof(Borland.Delphi.ClassFactoryBase))]
+        public static Borland.Delphi.ClassFactoryBase ClassParent(TControlScrollBar.ControlScrollBarClass Self)
+        {
+            Borland.Delphi.ClassFactoryBase Result = TObjectHelper.ClassParent(Self);
+            return Result;
+        }
+
+        [TMethod(4u)]
+        public static Type ClassInfo(TControlScrollBar.ControlScrollBarClass Self)
+        {
+            Type Result = TObjectHelper.ClassInfo(Self);
+            return Result;
+        }
+
+        [TMethod(4u)]
+        public static bool InheritsFrom(TControlScrollBar.ControlScrollBarClass Self, Borland.Delphi.ClassFactoryBase AClass)
+        {
+            bool Result = TObjectHelper.InheritsFrom(Self, AClass);
+            return Result;
+        }
+
+        [TMethod(4u)]
+        public static System.Reflection.MemberInfo MethodAddress(TControlScrollBar.ControlScrollBarClass Self, [In] string AName)
+        {
+            System.Reflection.MemberInfo Result = TObjectHelper.MethodAddress(Self, AName);
+            return Result;
+        }
+
+        [TMethod(4u)]
+        public static string MethodName(TControlScrollBar.ControlScrollBarClass Self, System.Reflection.MemberInfo ACode)
+        {
+            string Result = TObjectHelper.MethodName(Self, ACode);
+            return Result;
+        }
+
+        public object FieldAddress([In] string AName)
+        {
+            object Result = TObjectHelper.FieldAddress(this, AName);
+            return Result;
+        }
+
+        public void Dispatch(ref object Message)
+        {
+            TObjectHelper.Dispatch(this, ref Message);
+        }
+
+        /// <summary>
+        /// Only unaligned children anchored to the left but not the right (or left-aligned ones)
+        /// add to the range. Right-aligned children add their width as a margin. Other alignments
+        /// and hidden children are ignored.
+        /// </summary>
+        private static void AddHorizontalExtent([In] ref RangeMargins r, [In] TControlScrollBar Self, TControl Control)
+        {
+            if (Control.@Visible)
+            {
+                switch (Control.Align)
+                {
+                    case TAlign.alNone:
+                    case TAlign.alLeft:
+                        if (Control.Align != TAlign.alLeft && (((int)((int)Control.Anchors)) & ((int)((TAnchors.akLeft | TAnchors.akRight)))) != ((int)(TAnchors.akLeft)))
+                        {
+                            break;
+                        }
+
+                        // FPosition is added back because Left is already shifted by the current
+                        // scroll. This gives the extent in unscrolled content coordinates.
+                        int Value = ((int)(((int)(((int)(Self.FPosition)) + ((int)(Control.Left)))) + ((int)(((int)(Control.Width))))));
+                        int TEMP40 = System.Math.Max(((int)((int)(r.NewRange))), ((int)((int)(Value))));
+                        r.NewRange = TEMP40;
+                        break;
+                    case TAlign.alRight:
+                        r.AlignMargin = ((int)(((int)(r.AlignMargin)) + ((int)(((int)(Control.Width))))));
+                        break;
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// Same rules as the horizontal case, using top anchoring and bottom alignment.
+        /// </summary>
+        private static void AddVerticalExtent([In] ref RangeMargins r, [In] TControlScrollBar Self, TControl Control)
+        {
+            if (Control.@Visible)
+            {
+                switch (Control.Align)
+                {
+                    case TAlign.alNone:
+                    case TAlign.alTop:
+                        if (Control.Align != TAlign.alTop && (((int)((int)Control.Anchors)) & ((int)((TAnchors.akTop | TAnchors.akBottom)))) != ((int)(TAnchors.akTop)))
+                        {
+                            break;
+                        }
+
+                        int Value = ((int)(((int)(((int)(Self.FPosition)) + ((int)(Control.Top)))) + ((int)(((int)(Control.Height))))));
+                        int TEMP42 = System.Math.Max(((int)((int)(r.NewRange))), ((int)((int)(Value))));
+                        r.NewRange = TEMP42;
+                        break;
+                    case TAlign.alBottom:
+                        r.AlignMargin = ((int)(((int)(r.AlignMargin)) + ((int)(((int)(Control.Height))))));
+                        break;
+                }
+            }
+
+        }
+
+        private static bool HasWindowScrollBar([In] TControlScrollBar Self, ushort Code)
+        {
+            int Mask = ((int)(1048576));
+            if (Code == ((ushort)(((ushort)(1)))))
+            {
+                Mask = ((int)(2097152));
+            }
+
+            bool Result = (((uint)(Windows.GetWindowLong(Self.FControl.Handle, (-16)))) & ((uint)(Mask))) != 0;
+            return Result;
+        }
+
+        /// <summary>
+        /// Returns a correction to the client size for a window scroll bar. When one is assumed but
+        /// absent, the correction is negative, reserving room for it. When none is assumed but one
+        /// is present, the correction is positive, adding its width back. Otherwise it is 0.
+        /// </summary>
+        private static int GetScrollBarAdjustment([In] TControlScrollBar Self, [In] ref ScrollBarState r, ushort Code, ushort Metric)
+        {
+            int Result = ((int)((int)(0)));
+            if (!((bool)r.ControlSB))
+            {
+                if (r.AssumeSB && !Borland.Vcl.TControlScrollBar.HasWindowScrollBar(Self, ((ushort)(Code))))
+                {
+                    Result = ((int)((((int)(0)) - ((int)(((int)(MultiMon.GetSystemMetrics(Metric))) - ((int)(r.BorderAdjust)))))));
+                }
+                else if (!r.AssumeSB && Borland.Vcl.TControlScrollBar.HasWindowScrollBar(Self, ((ushort)(Code))))
+                {
+                    Result = ((int)(((int)(MultiMon.GetSystemMetrics(Metric))) - ((int)(r.BorderAdjust))));
+                }
+            }
+
+            return Result;
+        }
+
+        /// <summary>
+        /// This falls back to the 16-bit message position if the scroll info cannot be read.
+        /// </summary>
+        private static int GetThumbTrackPosition([In] ref TWMScroll Msg, [In] TControlScrollBar Self)
+        {
+            int Result;
+            unsafe
+            {
+                int Code;
+                tagSCROLLINFO si = default(tagSCROLLINFO);
+                si.cbSize = ((uint)(sizeof(tagSCROLLINFO)));
+                si.fMask = ((uint)16);
+                Code = ((int)(((int)((int)(0)))));
+                if (Self.FKind == TScrollBarKind.sbVertical)
+                {
+                    Code = ((int)((int)(1)));
+                }
+
+                Result = ((int)(Msg.Pos));
+                if (Windows.GetScrollInfo(Self.FControl.Handle, ((int)((int)(Code))), ref si) != (LongBool)0)
+                {
+                    Result = ((int)(si.nTrackPos));
+                }
+
+            }
+
+            return Result;
+        }
+
+        static TControlScrollBar()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Forms).TypeHandle);
+        }
+    }
+
+}
