@@ -1,0 +1,7 @@
+namespace IdStack {
+    public abstract partial class TIdSocketList {
+        public virtual void Dispose() {
+            System.GC.SuppressFinalize(this);
+        }
+    }
+}
