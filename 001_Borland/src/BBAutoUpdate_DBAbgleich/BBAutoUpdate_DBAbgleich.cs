@@ -8,10 +8,8 @@ namespace BBAutoUpdate_DBAbgleich
         /// Holds the single main form instance and a shared position counter as process-wide
         /// statics.
         /// </summary>
-        public sealed class BBAutoUpdate_DBAbgleich
+        public sealed partial class BBAutoUpdate_DBAbgleich
         {
-			public static int pos;
-			public static TFDBAbgleich FDBAbgleich;
 			/// <summary>
 			/// Initialises every unit the form depends on, database and registry access included,
 			/// before the form type is used; removing one risks a form that reads uninitialised

@@ -1,6 +1,6 @@
 namespace BBAutoUpdate_DBAbgleich.Units
 {
-    public static class BBAutoUpdate_DBAbgleich
+    public partial class BBAutoUpdate_DBAbgleich
     {
         /// <summary>
         /// Single form instance; FormActivate closes the window through this field rather than

@@ -118,6 +118,7 @@ namespace Borland.Vcl
 		public TPoint P;
 		public TPoint Pos;
 		public bool AllowDisabled;
+		public TControl LControl;
 	}
    internal delegate void SenderEventHandler(System.Object Sender);
    internal delegate void ExceptionEventHandler(System.Exception E);
@@ -166,6 +167,7 @@ namespace Borland.Vcl
    internal struct AlignListState
 	{
 		public TList AlignList;
+		public TControl AControl;
 	}
    [StructLayout(LayoutKind.Auto)]
    internal struct FilerRecord
@@ -310,6 +312,8 @@ namespace Borland.Vcl
    public interface IWinControl
 	{
 		void CreateParams(ref TCreateParams Params);
+		void FocusChanged(TWinControl NewFocusControl);
+		void SelectNext(TWinControl CurControl, bool GoForward, bool CheckTabStop);
 	}
    public delegate void TActionEvent(TBasicAction Action, ref bool Handled);
    public enum TActionListState:byte

@@ -1,0 +1,11 @@
+namespace BelreRa
+{
+    internal static class Program
+    {
+        [System.STAThread]
+        private static void Main()
+        {
+            Units.BelreRa.RunApplication();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Borland.Vcl
+{
+    public enum TTransparentMode : byte
+    {
+        tmAuto,
+        tmFixed
+    }
+}
