@@ -615,7 +615,7 @@ namespace Borland.Vcl.Units
 				if ((Pos.flags & SWP_HIDEWINDOW) != 0)
 				{
 					Wd.Style &= ~WS_VISIBLE;
-					if (FocusWnd == hWnd || IsChild(hWnd, FocusWnd)) FocusWnd = 0;
+					if (FocusWnd == hWnd || IsChild(hWnd, FocusWnd)) SetFocus(0);
 				}
 				if ((Pos.flags & (SWP_NOMOVE | SWP_NOSIZE)) != (SWP_NOMOVE | SWP_NOSIZE) || (Pos.flags & (SWP_SHOWWINDOW | SWP_HIDEWINDOW | SWP_FRAMECHANGED)) != 0)
 				{
@@ -720,11 +720,7 @@ namespace Borland.Vcl.Units
 			else
 				SetWindowPos(hWnd, 0, 0, 0, 0, 0, Vis | NoAct | SWP_NOMOVE | SWP_NOSIZE | ((Wd.Style & WS_CHILD) != 0 || NoAct != 0 ? SWP_NOZORDER : 0));
 			if (!Show && ActiveWnd == hWnd)
-			{
-				ActiveWnd = 0;
-				Send(hWnd, 6, 0, 0); // WM_ACTIVATE(WA_INACTIVE)
-				if (W(Wd.Owner) != null && IsWindowVisible(Wd.Owner)) SetActiveWindow(Wd.Owner);
-			}
+				SetActiveWindow(W(Wd.Owner) != null && IsWindowVisible(Wd.Owner) ? Wd.Owner : 0);
 			return Was;
 		}
 

@@ -20,7 +20,7 @@ namespace Borland.Vcl.Units
 			RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.Units.System).TypeHandle);
 		}
 
-		public const int ScreenWidth = 1024, ScreenHeight = 768;
+		const int ScreenWidth = 1024, ScreenHeight = 768;
 
 		static readonly object Lock = new object();
 		static readonly Dictionary<uint, object> Handles = new Dictionary<uint, object>();

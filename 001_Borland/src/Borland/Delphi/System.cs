@@ -66,7 +66,7 @@ namespace Borland.Delphi.Units
 
         /// <summary>
         /// The metaclass of an object's class: the instance kept in the static field of the class's
-        /// nested metaclass, or, for a class without one, a plain ClassFactoryBase made once.
+        /// nested metaclass, or, for a class without one, one made once of its parent's metaclass type.
         /// </summary>
         public static ClassFactoryBase GetClassOf(object AObject)
         {
@@ -95,7 +95,7 @@ namespace Borland.Delphi.Units
                 if (Found != null || !typeof(ClassFactoryBase).IsAssignableFrom(Nested) || Nested.ContainsGenericParameters)
                     continue;
                 RuntimeHelpers.RunClassConstructor(Nested.TypeHandle);
-                foreach (FieldInfo F in Nested.GetFields(Any | BindingFlags.Static | BindingFlags.DeclaredOnly))
+                foreach (FieldInfo F in Nested.GetFields(Any | BindingFlags.Static | BindingFlags.FlattenHierarchy))
                 {
                     ClassFactoryBase Meta = typeof(ClassFactoryBase).IsAssignableFrom(F.FieldType) ? F.GetValue(null) as ClassFactoryBase : null;
                     if (Meta != null && Meta.FInstanceTypeHandle.Equals(AType.TypeHandle))
@@ -107,8 +107,12 @@ namespace Borland.Delphi.Units
             }
             if (Found == null)
             {
-                Found = new ClassFactoryBase();
+                // A class without a metaclass of its own gets one of its parent's metaclass type.
+                ClassFactoryBase Parent = ClassOf(AType.BaseType);
+                Found = Parent != null && !Parent.GetType().IsAbstract && Parent.GetType().GetConstructor(global::System.Type.EmptyTypes) != null
+                    ? (ClassFactoryBase)global::System.Activator.CreateInstance(Parent.GetType()) : new ClassFactoryBase();
                 Found.FInstanceTypeHandle = AType.TypeHandle;
+                Found.FClassParent = Parent;
             }
             if (Found.FClassParent == null && AType.BaseType != null)
                 Found.FClassParent = ClassOf(AType.BaseType);
