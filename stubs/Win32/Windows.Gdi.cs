@@ -29,8 +29,8 @@ namespace Borland.Vcl.Units
 		sealed class DcState
 		{
 			public uint Bitmap, Font, Pen, Brush, Palette, TextColor, BkColor = 0xFFFFFF;
-			public int BkMode = 2, Rop2 = 13, StretchMode = 1, MapMode = 1, TextAlign;
-			public TPoint BrushOrg, PenPos, WindowOrg, ViewportOrg;
+			public int BkMode = 2, Rop2 = 13, StretchMode = 1;
+			public TPoint BrushOrg, PenPos, WindowOrg;
 			public DcState Clone() { return (DcState)MemberwiseClone(); }
 		}
 
@@ -84,33 +84,14 @@ namespace Borland.Vcl.Units
 			}
 		}
 
-		public static uint GetSysColorBrush(int Index)
-		{
-			return CreateBrushIndirect(new tagLOGBRUSH { lbColor = GetSysColor(Index) });
-		}
-
 		[return: HFONT]
 		public static uint CreateFontIndirect(ref tagLOGFONT LogFont) { return AddHandle(new GdiFont { Log = LogFont }); }
 
 		[return: HPEN]
 		public static uint CreatePenIndirect(ref tagLOGPEN LogPen) { return AddHandle(new GdiPen { Log = LogPen }); }
 
-		[return: HPEN]
-		public static uint CreatePen(int Style, int Width, uint Color)
-		{
-			return AddHandle(new GdiPen { Log = new tagLOGPEN { lopnStyle = (uint)Style, lopnWidth = new TPoint(Width, 0), lopnColor = Color } });
-		}
-
 		[return: HBRUSH]
 		public static uint CreateBrushIndirect(ref tagLOGBRUSH LogBrush) { return AddHandle(new GdiBrush { Log = LogBrush }); }
-
-		static uint CreateBrushIndirect(tagLOGBRUSH LogBrush) { return AddHandle(new GdiBrush { Log = LogBrush }); }
-
-		[return: HBRUSH]
-		public static uint CreateSolidBrush(uint Color) { return CreateBrushIndirect(new tagLOGBRUSH { lbColor = Color }); }
-
-		[return: HBRUSH]
-		public static uint CreatePatternBrush([HBITMAP] uint Bitmap) { return CreateBrushIndirect(new tagLOGBRUSH { lbStyle = 3, lbHatch = Bitmap }); }
 
 		// ---------------------------------------------------------------- palettes
 
@@ -146,30 +127,6 @@ namespace Borland.Vcl.Units
 			for (uint I = StartIndex; I < P.Entries.Length && N < NumEntries && N < Entries.Length; I++, N++)
 				Entries[N] = P.Entries[I];
 			return N;
-		}
-
-		public static uint SetPaletteEntries([HPALETTE] uint Palette, uint StartIndex, uint NumEntries, tagPALETTEENTRY[] Entries)
-		{
-			GdiPalette P = Get<GdiPalette>(Palette);
-			if (P == null || P.Stock) return 0;
-			uint N = 0;
-			for (uint I = StartIndex; I < P.Entries.Length && N < NumEntries && N < Entries.Length; I++, N++)
-				P.Entries[I] = Entries[N];
-			return N;
-		}
-
-		public static uint GetNearestPaletteIndex([HPALETTE] uint Palette, uint Color)
-		{
-			GdiPalette P = Get<GdiPalette>(Palette);
-			if (P == null) return 0xFFFFFFFF;
-			int Best = 0, BestD = int.MaxValue;
-			for (int I = 0; I < P.Entries.Length; I++)
-			{
-				int DR = P.Entries[I].peRed - (int)(Color & 255), DG = P.Entries[I].peGreen - (int)((Color >> 8) & 255), DB = P.Entries[I].peBlue - (int)((Color >> 16) & 255);
-				int D = DR * DR + DG * DG + DB * DB;
-				if (D < BestD) { BestD = D; Best = I; }
-			}
-			return (uint)Best;
 		}
 
 		[return: HPALETTE]
@@ -293,51 +250,6 @@ namespace Borland.Vcl.Units
 			return H;
 		}
 
-		/// <summary>Copies rows of a bitmap into Bits (bottom-up unless the header's height is negative).</summary>
-		public static int GetDIBits([HDC] uint DC, [HBITMAP] uint Bitmap, uint StartScan, uint ScanLines, IntPtr Bits, ref tagBITMAPINFO BitmapInfo, uint Usage)
-		{
-			GdiBitmap B = Get<GdiBitmap>(Bitmap);
-			if (B == null) return 0;
-			if (BitmapInfo.bmiHeader.biBitCount == 0)
-			{
-				BitmapInfo.bmiHeader = B.Dib ? B.Bmih : new tagBITMAPINFOHEADER
-				{
-					biSize = 40, biWidth = B.Bm.bmWidth, biHeight = B.Bm.bmHeight, biPlanes = 1, biBitCount = B.Bm.bmBitsPixel, biSizeImage = (uint)B.Size
-				};
-				return 1;
-			}
-			if (B.Colors != null)
-			{
-				if (BitmapInfo.bmiColors == null) BitmapInfo.bmiColors = new tagRGBQUAD[256];
-				for (int I = 0; I < B.Colors.Length; I++)
-					BitmapInfo.bmiColors[I] = new tagRGBQUAD { rgbRed = (byte)B.Colors[I], rgbGreen = (byte)(B.Colors[I] >> 8), rgbBlue = (byte)(B.Colors[I] >> 16) };
-			}
-			return CopyRows(B, StartScan, ScanLines, Bits, BitmapInfo.bmiHeader, false);
-		}
-
-		public static int SetDIBits([HDC] uint DC, [HBITMAP] uint Bitmap, uint StartScan, uint ScanLines, IntPtr Bits, ref tagBITMAPINFO BitmapInfo, uint ColorUse)
-		{
-			GdiBitmap B = Get<GdiBitmap>(Bitmap);
-			return B == null ? 0 : CopyRows(B, StartScan, ScanLines, Bits, BitmapInfo.bmiHeader, true);
-		}
-
-		/// <summary>Row copy between a bitmap and DIB memory of the same bit count; other formats are left alone.</summary>
-		static int CopyRows(GdiBitmap B, uint Start, uint Lines, IntPtr Bits, tagBITMAPINFOHEADER Hd, bool Into)
-		{
-			if (Bits == IntPtr.Zero || Hd.biBitCount != B.Bm.bmBitsPixel) return 0;
-			int Stride = ((B.Bm.bmWidth * Hd.biBitCount + 31) / 32) * 4, Height = B.Bm.bmHeight, N = 0;
-			byte[] Row = new byte[Math.Min(Stride, B.Bm.bmWidthBytes)];
-			for (uint I = Start; I < Start + Lines && I < Height; I++, N++)
-			{
-				int Own = B.Dib && B.Bmih.biHeight < 0 ? (int)(Height - 1 - I) : B.Dib ? (int)I : (int)(Height - 1 - I);
-				IntPtr Mine = (IntPtr)(B.Bm.bmBits.ToInt64() + (long)Own * B.Bm.bmWidthBytes);
-				IntPtr Theirs = (IntPtr)(Bits.ToInt64() + (long)(Hd.biHeight < 0 ? Height - 1 - I : I - Start) * Stride);
-				Marshal.Copy(Into ? Theirs : Mine, Row, 0, Row.Length);
-				Marshal.Copy(Row, 0, Into ? Mine : Theirs, Row.Length);
-			}
-			return N;
-		}
-
 		public static uint GetDIBColorTable([HDC] uint DC, uint StartIndex, uint Entries, tagRGBQUAD[] Colors)
 		{
 			Dc D = Get<Dc>(DC);
@@ -358,15 +270,6 @@ namespace Borland.Vcl.Units
 			for (uint I = StartIndex; I < B.Colors.Length && N < Entries && N < Colors.Length; I++, N++)
 				B.Colors[I] = (uint)(Colors[N].rgbRed | (Colors[N].rgbGreen << 8) | (Colors[N].rgbBlue << 16));
 			return N;
-		}
-
-		/// <summary>Sizes and formats stay; pixels are not copied, since nothing is drawn.</summary>
-		[return: HBITMAP]
-		public static uint CopyImage(uint Image, uint Type, int CX, int CY, uint Flags)
-		{
-			GdiBitmap B = Get<GdiBitmap>(Image);
-			if (B == null) return 0;
-			return NewBitmap(CX > 0 ? CX : B.Bm.bmWidth, CY > 0 ? CY : B.Bm.bmHeight, B.Bm.bmPlanes, B.Bm.bmBitsPixel, B.Dib || (Flags & 0x2000) != 0, B.Dib ? 4 : 2);
 		}
 
 		/// <summary>There are no resources: images and icons of resources are not found (0), except the system icons.</summary>
@@ -399,8 +302,6 @@ namespace Borland.Vcl.Units
 		public static uint CopyIcon([HICON] uint Icon) { return Icon == 0 ? 0 : AddHandle(new GdiIcon { Source = Icon }); }
 
 		public static LongBool DestroyIcon([HICON] uint Icon) { bool Ok = Get<GdiIcon>(Icon) != null; if (Ok) FreeHandle(Icon); return Ok; }
-
-		public static LongBool DrawIcon([HDC] uint DC, int X, int Y, [HICON] uint Icon) { return Get<Dc>(DC) != null; }
 
 		public static LongBool DrawIconEx([HDC] uint DC, int X, int Y, [HICON] uint Icon, int CX, int CY, uint StepIfAniCur, [HBRUSH] uint FlickerFreeDraw, uint Flags)
 		{
@@ -476,30 +377,6 @@ namespace Borland.Vcl.Units
 			return B == null ? 0 : Marshal.SizeOf(typeof(tagLOGBRUSH));
 		}
 
-		/// <summary>For a palette: the number of entries.</summary>
-		public static int GetObject(uint Obj, int Size, out ushort Count)
-		{
-			GdiPalette P = Get<GdiPalette>(Obj);
-			Count = P == null ? (ushort)0 : (ushort)P.Entries.Length;
-			return P == null ? 0 : 2;
-		}
-
-		/// <summary>OBJ_PEN 1, OBJ_BRUSH 2, OBJ_DC 3, OBJ_PAL 5, OBJ_FONT 6, OBJ_BITMAP 7, OBJ_MEMDC 10.</summary>
-		public static uint GetObjectType(uint Obj)
-		{
-			object O;
-			lock (Lock) if (!Handles.TryGetValue(Obj, out O)) return 0;
-			return O is GdiPen ? 1u : O is GdiBrush ? 2u : O is Dc ? (((Dc)O).Memory ? 10u : 3u) : O is GdiPalette ? 5u : O is GdiFont ? 6u : O is GdiBitmap ? 7u : 0u;
-		}
-
-		public static uint GetCurrentObject([HDC] uint DC, uint Type)
-		{
-			Dc D = Get<Dc>(DC);
-			if (D == null) return 0;
-			switch (Type) { case 1: return D.S.Pen; case 2: return D.S.Brush; case 5: return D.S.Palette; case 6: return D.S.Font; case 7: return D.S.Bitmap; }
-			return 0;
-		}
-
 		// ---------------------------------------------------------------- device contexts
 
 		static uint NewDc(uint Wnd, bool Memory)
@@ -552,9 +429,6 @@ namespace Borland.Vcl.Units
 			Get<Dc>(H).Printer = !string.Equals(Driver, "DISPLAY", StringComparison.OrdinalIgnoreCase);
 			return H;
 		}
-
-		[return: HDC]
-		public static uint CreateIC(string Driver, string Device, string Output, IntPtr InitData) { return CreateDC(Driver, Device, Output, InitData); }
 
 		public static LongBool DeleteDC([HDC] uint DC)
 		{
@@ -623,8 +497,8 @@ namespace Borland.Vcl.Units
 		}
 
 		/// <summary>
-		/// The plain screen: 1024x768, 32 bits, 96 dpi, no palette. Printer DCs: A4 at 300 dpi.
-		/// Memory DCs report the bit depth of their selected bitmap.
+		/// The plain screen: 1024x768, 32 bits, 96 dpi, no palette; memory DCs report the screen.
+		/// Printer DCs: A4 at 300 dpi.
 		/// </summary>
 		public static int GetDeviceCaps([HDC] uint DC, int Index)
 		{
@@ -639,11 +513,7 @@ namespace Borland.Vcl.Units
 				case 6: return MulDiv(H, 254, Dpi * 10);                     // VERTSIZE in mm
 				case 8: case 110: case 118: return W;                        // HORZRES, PHYSICALWIDTH, DESKTOPHORZRES
 				case 10: case 111: case 117: return H;                       // VERTRES, PHYSICALHEIGHT, DESKTOPVERTRES
-				case 12:                                                     // BITSPIXEL
-					{
-						GdiBitmap B = D != null && D.Memory ? Get<GdiBitmap>(D.S.Bitmap) : null;
-						return B != null && B.Bm.bmBitsPixel != 1 ? B.Bm.bmBitsPixel : B != null ? 1 : 32;
-					}
+				case 12: return 32;                                          // BITSPIXEL
 				case 14: return 1;                                           // PLANES
 				case 24: return -1;                                          // NUMCOLORS
 				case 38: return 0x1 | 0x8 | 0x80 | 0x200 | 0x800 | 0x2000;   // RASTERCAPS, no RC_PALETTE
@@ -659,13 +529,8 @@ namespace Borland.Vcl.Units
 		}
 
 		public static int SetStretchBltMode([HDC] uint DC, int Mode) { Dc D = Get<Dc>(DC); return D == null ? 0 : SetState(DC, ref D.S.StretchMode, Mode); }
-		public static int GetStretchBltMode([HDC] uint DC) { Dc D = Get<Dc>(DC); return D == null ? 0 : D.S.StretchMode; }
 		public static int SetBkMode([HDC] uint DC, int Mode) { Dc D = Get<Dc>(DC); return D == null ? 0 : SetState(DC, ref D.S.BkMode, Mode); }
-		public static int GetBkMode([HDC] uint DC) { Dc D = Get<Dc>(DC); return D == null ? 0 : D.S.BkMode; }
 		public static int SetROP2([HDC] uint DC, int Mode) { Dc D = Get<Dc>(DC); return D == null ? 0 : SetState(DC, ref D.S.Rop2, Mode); }
-		public static int GetROP2([HDC] uint DC) { Dc D = Get<Dc>(DC); return D == null ? 0 : D.S.Rop2; }
-		public static int SetMapMode([HDC] uint DC, int Mode) { Dc D = Get<Dc>(DC); return D == null ? 0 : SetState(DC, ref D.S.MapMode, Mode); }
-		public static uint SetTextAlign([HDC] uint DC, uint Align) { Dc D = Get<Dc>(DC); if (D == null) return 0xFFFFFFFF; uint O = (uint)D.S.TextAlign; D.S.TextAlign = (int)Align; return O; }
 
 		static int SetState(uint DC, ref int Field, int Value)
 		{
@@ -683,8 +548,6 @@ namespace Borland.Vcl.Units
 			return Old;
 		}
 
-		public static uint GetTextColor([HDC] uint DC) { Dc D = Get<Dc>(DC); return D == null ? 0xFFFFFFFF : D.S.TextColor; }
-
 		public static uint SetBkColor([HDC] uint DC, uint Color)
 		{
 			Dc D = Get<Dc>(DC);
@@ -693,8 +556,6 @@ namespace Borland.Vcl.Units
 			D.S.BkColor = Color;
 			return Old;
 		}
-
-		public static uint GetBkColor([HDC] uint DC) { Dc D = Get<Dc>(DC); return D == null ? 0xFFFFFFFF : D.S.BkColor; }
 
 		public static LongBool GetBrushOrgEx([HDC] uint DC, out TPoint Point)
 		{
@@ -724,13 +585,6 @@ namespace Borland.Vcl.Units
 		/// <summary>Moves the pen position; nothing is drawn.</summary>
 		public static LongBool LineTo([HDC] uint DC, int X, int Y) { TPoint P; return MoveToEx(DC, X, Y, out P); }
 
-		public static LongBool GetCurrentPositionEx([HDC] uint DC, out TPoint Point)
-		{
-			Dc D = Get<Dc>(DC);
-			Point = D == null ? default(TPoint) : D.S.PenPos;
-			return D != null;
-		}
-
 		public static LongBool SetWindowOrgEx([HDC] uint DC, int X, int Y, out TPoint Point)
 		{
 			Dc D = Get<Dc>(DC);
@@ -741,45 +595,17 @@ namespace Borland.Vcl.Units
 
 		public static LongBool GetWindowOrgEx([HDC] uint DC, out TPoint Point) { Dc D = Get<Dc>(DC); Point = D == null ? default(TPoint) : D.S.WindowOrg; return D != null; }
 
-		public static LongBool SetViewportOrgEx([HDC] uint DC, int X, int Y, out TPoint Point)
-		{
-			Dc D = Get<Dc>(DC);
-			Point = D == null ? default(TPoint) : D.S.ViewportOrg;
-			if (D != null) D.S.ViewportOrg = new TPoint(X, Y);
-			return D != null;
-		}
-
-		public static LongBool GetViewportOrgEx([HDC] uint DC, out TPoint Point) { Dc D = Get<Dc>(DC); Point = D == null ? default(TPoint) : D.S.ViewportOrg; return D != null; }
-
 		/// <summary>Clipping is not tracked; SIMPLEREGION (2) for a valid DC, ERROR (0) else.</summary>
 		public static int ExcludeClipRect([HDC] uint DC, int Left, int Top, int Right, int Bottom) { return Get<Dc>(DC) == null ? 0 : 2; }
 
 		public static int IntersectClipRect([HDC] uint DC, int Left, int Top, int Right, int Bottom) { return Get<Dc>(DC) == null ? 0 : 2; }
-
-		public static int SelectClipRgn([HDC] uint DC, uint Rgn) { return Get<Dc>(DC) == null ? 0 : 2; }
-
-		/// <summary>The clip box is the whole window client area, the bitmap or the page.</summary>
-		public static int GetClipBox([HDC] uint DC, out TRect Rect)
-		{
-			Dc D = Get<Dc>(DC);
-			Rect = default(TRect);
-			if (D == null) return 0;
-			GdiBitmap B = D.Memory ? Get<GdiBitmap>(D.S.Bitmap) : null;
-			if (B != null) Rect = new TRect(0, 0, B.Bm.bmWidth, B.Bm.bmHeight);
-			else if (D.Wnd != 0) GetClientRect(D.Wnd, out Rect);
-			else Rect = new TRect(0, 0, GetDeviceCaps(DC, 8), GetDeviceCaps(DC, 10));
-			return 2;
-		}
 
 		// ---------------------------------------------------------------- drawing (nothing is drawn)
 
 		public static LongBool GdiFlush() { return true; }
 
 		public static int FillRect([HDC] uint DC, ref TRect Rect, [HBRUSH] uint Brush) { return Get<Dc>(DC) != null ? 1 : 0; }
-		public static int FrameRect([HDC] uint DC, ref TRect Rect, [HBRUSH] uint Brush) { return Get<Dc>(DC) != null ? 1 : 0; }
-		public static LongBool DrawFocusRect([HDC] uint DC, ref TRect Rect) { return Get<Dc>(DC) != null; }
 		public static LongBool Rectangle([HDC] uint DC, int Left, int Top, int Right, int Bottom) { return Get<Dc>(DC) != null; }
-		public static LongBool Ellipse([HDC] uint DC, int Left, int Top, int Right, int Bottom) { return Get<Dc>(DC) != null; }
 		public static LongBool PatBlt([HDC] uint DC, int X, int Y, int Width, int Height, uint Rop) { return Get<Dc>(DC) != null; }
 		public static uint SetPixel([HDC] uint DC, int X, int Y, uint Color) { return Get<Dc>(DC) != null ? Color : 0xFFFFFFFF; }
 		public static uint GetPixel([HDC] uint DC, int X, int Y) { return Get<Dc>(DC) != null ? 0u : 0xFFFFFFFF; }
@@ -810,17 +636,5 @@ namespace Borland.Vcl.Units
 			return true;
 		}
 
-		/// <summary>Text extents of the selected font: |lfHeight| high, half of it wide per character.</summary>
-		public static LongBool GetTextExtentPoint32([HDC] uint DC, string Text, int Count, out TSize Size)
-		{
-			Dc D = Get<Dc>(DC);
-			Size = default(TSize);
-			if (D == null) return false;
-			GdiFont F = Get<GdiFont>(D.S.Font);
-			int H = F == null || F.Log.lfHeight == 0 ? 16 : Math.Abs(F.Log.lfHeight);
-			Size.cy = H;
-			Size.cx = Math.Min(Count, Text == null ? 0 : Text.Length) * (F != null && F.Log.lfWidth > 0 ? F.Log.lfWidth : (H + 1) / 2);
-			return true;
-		}
 	}
 }

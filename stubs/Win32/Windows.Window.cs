@@ -13,7 +13,7 @@ namespace Borland.Vcl.Units
 	{
 		const uint WS_CHILD = 0x40000000, WS_VISIBLE = 0x10000000, WS_DISABLED = 0x08000000, WS_CAPTION = 0xC00000,
 			WS_BORDER = 0x800000, WS_DLGFRAME = 0x400000, WS_THICKFRAME = 0x40000, WS_VSCROLL = 0x200000, WS_HSCROLL = 0x100000,
-			WS_EX_CLIENTEDGE = 0x200, WS_EX_STATICEDGE = 0x20000, WS_EX_TOOLWINDOW = 0x80, WS_EX_NOPARENTNOTIFY = 4;
+			WS_EX_CLIENTEDGE = 0x200, WS_EX_STATICEDGE = 0x20000, WS_EX_NOPARENTNOTIFY = 4;
 		const uint SWP_NOSIZE = 1, SWP_NOMOVE = 2, SWP_NOZORDER = 4, SWP_NOACTIVATE = 0x10, SWP_FRAMECHANGED = 0x20,
 			SWP_SHOWWINDOW = 0x40, SWP_HIDEWINDOW = 0x80, SWP_NOSENDCHANGING = 0x400;
 
@@ -71,12 +71,6 @@ namespace Borland.Vcl.Units
 			}
 		}
 
-		public static LongBool UnregisterClass(string ClassName, int hInstance)
-		{
-			lock (Lock)
-				return Classes.Remove(ClassName);
-		}
-
 		public static LongBool GetClassInfo(int hInstance, string ClassName, out TWndClassInfo WndClass)
 		{
 			WndClass = default(TWndClassInfo);
@@ -100,21 +94,9 @@ namespace Borland.Vcl.Units
 			return true;
 		}
 
-		public static int GetClassName([HWND] uint hWnd, StringBuilder ClassName, int MaxCount)
-		{
-			Wnd Wd = W(hWnd);
-			if (Wd == null) return 0;
-			string S = Wd.Class.Info.lpszClassName;
-			if (S.Length >= MaxCount) S = S.Substring(0, Math.Max(0, MaxCount - 1));
-			ClassName.Length = 0;
-			ClassName.Append(S);
-			return S.Length;
-		}
-
 		// ---------------------------------------------------------------- creation and destruction
 
 		/// <summary>
-		/// "STATIC", "BUTTON" and "EDIT" exist from the start with DefWindowProc as their procedure.
 		/// A child goes to the bottom of its parent's z-order, a top-level window to the top.
 		/// </summary>
 		[return: HWND]
@@ -124,9 +106,6 @@ namespace Borland.Vcl.Units
 			WndClass C;
 			lock (Lock)
 			{
-				if (Classes.Count == 0)
-					foreach (string S in new[] { "STATIC", "BUTTON", "EDIT" })
-						Classes[S] = new WndClass { Info = new tagWNDCLASS { lpszClassName = S, lpfnWndProc = DefWindowProc } };
 				if (ClassName == null || !Classes.TryGetValue(ClassName, out C))
 				{
 					LastError = 1407; // ERROR_CANNOT_FIND_WND_CLASS
@@ -284,16 +263,6 @@ namespace Borland.Vcl.Units
 			return 0;
 		}
 
-		[return: HWND]
-		public static uint GetTopWindow([HWND] uint hWnd)
-		{
-			if (hWnd == 0) lock (Lock) return TopLevel.Count > 0 ? TopLevel[0] : 0;
-			return GetWindow(hWnd, 5);
-		}
-
-		[return: HWND]
-		public static uint GetDesktopWindow() { return 0; }
-
 		/// <summary>Calls Func for every descendant, each parent before its children, until it returns false.</summary>
 		public static LongBool EnumChildWindows([HWND] uint hWndParent, TFNWndEnumProc Func, int Param)
 		{
@@ -304,26 +273,6 @@ namespace Borland.Vcl.Units
 			foreach (uint K in Kids)
 				if (W(K) != null && (!Func(K, Param) || !EnumChildWindows(K, Func, Param))) return false;
 			return true;
-		}
-
-		public static LongBool EnumThreadWindows(uint ThreadId, TFNWndEnumProc Func, int Param)
-		{
-			return EnumWindows(Func, Param);
-		}
-
-		public static LongBool EnumWindows(TFNWndEnumProc Func, int Param)
-		{
-			uint[] Tops;
-			lock (Lock) Tops = TopLevel.ToArray();
-			foreach (uint T in Tops)
-				if (W(T) != null && !Func(T, Param)) return false;
-			return true;
-		}
-
-		public static uint GetWindowThreadProcessId([HWND] uint hWnd, out uint ProcessId)
-		{
-			ProcessId = (uint)System.Diagnostics.Process.GetCurrentProcess().Id;
-			return W(hWnd) == null ? 0 : GetCurrentThreadId();
 		}
 
 		// ---------------------------------------------------------------- longs, text, state
@@ -362,23 +311,6 @@ namespace Borland.Vcl.Units
 				default: if (Index >= 0) Wd.Extra[Index] = NewLong; break;
 			}
 			return Old;
-		}
-
-		/// <summary>Sets the window procedure (GWL_WNDPROC) and returns the previous one.</summary>
-		public static TFNWndProc SetWindowLong([HWND] uint hWnd, int Index, TFNWndProc NewLong)
-		{
-			Wnd Wd = W(hWnd);
-			if (Wd == null || Index != -4) return null;
-			TFNWndProc Old = Wd.Proc;
-			Wd.Proc = NewLong;
-			return Old;
-		}
-
-		/// <summary>The window procedure of a window, or null.</summary>
-		public static TFNWndProc GetWindowProc([HWND] uint hWnd)
-		{
-			Wnd Wd = W(hWnd);
-			return Wd == null ? null : Wd.Proc;
 		}
 
 		/// <summary>Sends WM_SETTEXT; its LParam is a GCHandle of the string, as Messages.GetLParamObject reads it.</summary>
@@ -420,7 +352,6 @@ namespace Borland.Vcl.Units
 		}
 
 		public static LongBool IsIconic([HWND] uint hWnd) { Wnd Wd = W(hWnd); return Wd != null && Wd.Iconic; }
-		public static LongBool IsZoomed([HWND] uint hWnd) { Wnd Wd = W(hWnd); return Wd != null && Wd.Zoomed; }
 
 		/// <summary>Sends WM_ENABLE when the state changes; a disabled window loses the focus. Returns whether it was disabled.</summary>
 		public static LongBool EnableWindow([HWND] uint hWnd, LongBool Enable)
@@ -447,7 +378,7 @@ namespace Borland.Vcl.Units
 			if ((Wd.ExStyle & WS_EX_CLIENTEDGE) != 0) E += 2;
 			if ((Wd.ExStyle & WS_EX_STATICEDGE) != 0) E += 1;
 			L = T = R = B = E;
-			if ((Wd.Style & WS_CAPTION) == WS_CAPTION) T += (Wd.ExStyle & WS_EX_TOOLWINDOW) != 0 ? 15 : 19;
+			if ((Wd.Style & WS_CAPTION) == WS_CAPTION) T += (Wd.ExStyle & 0x80) != 0 ? 15 : 19; // 0x80: small caption
 			if ((Wd.Style & WS_CHILD) == 0 && Wd.Menu != 0) T += 19;
 			if ((Wd.Style & WS_VSCROLL) != 0) R += 16;
 			if ((Wd.Style & WS_HSCROLL) != 0) B += 16;
@@ -557,34 +488,28 @@ namespace Borland.Vcl.Units
 			return 0;
 		}
 
-		[return: HWND]
-		public static uint ChildWindowFromPoint([HWND] uint hWndParent, TPoint Point)
-		{
-			Wnd Wd = W(hWndParent);
-			if (Wd == null) return 0;
-			ClientToScreen(hWndParent, ref Point);
-			uint[] K;
-			lock (Lock) K = Wd.Kids.ToArray();
-			foreach (uint H in K)
-			{
-				TRect R;
-				if (GetWindowRect(H, out R) && Point.X >= R.Left && Point.X < R.Right && Point.Y >= R.Top && Point.Y < R.Bottom)
-					return H;
-			}
-			return hWndParent;
-		}
-
 		// ---------------------------------------------------------------- position, size, z-order, showing
 
 		/// <summary>
 		/// Sends WM_WINDOWPOSCHANGING (the handler may change the struct), applies it and sends
 		/// WM_WINDOWPOSCHANGED; DefWindowProc turns that into WM_SIZE and WM_MOVE. The LParam of both
-		/// is a GCHandle of the boxed tagWINDOWPOS. Nothing is sent when nothing would change.
+		/// is a GCHandle of the boxed tagWINDOWPOS. WM_WINDOWPOSCHANGED is not sent when nothing changes.
 		/// </summary>
 		public static LongBool SetWindowPos([HWND] uint hWnd, [HWND] uint hWndInsertAfter, int X, int Y, int cx, int cy, uint Flags)
 		{
 			Wnd Wd = W(hWnd);
 			if (Wd == null) { LastError = 1400; return false; }
+			if ((Flags & SWP_NOSENDCHANGING) == 0)
+			{
+				// Sent before the request is compared, so the window can change even a request that
+				// would change nothing (a control pushing its size to apply its constraints).
+				tagWINDOWPOS Req = new tagWINDOWPOS { hwnd = hWnd, hwndInsertAfter = hWndInsertAfter, x = X, y = Y, cx = cx, cy = cy, flags = Flags };
+				GCHandle RG = GCHandle.Alloc(Req);
+				try { Send(hWnd, 0x46, 0, (int)GCHandle.ToIntPtr(RG)); Req = (tagWINDOWPOS)RG.Target; } // WM_WINDOWPOSCHANGING
+				finally { RG.Free(); }
+				if (W(hWnd) == null) return false;
+				hWndInsertAfter = Req.hwndInsertAfter; X = Req.x; Y = Req.y; cx = Req.cx; cy = Req.cy; Flags = Req.flags;
+			}
 			bool Vis = (Wd.Style & WS_VISIBLE) != 0;
 			if ((Flags & SWP_NOMOVE) == 0 && X == Wd.X && Y == Wd.Y) Flags |= SWP_NOMOVE;
 			if ((Flags & SWP_NOSIZE) == 0 && cx == Wd.W && cy == Wd.H) Flags |= SWP_NOSIZE;
@@ -599,12 +524,6 @@ namespace Borland.Vcl.Units
 			GCHandle G = GCHandle.Alloc(Pos);
 			try
 			{
-				if ((Flags & SWP_NOSENDCHANGING) == 0)
-				{
-					Send(hWnd, 0x46, 0, (int)GCHandle.ToIntPtr(G)); // WM_WINDOWPOSCHANGING
-					Pos = (tagWINDOWPOS)G.Target;
-					if (W(hWnd) == null) return false;
-				}
 				TRect OldR;
 				GetWindowRect(hWnd, out OldR);
 				if ((Pos.flags & SWP_NOMOVE) == 0) { Wd.X = Pos.x; Wd.Y = Pos.y; }
@@ -674,11 +593,6 @@ namespace Borland.Vcl.Units
 		public static LongBool MoveWindow([HWND] uint hWnd, int X, int Y, int Width, int Height, LongBool Repaint)
 		{
 			return SetWindowPos(hWnd, 0, X, Y, Width, Height, SWP_NOZORDER | SWP_NOACTIVATE | (Repaint ? 0u : 8u));
-		}
-
-		public static LongBool BringWindowToTop([HWND] uint hWnd)
-		{
-			return SetWindowPos(hWnd, 0, 0, 0, 0, 0, SWP_NOMOVE | SWP_NOSIZE);
 		}
 
 		/// <summary>
@@ -915,21 +829,6 @@ namespace Borland.Vcl.Units
 			return InvalidateRect(hWnd, ref R, Erase);
 		}
 
-		public static LongBool ValidateRect([HWND] uint hWnd, IntPtr Rect)
-		{
-			Wnd Wd = W(hWnd);
-			if (Wd == null) return false;
-			Wd.Dirty = Wd.Erase = false;
-			return true;
-		}
-
-		public static LongBool GetUpdateRect([HWND] uint hWnd, out TRect Rect, LongBool Erase)
-		{
-			Wnd Wd = W(hWnd);
-			Rect = Wd != null && Wd.Dirty ? Wd.Update : default(TRect);
-			return Wd != null && Wd.Dirty;
-		}
-
 		/// <summary>Sends WM_PAINT at once when the window has something to paint.</summary>
 		public static LongBool UpdateWindow([HWND] uint hWnd)
 		{
@@ -997,11 +896,6 @@ namespace Borland.Vcl.Units
 			return Send(hWnd, Msg, WParam, LParam);
 		}
 
-		public static int CallWindowProc(TFNWndProc PrevWndFunc, [HWND] uint hWnd, uint Msg, int WParam, int LParam)
-		{
-			return PrevWndFunc == null ? DefWindowProc(hWnd, Msg, WParam, LParam) : PrevWndFunc(hWnd, Msg, WParam, LParam);
-		}
-
 		/// <summary>Puts the message at the end of the queue; 0 as window makes it a thread message.</summary>
 		public static LongBool PostMessage([HWND] uint hWnd, uint Msg, int WParam, int LParam)
 		{
@@ -1013,11 +907,6 @@ namespace Borland.Vcl.Units
 				Monitor.PulseAll(Queue);
 			}
 			return true;
-		}
-
-		public static LongBool PostThreadMessage(uint ThreadId, uint Msg, int WParam, int LParam)
-		{
-			return PostMessage(0, Msg, WParam, LParam);
 		}
 
 		/// <summary>WM_QUIT is returned once the queue holds no other posted message.</summary>
@@ -1095,14 +984,6 @@ namespace Borland.Vcl.Units
 			return Take(out Msg, hWnd, MsgFilterMin, MsgFilterMax, (RemoveMsg & 1) != 0);
 		}
 
-		public static LongBool WaitMessage()
-		{
-			lock (Queue)
-				if (Queue.Count == 0 && !QuitPosted)
-					Monitor.Wait(Queue, 100);
-			return true;
-		}
-
 		/// <summary>Posts WM_CHAR (WM_SYSCHAR) after a key-down of a key that gives a character.</summary>
 		public static LongBool TranslateMessage(ref tagMSG Msg)
 		{
@@ -1126,7 +1007,6 @@ namespace Borland.Vcl.Units
 		}
 
 		public static int GetMessagePos() { return LastMsgPos; }
-		public static int GetMessageTime() { return (int)LastMsgTime; }
 
 		/// <summary>
 		/// The default handling: WM_NCCREATE accepts, WM_SETTEXT/WM_GETTEXTLENGTH keep the text,

@@ -18,6 +18,9 @@ namespace Borland.Vcl.Units
 		static Windows()
 		{
 			RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.Units.System).TypeHandle);
+			// The system classes, with DefWindowProc as their procedure.
+			foreach (string S in new[] { "STATIC", "BUTTON", "EDIT" })
+				Classes[S] = new WndClass { Info = new tagWNDCLASS { lpszClassName = S, lpfnWndProc = DefWindowProc } };
 		}
 
 		const int ScreenWidth = 1024, ScreenHeight = 768;
@@ -52,9 +55,7 @@ namespace Borland.Vcl.Units
 		}
 
 		public static uint GetLastError() { return LastError; }
-		public static void SetLastError(uint Code) { LastError = Code; }
 		public static uint GetTickCount() { return (uint)Environment.TickCount; }
-		public static uint GetCurrentThreadId() { return (uint)Thread.CurrentThread.ManagedThreadId; }
 
 		/// <summary>A * B / C rounded half away from zero; -1 when C is 0.</summary>
 		public static int MulDiv(int A, int B, int C)
@@ -82,7 +83,7 @@ namespace Borland.Vcl.Units
 			return true;
 		}
 
-		public static LongBool IntersectRect(out TRect R, ref TRect A, ref TRect B)
+		static LongBool IntersectRect(out TRect R, ref TRect A, ref TRect B)
 		{
 			R = new TRect(Math.Max(A.Left, B.Left), Math.Max(A.Top, B.Top), Math.Min(A.Right, B.Right), Math.Min(A.Bottom, B.Bottom));
 			if (R.Left >= R.Right || R.Top >= R.Bottom)
@@ -155,17 +156,9 @@ namespace Borland.Vcl.Units
 			return (short)(((S & 0x80) != 0 ? 0xFF80 : 0) | (S & 1));
 		}
 
-		public static short GetAsyncKeyState(int VirtKey) { return GetKeyState(VirtKey); }
-
 		public static LongBool GetKeyboardState(byte[] KeyData)
 		{
 			Array.Copy(KeyState, KeyData, Math.Min(KeyData.Length, 256));
-			return true;
-		}
-
-		public static LongBool SetKeyboardState(byte[] KeyData)
-		{
-			Array.Copy(KeyData, KeyState, Math.Min(KeyData.Length, 256));
 			return true;
 		}
 
@@ -201,12 +194,6 @@ namespace Borland.Vcl.Units
 			return true;
 		}
 
-		public static LongBool SetCursorPos(int X, int Y)
-		{
-			CursorPos = new TPoint(X, Y);
-			return true;
-		}
-
 		/// <summary>Cursors are plain handles, one for each resource id.</summary>
 		public static uint LoadCursor(int hInstance, int CursorName)
 		{
@@ -224,6 +211,5 @@ namespace Borland.Vcl.Units
 			return Old;
 		}
 
-		public static uint GetCursor() { return CursorHandle; }
 	}
 }

@@ -25,6 +25,13 @@ namespace Borland.Vcl
             {
                 if (object.Equals(AParent, this))
                     throw EInvalidOperation.CreateFmt(EInvalidOperation.DefaultExceptionKind.__nb235c1e93c71e7796b98d39c, Borland.Delphi.Units.System.__n1ed976cf218efd4876055e6d(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SControlParentSetToSelf"), new object[0]);
+                // Taken off its dock site other than by docking: the site's dock manager and client
+                // list let it go.
+                if (FHostDockSite != null && (FControlState & TControlState.csDocking) == 0)
+                {
+                    FHostDockSite.UndockClient(AParent, this);
+                    Dock(null, BoundsRect);
+                }
                 if (FParent != null)
                     FParent.RemoveControl(this);
                 if (AParent != null)
