@@ -24,6 +24,8 @@ namespace Borland.Vcl
         public TBitmapImage()
         {
             FDIB.__Initialize__();
+            // A new bitmap is a DIB; TBitmap switches it to bmDDB when DDBsOnly is set.
+            FDIB.dsBmih.biSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(typeof(tagBITMAPINFOHEADER));
         }
 
         protected internal override void FreeHandle()

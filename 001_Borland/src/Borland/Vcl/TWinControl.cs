@@ -4340,7 +4340,7 @@ namespace Borland.Vcl
                 for (I = FWinControls.Count - 1; I >= 0; I--)
                 {
                     if ((AllLevels))
-                        Query.LControl = (FWinControls[I] as TWinControl).ControlAtPos(Query.Pos, Query.AllowDisabled, true, true);
+                        Query.LControl = (FWinControls[I] as TWinControl).ControlAtPos(Borland.Vcl.Units.Types.Point(Query.Pos.X - (FWinControls[I] as TWinControl).Left, Query.Pos.Y - (FWinControls[I] as TWinControl).Top), Query.AllowDisabled, true, true);
                     if ((Query.LControl == null) && HitsControl(ref Query, FWinControls[I] as TWinControl))
                         break;
                 }
