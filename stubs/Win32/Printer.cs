@@ -100,12 +100,6 @@ namespace Borland.Vcl
             FPageNumber = 1;
         }
 
-        public void NewPage()
-        {
-            CheckPrinting(true);
-            FPageNumber++;
-        }
-
         public void EndDoc()
         {
             CheckPrinting(true);

@@ -301,8 +301,6 @@ namespace Borland.Vcl.Units
 		[return: HICON]
 		public static uint CopyIcon([HICON] uint Icon) { return Icon == 0 ? 0 : AddHandle(new GdiIcon { Source = Icon }); }
 
-		public static LongBool DestroyIcon([HICON] uint Icon) { bool Ok = Get<GdiIcon>(Icon) != null; if (Ok) FreeHandle(Icon); return Ok; }
-
 		public static LongBool DrawIconEx([HDC] uint DC, int X, int Y, [HICON] uint Icon, int CX, int CY, uint StepIfAniCur, [HBRUSH] uint FlickerFreeDraw, uint Flags)
 		{
 			return Get<Dc>(DC) != null;

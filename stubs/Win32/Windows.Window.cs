@@ -241,28 +241,6 @@ namespace Borland.Vcl.Units
 			return false;
 		}
 
-		/// <summary>GW_HWNDFIRST 0, GW_HWNDLAST 1, GW_HWNDNEXT 2, GW_HWNDPREV 3, GW_OWNER 4, GW_CHILD 5.</summary>
-		[return: HWND]
-		public static uint GetWindow([HWND] uint hWnd, uint Cmd)
-		{
-			Wnd Wd = W(hWnd);
-			if (Wd == null) return 0;
-			lock (Lock)
-			{
-				List<uint> L = Cmd == 5 ? Wd.Kids : Siblings(Wd);
-				int I = L.IndexOf(hWnd);
-				switch (Cmd)
-				{
-					case 0: case 5: return L.Count > 0 ? L[0] : 0;
-					case 1: return L.Count > 0 ? L[L.Count - 1] : 0;
-					case 2: return I >= 0 && I + 1 < L.Count ? L[I + 1] : 0;
-					case 3: return I > 0 ? L[I - 1] : 0;
-					case 4: return Wd.Owner;
-				}
-			}
-			return 0;
-		}
-
 		/// <summary>Calls Func for every descendant, each parent before its children, until it returns false.</summary>
 		public static LongBool EnumChildWindows([HWND] uint hWndParent, TFNWndEnumProc Func, int Param)
 		{
@@ -313,42 +291,11 @@ namespace Borland.Vcl.Units
 			return Old;
 		}
 
-		/// <summary>Sends WM_SETTEXT; its LParam is a GCHandle of the string, as Messages.GetLParamObject reads it.</summary>
-		public static LongBool SetWindowText([HWND] uint hWnd, string Text)
-		{
-			if (W(hWnd) == null) return false;
-			GCHandle G = GCHandle.Alloc(Text ?? "");
-			try { return Send(hWnd, 0xC, 0, (int)GCHandle.ToIntPtr(G)) != 0; }
-			finally { G.Free(); }
-		}
-
-		public static int GetWindowText([HWND] uint hWnd, StringBuilder Text, int MaxCount)
-		{
-			Wnd Wd = W(hWnd);
-			string S = Wd == null ? "" : Wd.Text;
-			if (S.Length >= MaxCount) S = S.Substring(0, Math.Max(0, MaxCount - 1));
-			Text.Length = 0;
-			Text.Append(S);
-			return S.Length;
-		}
-
-		public static int GetWindowTextLength([HWND] uint hWnd)
-		{
-			Wnd Wd = W(hWnd);
-			return Wd == null ? 0 : Wd.Text.Length;
-		}
-
 		public static LongBool IsWindowVisible([HWND] uint hWnd)
 		{
 			for (Wnd Wd = W(hWnd); Wd != null; Wd = (Wd.Style & WS_CHILD) != 0 ? W(Wd.Parent) : null)
 				if ((Wd.Style & WS_VISIBLE) == 0) return false;
 			return W(hWnd) != null;
-		}
-
-		public static LongBool IsWindowEnabled([HWND] uint hWnd)
-		{
-			Wnd Wd = W(hWnd);
-			return Wd != null && (Wd.Style & WS_DISABLED) == 0;
 		}
 
 		public static LongBool IsIconic([HWND] uint hWnd) { Wnd Wd = W(hWnd); return Wd != null && Wd.Iconic; }
@@ -590,11 +537,6 @@ namespace Borland.Vcl.Units
 			}
 		}
 
-		public static LongBool MoveWindow([HWND] uint hWnd, int X, int Y, int Width, int Height, LongBool Repaint)
-		{
-			return SetWindowPos(hWnd, 0, X, Y, Width, Height, SWP_NOZORDER | SWP_NOACTIVATE | (Repaint ? 0u : 8u));
-		}
-
 		/// <summary>
 		/// SW_HIDE 0, SW_SHOWNORMAL 1, SW_SHOWMINIMIZED 2, SW_SHOWMAXIMIZED 3, SW_SHOWNOACTIVATE 4,
 		/// SW_SHOW 5, SW_MINIMIZE 6, SW_SHOWMINNOACTIVE 7, SW_SHOWNA 8, SW_RESTORE 9. Sends
@@ -744,9 +686,6 @@ namespace Borland.Vcl.Units
 			foreach (uint T in Tops)
 				if (W(T) != null) Send(T, 0x1C, Active ? 1 : 0, 0); // WM_ACTIVATEAPP
 		}
-
-		[return: HWND]
-		public static uint GetActiveWindow() { return ActiveWnd; }
 
 		[return: HWND]
 		public static uint GetForegroundWindow() { return ActiveWnd; }

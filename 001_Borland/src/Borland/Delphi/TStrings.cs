@@ -47,13 +47,6 @@ namespace Borland.Vcl
             PutObject(Index, Value);
         }
 
-        public virtual int AddObject(string S, object AObject)
-        {
-            int Result = Add(S);
-            PutObject(Result, AObject);
-            return Result;
-        }
-
         public virtual int Add(string S)
         {
             int Result = Count;

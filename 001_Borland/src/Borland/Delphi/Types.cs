@@ -17,13 +17,6 @@ namespace Borland.Vcl
         }
     }
 
-    [StructLayout(LayoutKind.Sequential)]
-    public struct TSize
-    {
-        public int cx;
-        public int cy;
-    }
-
     /// <summary>A rectangle by its edges; Right and Bottom lie just outside it.</summary>
     [StructLayout(LayoutKind.Sequential)]
     public struct TRect

@@ -253,22 +253,6 @@ namespace Borland.Vcl
 		}
 
 		/// <summary>
-		/// The leaf zone under MousePos (site client coordinates), or null.
-		/// </summary>
-		public TDockZone ZoneAtPos(TPoint MousePos)
-		{
-			ZoneResultState State = default(ZoneResultState);
-			State.MousePos = MousePos;
-			ForEachAt(null, delegate (TDockZone Zone)
-			{
-				TRect B = Zone.FBounds;
-				if (Zone.FChildControl != null && Zone.Visible && State.MousePos.X >= B.Left && State.MousePos.X < B.Right && State.MousePos.Y >= B.Top && State.MousePos.Y < B.Bottom)
-					State.ResultZone = Zone;
-			});
-			return State.ResultZone;
-		}
-
-		/// <summary>
 		/// The screen rectangle Client would take if dropped at DropAlign of DropCtl: that half of
 		/// DropCtl's zone, or the site's whole client area when DropCtl is not docked here.
 		/// </summary>

@@ -40,12 +40,6 @@ namespace Borland.Vcl
 				FNotifies.Add(Notify);
 		}
 
-		public void UnregisterFinalizeNotify(TFinalizeHWNDNotify Notify)
-		{
-			if (FNotifies != null)
-				FNotifies.Remove(Notify);
-		}
-
 		private void NotifyFinalize(uint AHandle)
 		{
 			if (FNotifies == null)

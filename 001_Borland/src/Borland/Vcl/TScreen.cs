@@ -61,14 +61,6 @@ namespace Borland.Vcl
             return Result;
         }
 
-        public void set_Cursors(short Index, uint Handle)
-        {
-            if (Handle == 0)
-                this.FCursors.Remove(Index);
-            else
-                this.FCursors[Index] = Handle;
-        }
-
         /// <summary>
         /// A cursor other than crDefault overrides every control's cursor; it is shown at once.
         /// </summary>
@@ -101,22 +93,9 @@ namespace Borland.Vcl
             }
         }
 
-        public TForm get_Forms(int Index)
-        {
-            foreach (TCustomForm F in this.FCustomForms)
-                if (F is TForm && Index-- == 0)
-                    return (TForm)F;
-            throw new ArgumentOutOfRangeException("Index");
-        }
-
         public int CustomFormCount
         {
             get { return this.FCustomForms.Count; }
-        }
-
-        public TCustomForm get_CustomForms(int Index)
-        {
-            return this.FCustomForms[Index];
         }
 
         public TCustomForm ActiveCustomForm

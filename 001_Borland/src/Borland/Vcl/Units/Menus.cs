@@ -74,19 +74,6 @@ namespace Borland.Vcl.Units
             return (TShortCut)Result;
         }
 
-        public static void ShortCutToKey(TShortCut ShortCut, out ushort Key, out TShiftState Shift)
-        {
-            int S = (ushort)ShortCut;
-            Key = (ushort)(S & 0xFF);
-            Shift = 0;
-            if ((S & scShift) != 0)
-                Shift |= TShiftState.ssShift;
-            if ((S & scCtrl) != 0)
-                Shift |= TShiftState.ssCtrl;
-            if ((S & scAlt) != 0)
-                Shift |= TShiftState.ssAlt;
-        }
-
         private static string KeyName(int Key)
         {
             string Name;
