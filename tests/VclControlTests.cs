@@ -111,6 +111,31 @@ public class VclControlTests
     }
 
     [Fact]
+    public void TabAndShortcutsAreTakenBeforeTheControl()
+    {
+        Run(f =>
+        {
+            var a = new Box(f, "a", 0, 0, 10, 10);
+            var b = new Box(f, "b", 0, 20, 10, 10);
+            new Box(f, "c", 0, 40, 10, 10);
+            var menu = new TPopupMenu(f) { WindowHandle = f.Handle };
+            var item = new TMenuItem(menu) { ShortCut = Menus.ShortCut(72, TShiftState.ssCtrl) };
+            item.OnClick += s => Log.Add("menu");
+            menu.Items.Add(item);
+            a.PopupMenu = menu;
+            f.OnShortCut = (ref TWMKey m, ref bool handled) => handled = m.CharCode == 75;
+            a.SetFocus();
+            Key(256, 9); Key(257, 9);
+            Assert.True(b.Focused());
+            Key(256, 16); Key(256, 9); Key(257, 9); Key(257, 16);
+            Assert.True(a.Focused());
+            Key(256, 17); Key(256, 72); Key(257, 72); Key(256, 75); Key(257, 75); Key(257, 17);
+            Assert.Equal(new[] { "b up 9 0", "b down 16 ssShift", "a up 9 ssShift", "a up 16 0",
+                "a down 17 ssCtrl", "menu", "a up 72 ssCtrl", "a up 75 ssCtrl", "a up 17 0" }, Log);
+        });
+    }
+
+    [Fact]
     public void AlignmentOrderAndConstraints()
     {
         Run(f =>

@@ -131,8 +131,19 @@ namespace Borland.Vcl
             }
         }
 
+        /// <summary>
+        /// A key message (WM_KEYDOWN, WM_KEYUP, WM_CHAR, WM_SYSKEYDOWN, WM_SYSCHAR) goes first to the
+        /// control owning its window as the CN_ message; a non-zero result means the control used it,
+        /// and it is neither translated nor dispatched.
+        /// </summary>
         private void DispatchOne(ref tagMSG Msg)
         {
+            if (Msg.message == 256u || Msg.message == 257u || Msg.message == 258u || Msg.message == 260u || Msg.message == 262u)
+            {
+                object Key = new TMessage(Msg.message, Msg.wParam, Msg.lParam);
+                if (Borland.Vcl.Units.Controls.DoControlMsg(Msg.hwnd, ref Key) && ((TMessage)Key).Result != 0)
+                    return;
+            }
             Windows.TranslateMessage(ref Msg);
             Windows.DispatchMessage(ref Msg);
         }

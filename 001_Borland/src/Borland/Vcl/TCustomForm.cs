@@ -383,6 +383,22 @@ namespace Borland.Vcl
             return Handled;
         }
 
+        /// <summary>
+        /// Tab moves the focus to the next control in tab order from the active control, backward
+        /// while Shift is held, and uses the key; other dialog keys go on to the controls.
+        /// </summary>
+        [MessageMethod(45061)]
+        public override void CMDialogKey(ref TWMKey Message)
+        {
+            if (Message.CharCode == 9)
+            {
+                this.SelectNext(this.FActiveControl, (Forms.KeyDataToShiftState(Message.KeyData) & TShiftState.ssShift) == 0, true);
+                Message.Result = 1;
+            }
+            else
+                base.CMDialogKey(ref Message);
+        }
+
         internal void SetActiveControl(TWinControl Control)
         {
             if (object.Equals(this.FActiveControl, Control))
