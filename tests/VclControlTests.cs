@@ -89,6 +89,10 @@ public class VclControlTests
             Assert.Null(a.Parent);
             Assert.True(Windows.IsWindow(h) == (LongBool)0);
             a.Free();
+            // A parented control is made of the class whose factory is passed.
+            var made = TWinControl.CreateParentedControl(TCustomControl.CustomControlFactory.Instance, f.Handle);
+            Assert.IsType<TCustomControl>(made);
+            made.Free();
         });
     }
 
@@ -159,6 +163,13 @@ public class VclControlTests
             c.Constraints.MaxHeight = (TConstraintSize)40;
             Assert.Equal("25,50,292,90", B(c));
             r1.Free();
+            // A child anchored left and right keeps its minimum width when its parent shrinks.
+            var p = new Box(f, "p", 0, 0, 200, 100);
+            var s = new Box(p, "s", 10, 10, 100, 20);
+            s.Anchors = TAnchors.akLeft | TAnchors.akRight | TAnchors.akTop;
+            s.Constraints.MinWidth = (TConstraintSize)80;
+            p.Width = 50;
+            Assert.Equal("180|10,10,90,30", p.Width + "|" + B(s));
         });
     }
 

@@ -109,6 +109,16 @@ public class VclGraphicsTests
         Assert.Equal(TBitmapHandleType.bmDDB, pattern.HandleType);
         brush.Color = TColor.clRed;                  // a colour drops the pattern
         Assert.Null(brush.Bitmap);
+        // A shared brush handle is deleted once the last brush using it changes.
+        var one = new TBrush { Color = (TColor)0x123456 };
+        var two = new TBrush();
+        two.Assign(one);
+        uint shared = one.Handle;
+        one.Color = TColor.clRed;
+        two.Color = (TColor)0x123456;                // same value: no further use taken
+        Assert.NotEqual(0, W.GetObject(shared, Marshal.SizeOf(typeof(tagLOGBRUSH)), out lb));
+        two.Color = TColor.clRed;
+        Assert.Equal(0, W.GetObject(shared, Marshal.SizeOf(typeof(tagLOGBRUSH)), out lb));
     }
 
     [Fact]
@@ -193,5 +203,11 @@ public class VclGraphicsTests
         try { again.LoadFromStream(Bmp(4, 3, PixelFormat.Format24bppRgb)); } catch (System.Exception e) { error = e; }
         Assert.IsType<EInvalidGraphic>(error);   // not an icon: rejected, icon kept
         Assert.Equal(16, again.Width);
+        // Releasing the handle of a shared image leaves the other icon its own.
+        var other = new TIcon();
+        other.Assign(again);
+        other.ReleaseHandle();
+        Assert.True(again.HandleAllocated());
+        Assert.False(other.HandleAllocated());
     }
 }

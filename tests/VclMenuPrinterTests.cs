@@ -58,6 +58,10 @@ public class VclMenuPrinterTests
             Assert.Same(open, m.FindItem(open.Command, TFindItemKind.fkCommand));
             Assert.Same(file, m.FindItem((int)file.Handle, TFindItemKind.fkHandle));
             Assert.Same(open, m.FindItem((int)Alt('O'), TFindItemKind.fkShortCut));
+            // A long caption after other items still fits the bar's snapshot.
+            Item(m, m.Items, new string('x', 1100));
+            m.WindowHandle = f.Handle;
+            Assert.Equal(3, Windows.GetMenuItemCount(m.Handle));
         }
         finally { f.Free(); }
     }

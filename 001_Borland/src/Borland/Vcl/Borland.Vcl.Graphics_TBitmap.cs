@@ -238,6 +238,7 @@ namespace Borland.Vcl
         TMemoryStream MemoryStream = new TMemoryStream();
         MemoryStream.SetSize(Size);
         MemoryStream.CopyFrom(Stream, Size);
+        MemoryStream.Position = 0;
         ReadDIB(MemoryStream, (UInt32)Size);
       }
     }
@@ -522,6 +523,7 @@ namespace Borland.Vcl
           {
             Bitmap.Save(Stream, LImageFormat);
           }
+          Bitmap.Dispose();
         }
       }
     }
@@ -1093,6 +1095,7 @@ namespace Borland.Vcl
       UInt32 Result = 0;
       Result = GetMaskHandle();
       FImage.FMaskHandle = 0;
+      FMaskValid = false;
       return Result;
     }
     [return: HPALETTE]

@@ -22,13 +22,27 @@ namespace Borland.Vcl
 		internal void SetFontData(TFontData FontData)
 		{
 			TResData TempResource;
-			// EnterResource yields the managed entry for this data. Changed only fires when the
-			// entry actually differs, so assigning an identical value raises no event.
-			TempResource = Units.Graphics.FontManager.EnterResource((TFontData) FontData);
-			if (!TempResource.Equals(FResource))
+			TResData OldResource;
+			// The whole exchange of the resource and the change event runs under the owner lock.
+			Lock();
+			try
 			{
-				FResource = TempResource;
-				Changed();
+				// EnterResource yields the managed entry for this data. Changed only fires when the
+				// entry actually differs, so assigning an identical value raises no event.
+				TempResource = Units.Graphics.FontManager.EnterResource((TFontData) FontData);
+				if (!TempResource.Equals(FResource))
+				{
+					OldResource = FResource;
+					FResource = TempResource;
+					Changed();
+					Units.Graphics.FontManager.FreeResource(OldResource);
+				}
+				else
+					Units.Graphics.FontManager.FreeResource(TempResource);
+			}
+			finally
+			{
+				Unlock();
 			}
 		}
 		
@@ -732,6 +746,7 @@ namespace Borland.Vcl
 		internal void SetPenData(TPenData PenData)
 		{
 			TResData TempResource;
+			TResData OldResource;
 			// The whole exchange of the resource and the change event runs under the owner lock.
 			Lock();
 			try
@@ -739,9 +754,13 @@ namespace Borland.Vcl
 				TempResource = Units.Graphics.PenManager.EnterResource(PenData);
 				if (!TempResource.Equals(FResource))
 				{
+					OldResource = FResource;
 					FResource = TempResource;
 					Changed();
+					Units.Graphics.PenManager.FreeResource(OldResource);
 				}
+				else
+					Units.Graphics.PenManager.FreeResource(TempResource);
 			}
 			finally
 			{

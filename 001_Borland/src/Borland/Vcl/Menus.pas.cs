@@ -175,10 +175,8 @@ namespace Borland.Vcl
                 byte[] chars = Borland.Delphi.Units.System.BytesOf(S);
                 int charsLen = chars?.Length ?? 0;
                 // The 4 spare bytes cover the three flag markers and the ';' that may follow the
-                // text. The buffer only doubles once per item, so an item text longer than the
-                // current size would still overflow; for example Len 500 plus 1100 bytes gives a
-                // need of 1604, but ImageSize only grows from 512 to 1024.
-                if ((Len + charsLen + 4) > ImageSize)
+                // text. The buffer doubles until the item fits.
+                while ((Len + charsLen + 4) > ImageSize)
                 {
                     ImageSize += ImageSize;
                     var tmp2 = dest;

@@ -39,6 +39,7 @@ namespace Borland.Vcl
                     // holds a handle to a DC that no longer exists.
                     this.Handle = 0;
                     Windows.DeleteDC((uint)this.FBitmapDC.Handle);
+                    this.FBitmapDC.Handle = 0;
                     Graphics.BitmapCanvasList.Remove(this);
                 }
                 finally
@@ -70,6 +71,15 @@ namespace Borland.Vcl
                     else
                     {
                         this.FBitmapDC.OldBitmap = 0;
+                    }
+                    if (this.FBitmap.FImage.FPalette != 0)
+                    {
+                        this.FBitmapDC.OldPalette = Windows.SelectPalette((uint)this.FBitmapDC.Handle, this.FBitmap.FImage.FPalette, unchecked((LongBool)(-1)));
+                        Windows.RealizePalette((uint)this.FBitmapDC.Handle);
+                    }
+                    else
+                    {
+                        this.FBitmapDC.OldPalette = 0;
                     }
                     this.Handle = (uint)this.FBitmapDC.Handle;
                     // The list records every canvas that holds a live DC; FreeContext removes it
@@ -269,6 +279,7 @@ namespace Borland.Vcl
             if (fImage.FRefCount > 1)
             {
                 this.NewImage(fImage.FIcon.Clone() as System.Drawing.Icon, null);
+                fImage = this.FImage;
             }
             // The caller receives a separate copy of the native handle, and the managed icon is
             // then freed, leaving this image with no icon.
@@ -518,8 +529,14 @@ namespace Borland.Vcl
                 // no one.
                 if (!object.Equals(obj1, this.FResource))
                 {
+                    TResData obj2 = this.FResource;
                     this.FResource = obj1;
                     this.Changed();
+                    Graphics.BrushManager.FreeResource(obj2);
+                }
+                else
+                {
+                    Graphics.BrushManager.FreeResource(obj1);
                 }
             }
             finally

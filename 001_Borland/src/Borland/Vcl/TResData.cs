@@ -11,6 +11,7 @@ namespace Borland.Vcl
     public abstract class TResData
     {
         internal uint FHandle;
+        internal int FRefCount;
 
         public uint Handle
         {

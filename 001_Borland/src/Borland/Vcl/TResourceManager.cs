@@ -7,7 +7,7 @@ namespace Borland.Vcl
 {
     /// <summary>
     /// Keeps one shared TResData entry for each distinct set of settings, so objects with equal
-    /// settings share one GDI handle.
+    /// settings share one GDI handle. Each entry counts its users; the last FreeResource deletes it.
     /// </summary>
     [TUnitName("Borland.Vcl.Graphics")]
     public class TResourceManager
@@ -26,9 +26,36 @@ namespace Borland.Vcl
             {
                 foreach (TResData Entry in FResources)
                     if (Entry.SameData(ResData) && (ResData.FHandle == 0 || Entry.FHandle == ResData.FHandle))
+                    {
+                        Entry.FRefCount++;
                         return Entry;
+                    }
+                ResData.FRefCount = 1;
                 FResources.Add(ResData);
                 return ResData;
+            }
+            finally
+            {
+                Unlock();
+            }
+        }
+
+        /// <summary>
+        /// Gives up one use of an entry taken by EnterResource; the last one removes the entry and
+        /// deletes its handle.
+        /// </summary>
+        public void FreeResource(TResData ResData)
+        {
+            Lock();
+            try
+            {
+                if (--ResData.FRefCount == 0)
+                {
+                    FResources.Remove(ResData);
+                    if (ResData.FHandle != 0)
+                        Units.Windows.DeleteObject(ResData.FHandle);
+                    ResData.FHandle = 0;
+                }
             }
             finally
             {

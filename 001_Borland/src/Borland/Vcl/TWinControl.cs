@@ -76,7 +76,7 @@ namespace Borland.Vcl
                                             {
                                                 X1 = StretchMode.sReg;
                                                 if ((XSlack > 0))
-                                                    XSlack = ClientRect.Right - ClientRect.Left - C.Width - XSlack;
+                                                    XSlack = ClientRect.Right - ClientRect.Left - C.Width + XSlack;
                                                 // The child's max width becomes the client width at
                                                 // which the child reaches that max. Client 180,
                                                 // child 100 wide with MaxWidth 150, gives 180 + 150
@@ -117,7 +117,7 @@ namespace Borland.Vcl
                                             {
                                                 Y1 = StretchMode.sReg;
                                                 if ((YSlack > 0))
-                                                    YSlack = ClientRect.Bottom - ClientRect.Top - C.Height - YSlack;
+                                                    YSlack = ClientRect.Bottom - ClientRect.Top - C.Height + YSlack;
                                                 if ((dy > 0))
                                                     dy = ClientRect.Bottom - ClientRect.Top + dy - C.Height;
                                             }
@@ -4217,7 +4217,7 @@ namespace Borland.Vcl
         [TMethod(4u)]
         public static TWinControl CreateParentedControl(WinControlFactory Self, [HWND] uint ParentWindow)
         {
-            TWinControl result = CreateParented(WinControlFactory.nh, ParentWindow);
+            TWinControl result = CreateParented(Self, ParentWindow);
             return result;
         }
         #endregion
