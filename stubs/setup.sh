@@ -14,7 +14,7 @@ set -euo pipefail
 
 INSTALL_DIR=${1:-/opt/lornerex}
 SERVER=${2:-NO}
-SCHEMA=$(cd "$(dirname "$0")/../001_Borland/src/BelreRa/schema" && pwd)
+SCHEMA=$(cd "$(dirname "$0")/../src/BelreRa/schema" && pwd)
 REGISTRY=/etc/mono/registry/LocalMachine
 
 CENTRAL_USER='<DB_USER>'

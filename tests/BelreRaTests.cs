@@ -53,7 +53,7 @@ public class BelreRaTests
 
     static void Run(string computerName = "WS01")
     {
-        var start = new ProcessStartInfo("mono", Path.Combine(Root, "001_Borland/src/BelreRa/bin/Debug/BelreRa.exe")) { UseShellExecute = false };
+        var start = new ProcessStartInfo("mono", Path.Combine(Root, "src/BelreRa/bin/Debug/BelreRa.exe")) { UseShellExecute = false };
         start.EnvironmentVariables["ComputerName"] = computerName;
         start.EnvironmentVariables["MONO_IOMAP"] = "all";
         start.EnvironmentVariables["LANG"] = "de_DE.UTF-8";
