@@ -212,7 +212,7 @@ namespace Borland.Vcl
         #endregion
 
         #region Message methods
-        [MessageMethod(71)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_WINDOWPOSCHANGED)]
         public virtual void WMWindowPosChanged(ref TWMWindowPosMsg Message)
         {
             object TempMessage = Message;
@@ -224,7 +224,7 @@ namespace Borland.Vcl
         /// OnContextPopup first; unhandled, the popup menu opens at the mouse (or, from the
         /// keyboard, at the client origin); with no menu the message goes to DefaultHandler.
         /// </summary>
-        [MessageMethod(123)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_CONTEXTMENU)]
         public virtual void WMContextMenu(ref TWMContextMenu Message)
         {
             if (Message.Result != 0)
@@ -263,13 +263,13 @@ namespace Borland.Vcl
                 FOnContextPopup.Invoke(this, MousePos, ref Handled);
         }
 
-        [MessageMethod(513)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_LBUTTONDOWN)]
         public virtual void WMLButtonDown(ref TWMMouse Message)
         {
             DoMouseDown(ref Message, TMouseButton.mbLeft, 0);
         }
 
-        [MessageMethod(515)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_LBUTTONDBLCLK)]
         public virtual void WMLButtonDblClk(ref TWMMouse Message)
         {
             if ((FControlStyle & TControlStyle.csClickEvents) != 0)
@@ -280,7 +280,7 @@ namespace Borland.Vcl
         /// <summary>
         /// A click is a left button pressed and released over the control.
         /// </summary>
-        [MessageMethod(514)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_LBUTTONUP)]
         public virtual void WMLButtonUp(ref TWMMouse Message)
         {
             if ((FControlStyle & TControlStyle.csCaptureMouse) != 0)
@@ -294,43 +294,43 @@ namespace Borland.Vcl
             DoMouseUp(ref Message, TMouseButton.mbLeft);
         }
 
-        [MessageMethod(516)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_RBUTTONDOWN)]
         public virtual void WMRButtonDown(ref TWMMouse Message)
         {
             DoMouseDown(ref Message, TMouseButton.mbRight, 0);
         }
 
-        [MessageMethod(518)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_RBUTTONDBLCLK)]
         public virtual void WMRButtonDblClk(ref TWMMouse Message)
         {
             DoMouseDown(ref Message, TMouseButton.mbRight, TShiftState.ssDouble);
         }
 
-        [MessageMethod(517)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_RBUTTONUP)]
         public virtual void WMRButtonUp(ref TWMMouse Message)
         {
             DoMouseUp(ref Message, TMouseButton.mbRight);
         }
 
-        [MessageMethod(519)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_MBUTTONDOWN)]
         public virtual void WMMButtonDown(ref TWMMouse Message)
         {
             DoMouseDown(ref Message, TMouseButton.mbMiddle, 0);
         }
 
-        [MessageMethod(521)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_MBUTTONDBLCLK)]
         public virtual void WMMButtonDblClk(ref TWMMouse Message)
         {
             DoMouseDown(ref Message, TMouseButton.mbMiddle, TShiftState.ssDouble);
         }
 
-        [MessageMethod(520)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_MBUTTONUP)]
         public virtual void WMMButtonUp(ref TWMMouse Message)
         {
             DoMouseUp(ref Message, TMouseButton.mbMiddle);
         }
 
-        [MessageMethod(512)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_MOUSEMOVE)]
         public virtual void WMMouseMove(ref TWMMouse Message)
         {
             if ((FControlStyle & TControlStyle.csNoStdEvents) == 0)
@@ -340,7 +340,7 @@ namespace Borland.Vcl
             Message = TempMessage as TWMMouse;
         }
 
-        [MessageMethod(31)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_CANCELMODE)]
         public virtual void WMCancelMode(ref TMessage Message)
         {
             if (MouseCapture)
@@ -430,43 +430,43 @@ namespace Borland.Vcl
         /// <summary>
         /// The point is in the control (HTCLIENT).
         /// </summary>
-        [MessageMethod(45066)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_HITTEST)]
         public virtual void CMHitTest(ref TMessage Message)
         {
             Message.Result = 1;
         }
 
-        [MessageMethod(45067)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_VISIBLECHANGED)]
         public virtual void CMVisibleChanged(ref TMessage Message)
         {
             InvalidateControl(true, FVisible && (FControlStyle & TControlStyle.csOpaque) != 0);
         }
 
-        [MessageMethod(45068)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_ENABLEDCHANGED)]
         public virtual void CMEnabledChanged(ref TMessage Message)
         {
             Invalidate();
         }
 
-        [MessageMethod(45069)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_COLORCHANGED)]
         public virtual void CMColorChanged(ref TMessage Message)
         {
             Invalidate();
         }
 
-        [MessageMethod(45070)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_FONTCHANGED)]
         public virtual void CMFontChanged(ref TMessage Message)
         {
             Invalidate();
         }
 
-        [MessageMethod(45109)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_SYSFONTCHANGED)]
         public virtual void CMSysFontChanged(ref TMessage Message)
         {
             Invalidate();
         }
 
-        [MessageMethod(45116)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_BIDIMODECHANGED)]
         public virtual void CMBiDiModeChanged(ref TMessage Message)
         {
             if (Borland.Vcl.Units.SysUtils.SysLocale.MiddleEast && Message.WParam == 0)
@@ -476,13 +476,13 @@ namespace Borland.Vcl
         /// <summary>
         /// Message.Result 0 lets a design-time mouse message go to the designer.
         /// </summary>
-        [MessageMethod(45084)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_DESIGNHITTEST)]
         public virtual void CMDesignHitTest(ref TWMMouse Message)
         {
             Message.Result = 0;
         }
 
-        [MessageMethod(45065)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_PARENTCOLORCHANGED)]
         public virtual void CMParentColorChanged(ref TMessage Message)
         {
             if (FParentColor && FParent != null)
@@ -492,7 +492,7 @@ namespace Borland.Vcl
             }
         }
 
-        [MessageMethod(45320)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_PARENTFONTCHANGED)]
         public virtual void CMParentFontChanged(ref TMessage Message)
         {
             if (FParentFont && FParent != null)
@@ -502,7 +502,7 @@ namespace Borland.Vcl
             }
         }
 
-        [MessageMethod(45091)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_PARENTSHOWHINTCHANGED)]
         public virtual void CMParentShowHintChanged(ref TMessage Message)
         {
             if (FParentShowHint && FParent != null)
@@ -512,7 +512,7 @@ namespace Borland.Vcl
             }
         }
 
-        [MessageMethod(45117)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_PARENTBIDIMODECHANGED)]
         public virtual void CMParentBiDiModeChanged(ref TMessage Message)
         {
             if (FParentBiDiMode && FParent != null)

@@ -19,7 +19,7 @@ namespace Borland.Vcl
 			return result;
 		}
 		
-		[MessageMethod(15U)]
+		[MessageMethod(Messages.WM_PAINT)]
 		public virtual void WMPaint(ref TWMPaint Message)
 		{
 			// The csCustomPaint flag is held only for the duration of the inherited paint

@@ -154,7 +154,7 @@ namespace Borland.Vcl
                 this.Dispose();
         }
 
-        [MessageMethod(45089)]
+        [MessageMethod(Messages.CM_RELEASE)]
         public virtual void CMRelease(ref TMessage Message)
         {
             this.Dispose();
@@ -173,7 +173,7 @@ namespace Borland.Vcl
         /// Showing makes the window visible and active; the activation (WM_ACTIVATE) fires
         /// OnActivate through CM_ACTIVATE. Hiding deactivates.
         /// </summary>
-        [MessageMethod(45081)]
+        [MessageMethod(Messages.CM_SHOWINGCHANGED)]
         public override void CMShowingChanged(ref TMessage Message)
         {
             if (this.Showing)
@@ -228,7 +228,7 @@ namespace Borland.Vcl
         /// <summary>
         /// WM_ACTIVATE: the low word of wParam is 0 (WA_INACTIVE) when the form loses activation.
         /// </summary>
-        [MessageMethod(6)]
+        [MessageMethod(Messages.WM_ACTIVATE)]
         public virtual void WMActivate(ref TMessage Message)
         {
             if (this.FFormStyle != TFormStyle.fsMDIForm)
@@ -261,19 +261,19 @@ namespace Borland.Vcl
             }
         }
 
-        [MessageMethod(45056)]
+        [MessageMethod(Messages.CM_ACTIVATE)]
         public virtual void CMActivate(ref TMessage Message)
         {
             this.Activate();
         }
 
-        [MessageMethod(45057)]
+        [MessageMethod(Messages.CM_DEACTIVATE)]
         public virtual void CMDeactivate(ref TMessage Message)
         {
             this.Deactivate();
         }
 
-        [MessageMethod(16)]
+        [MessageMethod(Messages.WM_CLOSE)]
         public virtual void WMClose(ref TMessage Message)
         {
             this.Close();
@@ -387,7 +387,7 @@ namespace Borland.Vcl
         /// Tab moves the focus to the next control in tab order from the active control, backward
         /// while Shift is held, and uses the key; other dialog keys go on to the controls.
         /// </summary>
-        [MessageMethod(45061)]
+        [MessageMethod(Messages.CM_DIALOGKEY)]
         public override void CMDialogKey(ref TWMKey Message)
         {
             if (Message.CharCode == 9)

@@ -164,7 +164,7 @@ namespace Borland.Vcl
         /// A bar message from the window's own bar (no bar control) goes to the matching
         /// TControlScrollBar; from a scroll-bar control, to the inherited handling.
         /// </summary>
-        [MessageMethod(276)]
+        [MessageMethod(Messages.WM_HSCROLL)]
         public override void WMHScroll(ref TWMScroll Message)
         {
             if (Message.ScrollBar == 0 && this.FHorzScrollBar.Visible)
@@ -173,7 +173,7 @@ namespace Borland.Vcl
                 base.WMHScroll(ref Message);
         }
 
-        [MessageMethod(277)]
+        [MessageMethod(Messages.WM_VSCROLL)]
         public override void WMVScroll(ref TWMScroll Message)
         {
             if (Message.ScrollBar == 0 && this.FVertScrollBar.Visible)
@@ -182,7 +182,7 @@ namespace Borland.Vcl
                 base.WMVScroll(ref Message);
         }
 
-        [MessageMethod(5)]
+        [MessageMethod(Messages.WM_SIZE)]
         public override void WMSize(ref TWMSize Message)
         {
             base.WMSize(ref Message);

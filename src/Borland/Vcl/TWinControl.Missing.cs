@@ -107,7 +107,7 @@ namespace Borland.Vcl
 		/// <summary>
 		/// WM_PAINT: this window, then its graphic children (PaintHandler).
 		/// </summary>
-		[MessageMethod(15)]
+		[MessageMethod(Borland.Vcl.Units.Messages.WM_PAINT)]
 		public virtual void WMPaint(ref TWMPaint Message)
 		{
 			PaintHandler(ref Message);

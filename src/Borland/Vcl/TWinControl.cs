@@ -859,7 +859,7 @@ namespace Borland.Vcl
         /// procedure runs only if it did not handle them. The scroll, item and list handlers below
         /// work the same way.
         /// </summary>
-        [MessageMethod(273)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_COMMAND)]
         public virtual void WMCommand(ref TWMCommand Message)
         {
             bool Handled;
@@ -876,7 +876,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(78)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_NOTIFY)]
         public virtual void WMNotify(ref TWMNotify Message)
         {
             bool Handled;
@@ -893,14 +893,14 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(21)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_SYSCOLORCHANGE)]
         public virtual void WMSysColorChange(ref TWMNoParams Message)
         {
             Borland.Vcl.Units.Graphics.PaletteChanged();
             Perform(45092u, 0, 0);
         }
 
-        [MessageMethod(276)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_HSCROLL)]
         public virtual void WMHScroll(ref TWMScroll Message)
         {
             bool Handled;
@@ -917,7 +917,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(277)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_VSCROLL)]
         public virtual void WMVScroll(ref TWMScroll Message)
         {
             bool Handled;
@@ -934,7 +934,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(57)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_COMPAREITEM)]
         public virtual void WMCompareItem(ref TWMCompareItem Message)
         {
             bool Handled;
@@ -951,7 +951,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(45)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_DELETEITEM)]
         public virtual void WMDeleteItem(ref TWMDeleteItem Message)
         {
             bool Handled;
@@ -968,7 +968,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(43)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_DRAWITEM)]
         public virtual void WMDrawItem(ref TWMDrawItem Message)
         {
             bool Handled;
@@ -985,7 +985,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(44)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_MEASUREITEM)]
         public virtual void WMMeasureItem(ref TWMMeasureItem Message)
         {
             bool Handled;
@@ -1006,7 +1006,7 @@ namespace Borland.Vcl
         /// Result is always 1, so Windows treats the background as erased even when nothing was
         /// drawn.
         /// </summary>
-        [MessageMethod(20)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_ERASEBKGND)]
         public virtual void WMEraseBkgnd(ref TWMEraseBkgnd Message)
         {
             TThemeServices Services = Borland.Vcl.Units.Themes.ThemeServices();
@@ -1039,7 +1039,7 @@ namespace Borland.Vcl
         /// The 1-pixel frame around framed Ctl3D controls lives in the parent, so it is invalidated
         /// at the old place before the move and at the new place after it.
         /// </summary>
-        [MessageMethod(71)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_WINDOWPOSCHANGED)]
         public virtual void WMWindowPosChanged(ref TWMWindowPosMsg Message)
         {
             bool HaveFrame;
@@ -1081,7 +1081,7 @@ namespace Borland.Vcl
         /// CheckNewSize may refuse the new size. SWP_NOSIZE then keeps the old size, while the move
         /// still happens.
         /// </summary>
-        [MessageMethod(70)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_WINDOWPOSCHANGING)]
         public virtual void WMWindowPosChanging(ref TWMWindowPosMsg Message)
         {
             tagWINDOWPOS LWindowPos;
@@ -1102,7 +1102,7 @@ namespace Borland.Vcl
         /// Fields are refreshed before the default procedure and children are realigned after it.
         /// Resize is skipped while loading.
         /// </summary>
-        [MessageMethod(5)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_SIZE)]
         public virtual void WMSize(ref TWMSize Message)
         {
             UpdateBounds();
@@ -1114,7 +1114,7 @@ namespace Borland.Vcl
                 Resize();
         }
 
-        [MessageMethod(3)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_MOVE)]
         public virtual void WMMove(ref TWMPosition Message)
         {
             object TempMessage = Message;
@@ -1127,7 +1127,7 @@ namespace Borland.Vcl
         /// Cursor precedence: a non-default Screen.Cursor wins, then the graphic child under the
         /// mouse, then this control. Anything at design time shows the arrow.
         /// </summary>
-        [MessageMethod(32)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_SETCURSOR)]
         public virtual void WMSetCursor(ref TWMSetCursor Message)
         {
             TCursor Cursor;
@@ -1194,7 +1194,7 @@ namespace Borland.Vcl
             Message = TempMessage as TWMSetCursor;
         }
 
-        [MessageMethod(256)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_KEYDOWN)]
         public virtual void WMKeyDown(ref TWMKey Message)
         {
             if ((!DoKeyDown(ref Message)))
@@ -1207,7 +1207,7 @@ namespace Borland.Vcl
             UpdateUIState(Message.CharCode);
         }
 
-        [MessageMethod(260)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_SYSKEYDOWN)]
         public virtual void WMSysKeyDown(ref TWMKey Message)
         {
             if ((!DoKeyDown(ref Message)))
@@ -1220,7 +1220,7 @@ namespace Borland.Vcl
             UpdateUIState(Message.CharCode);
         }
 
-        [MessageMethod(257)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_KEYUP)]
         public virtual void WMKeyUp(ref TWMKey Message)
         {
             if ((!DoKeyUp(ref Message)))
@@ -1232,7 +1232,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(261)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_SYSKEYUP)]
         public virtual void WMSysKeyUp(ref TWMKey Message)
         {
             if ((!DoKeyUp(ref Message)))
@@ -1244,7 +1244,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(258)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_CHAR)]
         public virtual void WMChar(ref TWMKey Message)
         {
             // Where the default character size is not 1, the character goes through KeyPress with
@@ -1264,7 +1264,7 @@ namespace Borland.Vcl
         /// On systems where the default character size is not 1, the IME character goes to the
         /// default procedure.
         /// </summary>
-        [MessageMethod(646)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_IME_CHAR)]
         public virtual void WMIMEChar(ref TWMKey Message)
         {
             if ((Marshal.SystemDefaultCharSize == 1))
@@ -1282,7 +1282,7 @@ namespace Borland.Vcl
         /// '-'. Outside a minimized window, without capture and not on the main form, the parent
         /// form is asked first.
         /// </summary>
-        [MessageMethod(274)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_SYSCOMMAND)]
         public virtual void WMSysCommand(ref TWMSysCommand Message)
         {
             if (((Message.CmdType & 65520) == 61696) && (Message.Key != 32) && (Message.Key != 45) && (Borland.Vcl.Units.Windows.IsIconic(WindowHandle) == (Borland.Delphi.LongBool)0) && (Borland.Vcl.Units.Windows.GetCapture() == 0) && (!object.Equals(Borland.Vcl.Units.Forms.Application.MainForm, this)))
@@ -1304,7 +1304,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(47)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_CHARTOITEM)]
         public virtual void WMCharToItem(ref TWMCharToItem Message)
         {
             bool Handled;
@@ -1321,7 +1321,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(528)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_PARENTNOTIFY)]
         public virtual void WMParentNotify(ref TWMParentNotify Message)
         {
             bool Handled;
@@ -1341,7 +1341,7 @@ namespace Borland.Vcl
             Message = TempMessage as TWMParentNotify;
         }
 
-        [MessageMethod(46)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_VKEYTOITEM)]
         public virtual void WMVKeyToItem(ref TWMCharToItem Message)
         {
             bool Handled;
@@ -1358,7 +1358,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(2)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_DESTROY)]
         public virtual void WMDestroy(ref TWMNoParams Message)
         {
             if ((Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(FText, null) == 0))
@@ -1368,7 +1368,7 @@ namespace Borland.Vcl
             Message = TempMessage as TWMNoParams;
         }
 
-        [MessageMethod(33)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_MOUSEACTIVATE)]
         public virtual void WMMouseActivate(ref TWMMouseActivate Message)
         {
             // The default procedure runs only when a child was found, left Result at 0, and the
@@ -1386,7 +1386,7 @@ namespace Borland.Vcl
         /// After the window is gone, its handle-to-control map entry is cleared and the handle
         /// zeroed, so HandleAllocated turns false.
         /// </summary>
-        [MessageMethod(130)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_NCDESTROY)]
         public virtual void WMNCDestroy(ref TWMNoParams Message)
         {
             object TempMessage = Message;
@@ -1397,7 +1397,7 @@ namespace Borland.Vcl
             this.FShowing = false;
         }
 
-        [MessageMethod(132)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_NCHITTEST)]
         public virtual void WMNCHitTest(ref TWMPosition Message)
         {
             // At design time a child reports HTCLIENT so the designer gets the mouse.
@@ -1416,7 +1416,7 @@ namespace Borland.Vcl
         /// Paints BorderWidth and the bevel in the nonclient area, then lets the default procedure
         /// draw the standard frame and themes paint the border.
         /// </summary>
-        [MessageMethod(133)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_NCPAINT)]
         public virtual void WMNCPaint(ref TWMNCPaint Message)
         {
             uint DC;
@@ -1489,7 +1489,7 @@ namespace Borland.Vcl
                 Borland.Vcl.Units.Themes.ThemeServices().PaintBorder(this, false);
         }
 
-        [MessageMethod(783)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_QUERYNEWPALETTE)]
         public virtual void WMQueryNewPalette(ref TMessage Message)
         {
             // The palette flag is set before children are asked to realise.
@@ -1497,31 +1497,31 @@ namespace Borland.Vcl
             Message.Result = PaletteChanged(true) ? 1 : 0;
         }
 
-        [MessageMethod(785)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_PALETTECHANGED)]
         public virtual void WMPaletteChanged(ref TMessage Message)
         {
             Message.Result = PaletteChanged(false) ? 1 : 0;
         }
 
-        [MessageMethod(26)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_WININICHANGE)]
         public virtual void WMWinIniChange(ref TMessage Message)
         {
             Perform(45093u, Message.WParam, Message.LParam);
         }
 
-        [MessageMethod(29)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_FONTCHANGE)]
         public virtual void WMFontChange(ref TMessage Message)
         {
             Perform(45094u, 0, 0);
         }
 
-        [MessageMethod(30)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_TIMECHANGE)]
         public virtual void WMTimeChange(ref TMessage Message)
         {
             Perform(45095u, 0, 0);
         }
 
-        [MessageMethod(7)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_SETFOCUS)]
         public virtual void WMSetFocus(ref TWMSetFocus Message)
         {
             object TempMessage = Message;
@@ -1531,7 +1531,7 @@ namespace Borland.Vcl
             InvalidateDockHostSite(false);
         }
 
-        [MessageMethod(8)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_KILLFOCUS)]
         public virtual void WMKillFocus(ref TWMKillFocus Message)
         {
             object TempMessage = Message;
@@ -1544,7 +1544,7 @@ namespace Borland.Vcl
         /// <summary>
         /// The composition flag lets ResetImeComposition act only while a composition is open.
         /// </summary>
-        [MessageMethod(269)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_IME_STARTCOMPOSITION)]
         public virtual void WMIMEStartComp(ref TMessage Message)
         {
             FInImeComposition = true;
@@ -1553,7 +1553,7 @@ namespace Borland.Vcl
             Message = TempMessage as TMessage;
         }
 
-        [MessageMethod(270)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_IME_ENDCOMPOSITION)]
         public virtual void WMIMEEndComp(ref TMessage Message)
         {
             FInImeComposition = false;
@@ -1562,7 +1562,7 @@ namespace Borland.Vcl
             Message = TempMessage as TMessage;
         }
 
-        [MessageMethod(123)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_CONTEXTMENU)]
         public virtual void WMContextMenu(ref TWMContextMenu Message)
         {
             TControl Control;
@@ -1581,7 +1581,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(45111)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_CHANGED)]
         public virtual void CMChanged(ref TCMChanged Message)
         {
             if ((FParent != null))
@@ -1592,7 +1592,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(45102)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_CHILDKEY)]
         public virtual void CMChildKey(ref TCMChildKey Message)
         {
             TMessage Msg;
@@ -1602,7 +1602,7 @@ namespace Borland.Vcl
             Message.Result = Msg.Result;
         }
 
-        [MessageMethod(45061)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_DIALOGKEY)]
         public virtual void CMDialogKey(ref TWMKey Message)
         {
             object TempMessage;
@@ -1611,7 +1611,7 @@ namespace Borland.Vcl
             Message = TempMessage as TWMKey;
         }
 
-        [MessageMethod(45062)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_DIALOGCHAR)]
         public virtual void CMDialogChar(ref TWMKey Message)
         {
             object TempMessage;
@@ -1620,7 +1620,7 @@ namespace Borland.Vcl
             Message = TempMessage as TWMKey;
         }
 
-        [MessageMethod(45067)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_VISIBLECHANGED)]
         public virtual void CMVisibleChanged(ref TMessage Message)
         {
             // A hidden control gives up focus before its showing state is updated.
@@ -1630,7 +1630,7 @@ namespace Borland.Vcl
                 UpdateControlState();
         }
 
-        [MessageMethod(45068)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_ENABLEDCHANGED)]
         public virtual void CMEnabledChanged(ref TMessage Message)
         {
             // A disabled control gives up focus. EnableWindow is called only at run time.
@@ -1640,7 +1640,7 @@ namespace Borland.Vcl
                 Borland.Vcl.Units.Windows.EnableWindow(WindowHandle, (Borland.Delphi.LongBool)(Enabled ? -1 : 0));
         }
 
-        [MessageMethod(45069)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_COLORCHANGED)]
         public virtual void CMColorChanged(ref TMessage Message)
         {
             base.CMColorChanged(ref Message);
@@ -1648,7 +1648,7 @@ namespace Borland.Vcl
             NotifyControls(45065);
         }
 
-        [MessageMethod(45070)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_FONTCHANGED)]
         public virtual void CMFontChanged(ref TMessage Message)
         {
             // lParam 0 sets the font without a redraw; children are then told the parent font
@@ -1663,7 +1663,7 @@ namespace Borland.Vcl
         /// SWP_FRAMECHANGED plus no size, move, z-order or activation (55) makes Windows recompute
         /// the nonclient area.
         /// </summary>
-        [MessageMethod(45115)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_BORDERCHANGED)]
         public virtual void CMBorderChanged(ref TMessage Message)
         {
             object TempMessage = Message;
@@ -1682,7 +1682,7 @@ namespace Borland.Vcl
         /// Without capture, a cursor change is applied at once by sending WM_SETCURSOR with
         /// HTCLIENT, but only while the mouse is over this control.
         /// </summary>
-        [MessageMethod(45071)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_CURSORCHANGED)]
         public virtual void CMCursorChanged(ref TMessage Message)
         {
             TPoint P;
@@ -1695,7 +1695,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(45072)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_CTL3DCHANGED)]
         public virtual void CMCtl3DChanged(ref TMessage Message)
         {
             if (((ControlStyle & TControlStyle.csFramed) != 0) && ((Parent != null)) && this.HandleAllocated() && (Borland.Vcl.Units.Windows.IsWindowVisible(WindowHandle) != (Borland.Delphi.LongBool)0))
@@ -1707,7 +1707,7 @@ namespace Borland.Vcl
         /// WParam nonzero means LParam carries the value; otherwise the parent's value is read.
         /// SetCtl3D clears inheritance, so it is set back afterwards.
         /// </summary>
-        [MessageMethod(45073)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_PARENTCTL3DCHANGED)]
         public virtual void CMParentCtl3DChanged(ref TMessage Message)
         {
             if ((FParentCtl3D))
@@ -1721,13 +1721,13 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(45081)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_SHOWINGCHANGED)]
         public virtual void CMShowingChanged(ref TMessage Message)
         {
             Borland.Vcl.Units.Windows.SetWindowPos(this.WindowHandle, 0u, 0, 0, 0, 0, ShowingFlags.ShowFlags[FShowing ? 1 : 0]);
         }
 
-        [MessageMethod(45090)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_SHOWHINTCHANGED)]
         public virtual void CMShowHintChanged(ref TMessage Message)
         {
             object TempMessage = Message;
@@ -1736,7 +1736,7 @@ namespace Borland.Vcl
             NotifyControls(45091);
         }
 
-        [MessageMethod(45082)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_ENTER)]
         public virtual void CMEnter(ref TWMNoParams Message)
         {
             // On Middle East systems the keyboard layout follows this control's reading direction.
@@ -1758,20 +1758,20 @@ namespace Borland.Vcl
             DoEnter();
         }
 
-        [MessageMethod(45083)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_EXIT)]
         public virtual void CMExit(ref TWMNoParams Message)
         {
             DoExit();
         }
 
-        [MessageMethod(45084)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_DESIGNHITTEST)]
         public virtual void CMDesignHitTest(ref TWMMouse Message)
         {
             if ((!IsControlMouseMsg(ref Message)))
                 base.CMDesignHitTest(ref Message);
         }
 
-        [MessageMethod(45092)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_SYSCOLORCHANGE)]
         public virtual void CMSysColorChange(ref TMessage Message)
         {
             object TempMessage;
@@ -1780,7 +1780,7 @@ namespace Borland.Vcl
             Message = TempMessage as TMessage;
         }
 
-        [MessageMethod(45109)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_SYSFONTCHANGED)]
         public virtual void CMSysFontChanged(ref TMessage Message)
         {
             base.CMSysFontChanged(ref Message);
@@ -1789,7 +1789,7 @@ namespace Borland.Vcl
             Message = TempMessage as TMessage;
         }
 
-        [MessageMethod(45093)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_WININICHANGE)]
         public virtual void CMWinIniChange(ref TWMWinIniChange Message)
         {
             object TempMessage;
@@ -1798,7 +1798,7 @@ namespace Borland.Vcl
             Message = TempMessage as TWMWinIniChange;
         }
 
-        [MessageMethod(45094)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_FONTCHANGE)]
         public virtual void CMFontChange(ref TMessage Message)
         {
             object TempMessage;
@@ -1807,7 +1807,7 @@ namespace Borland.Vcl
             Message = TempMessage as TMessage;
         }
 
-        [MessageMethod(45095)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_TIMECHANGE)]
         public virtual void CMTimeChange(ref TMessage Message)
         {
             object TempMessage;
@@ -1816,7 +1816,7 @@ namespace Borland.Vcl
             Message = TempMessage as TMessage;
         }
 
-        [MessageMethod(45359)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_DRAG)]
         public virtual void CMDrag(ref TCMDrag Message)
         {
             TDragRec DragRec;
@@ -1849,7 +1849,7 @@ namespace Borland.Vcl
         /// Result 1 means this key was used as a dialog key and the message ends. It is reset to 0
         /// at the end so the key reaches the control.
         /// </summary>
-        [MessageMethod(48384)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CN_KEYDOWN)]
         public virtual void CNKeyDown(ref TWMKey Message)
         {
             int Code;
@@ -1901,7 +1901,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(48385)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CN_KEYUP)]
         public virtual void CNKeyUp(ref TWMKey Message)
         {
             if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0)
@@ -1926,7 +1926,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(48386)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CN_CHAR)]
         public virtual void CNChar(ref TWMKey Message)
         {
             if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0)
@@ -1940,7 +1940,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(48388)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CN_SYSKEYDOWN)]
         public virtual void CNSysKeyDown(ref TWMKey Message)
         {
             Message.Result = 1;
@@ -1956,7 +1956,7 @@ namespace Borland.Vcl
 
         }
 
-        [MessageMethod(48390)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CN_SYSCHAR)]
         public virtual void CNSysChar(ref TWMKey Message)
         {
             // Alt+Space is left alone because it opens the system menu.
@@ -1968,7 +1968,7 @@ namespace Borland.Vcl
         /// Focus is remembered across destroy and recreate. UpdateControlState rebuilds the window
         /// only if the control is showing.
         /// </summary>
-        [MessageMethod(45107)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_RECREATEWND)]
         public virtual void CMRecreateWnd(ref TMessage Message)
         {
             bool WasFocused;
@@ -1983,7 +1983,7 @@ namespace Borland.Vcl
         /// WParam 0 invalidates this window. The parent is always told with WParam 1, so every
         /// ancestor up the chain is notified without invalidating itself.
         /// </summary>
-        [MessageMethod(45108)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_INVALIDATE)]
         public virtual void CMInvalidate(ref TMessage Message)
         {
             int I;
@@ -2017,7 +2017,7 @@ namespace Borland.Vcl
         /// On Middle East systems the window is recreated, because the bidi extended styles are
         /// only set at creation.
         /// </summary>
-        [MessageMethod(45116)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_BIDIMODECHANGED)]
         public virtual void CMBiDiModeChanged(ref TMessage Message)
         {
             base.CMBiDiModeChanged(ref Message);
@@ -2026,7 +2026,7 @@ namespace Borland.Vcl
             NotifyControls(45117);
         }
 
-        [MessageMethod(45074)]
+        [MessageMethod(Borland.Vcl.Units.Messages.CM_TEXTCHANGED)]
         public virtual void CMTextChanged(ref TMessage Message)
         {
             object TempMessage = Message;
@@ -2039,7 +2039,7 @@ namespace Borland.Vcl
         /// Result 1 means the request was already handled. With PRF_CHECKVISIBLE (1), a hidden
         /// control goes to the default procedure.
         /// </summary>
-        [MessageMethod(792)]
+        [MessageMethod(Borland.Vcl.Units.Messages.WM_PRINTCLIENT)]
         public virtual void WMPrintClient(ref TWMPrint Message)
         {
             int SaveIndex;
