@@ -51,8 +51,7 @@ namespace BBAutoUpdate_DBAbgleich
 
             public override object CreateInstance(Component AOwner)
             {
-                object result = new TFDBAbgleich(AOwner);
-                return result;
+                return new TFDBAbgleich(AOwner);
             }
         }
     }

@@ -103,8 +103,7 @@ namespace Borland.Vcl
 
         internal bool IsBiDiModeStored()
         {
-            bool Result = !FParentBiDiMode;
-            return Result;
+            return !FParentBiDiMode;
         }
 
         /// <summary>
@@ -134,8 +133,7 @@ namespace Borland.Vcl
         {
             // The menu-level flag and the item-level flag are different enums, so the two tables
             // map between them in both directions. The value is kept only on the root item.
-            TMenuAutoFlag Result = Menus.cItemAutoFlagToMenu[(sbyte)FItems.FAutoHotkeys];
-            return Result;
+            return Menus.cItemAutoFlagToMenu[(sbyte)FItems.FAutoHotkeys];
         }
 
         internal void SetAutoHotkeys([In] TMenuAutoFlag Value)
@@ -145,8 +143,7 @@ namespace Borland.Vcl
 
         internal TMenuAutoFlag GetAutoLineReduction()
         {
-            TMenuAutoFlag Result = Menus.cItemAutoFlagToMenu[(sbyte)FItems.FAutoLineReduction];
-            return Result;
+            return Menus.cItemAutoFlagToMenu[(sbyte)FItems.FAutoLineReduction];
         }
 
         internal void SetAutoLineReduction([In] TMenuAutoFlag Value)
@@ -360,8 +357,7 @@ namespace Borland.Vcl
                 tmp = 1;
             else
                 tmp = 0;
-            bool Result = tmp != 0;
-            return Result;
+            return tmp != 0;
         }
 
         protected internal virtual void Loaded()
@@ -416,8 +412,7 @@ namespace Borland.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected internal TMenuChangeEvent get_OnChange()
         {
-            TMenuChangeEvent __p_Result = FOnChange;
-            return __p_Result;
+            return FOnChange;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -469,8 +464,7 @@ namespace Borland.Vcl
 
         public virtual TMenuItem CreateMenuItem()
         {
-            TMenuItem Result = new TMenuItem(this);
-            return Result;
+            return new TMenuItem(this);
         }
 
         /// <summary>
@@ -555,8 +549,7 @@ namespace Borland.Vcl
             Finder.Value = Value;
             Finder.Kind = Kind;
             Menus.IterateMenus(new TIterator(Finder.Find), FItems.FMerged, FItems);
-            TMenuItem Result = Finder.FoundItem;
-            return Result;
+            return Finder.FoundItem;
         }
 
         public virtual void GetChildren(TGetChildProc Proc, Component Root)
@@ -597,8 +590,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TCustomImageList __p_Result = FImages;
-                return __p_Result;
+                return FImages;
             }
             set { SetImages(value); }
         }
@@ -613,8 +605,7 @@ namespace Borland.Vcl
                 tmp = 0;
             else
                 tmp = 1;
-            bool Result = tmp != 0;
-            return Result;
+            return tmp != 0;
         }
 
         /// <summary>
@@ -658,8 +649,7 @@ namespace Borland.Vcl
                 Menus.ShortCutItems.Pop();
             }
             var tmp = (props.ShortCutItem.Value != null) || (ShortCutItemChain.Value == null);
-            bool Result = tmp;
-            return Result;
+            return tmp;
         }
 
         /// <summary>
@@ -882,8 +872,7 @@ namespace Borland.Vcl
                     Item = Self.FindItem((int)Handle, TFindItemKind.fkCommand);
                 };
             };
-            var result = (Item != null) && Forms.IsAccel(C, Item.Caption);
-            return result;
+            return (Item != null) && Forms.IsAccel(C, Item.Caption);
         }
 
         private static bool DegenerateMenu_MenuCharUsingCaret([In] TMenu Self, [HMENU] uint Menu, ushort State, int I,
@@ -912,8 +901,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TMenuAutoFlag __gentemp_Result = GetAutoHotkeys();
-                return __gentemp_Result;
+                return GetAutoHotkeys();
             }
             [param: In]
             set { SetAutoHotkeys(value); }
@@ -924,8 +912,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TMenuAutoFlag __gentemp_Result = GetAutoLineReduction();
-                return __gentemp_Result;
+                return GetAutoLineReduction();
             }
             [param: In]
             set { SetAutoLineReduction(value); }
@@ -935,16 +922,14 @@ namespace Borland.Vcl
         {
             get
             {
-                TBiDiMode _result = FBiDiMode;
-                return _result;
+                return FBiDiMode;
             }
             set { SetBiDiMode(value); }
         }
 
         public bool stored_BiDiMode()
         {
-            bool Result = IsBiDiModeStored();
-            return Result;
+            return IsBiDiModeStored();
         }
 
         [Browsable(false)]
@@ -953,8 +938,7 @@ namespace Borland.Vcl
             [return: HMENU]
             get
             {
-                uint Result = GetHandle();
-                return Result;
+                return GetHandle();
             }
         }
 
@@ -963,8 +947,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool __gentemp_Result = FOwnerDraw;
-                return __gentemp_Result;
+                return FOwnerDraw;
             }
             set { SetOwnerDraw(value); }
         }
@@ -974,8 +957,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool __gentemp_Result = FParentBiDiMode;
-                return __gentemp_Result;
+                return FParentBiDiMode;
             }
             set { SetParentBiDiMode(value); }
         }
@@ -986,8 +968,7 @@ namespace Borland.Vcl
             [return: HWND]
             get
             {
-                uint _result = FWindowHandle;
-                return _result;
+                return FWindowHandle;
             }
             [param: HWND]
             set { SetWindowHandle(value); }
@@ -998,8 +979,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TMenuItem _result = FItems;
-                return _result;
+                return FItems;
             }
         }
 
@@ -1015,8 +995,7 @@ namespace Borland.Vcl
             [return: TComponentName]
             get
             {
-                string Result = GetName();
-                return Result;
+                return GetName();
             }
             [param: In, TComponentName]
             set { SetName(value); }
@@ -1049,8 +1028,7 @@ namespace Borland.Vcl
             [return: Variant]
             get
             {
-                object Result = GetTag();
-                return Result;
+                return GetTag();
             }
             [param: Variant]
             set { SetTag(value); }
@@ -1078,44 +1056,37 @@ namespace Borland.Vcl
 
         protected internal virtual Component GetChildOwner()
         {
-            Component Result = TComponentHelper.GetChildOwner(this);
-            return Result;
+            return TComponentHelper.GetChildOwner(this);
         }
 
         Component HasParentProvider.GetChildOwner()
         {
-            Component Result = GetChildOwner();
-            return Result;
+            return GetChildOwner();
         }
 
         protected internal virtual Component GetChildParent()
         {
-            Component Result = TComponentHelper.GetChildParent(this);
-            return Result;
+            return TComponentHelper.GetChildParent(this);
         }
 
         Component HasParentProvider.GetChildParent()
         {
-            Component Result = GetChildParent();
-            return Result;
+            return GetChildParent();
         }
 
         protected internal virtual MarshalByRefObject GetOwner()
         {
-            MarshalByRefObject Result = TComponentHelper.GetOwner(this);
-            return Result;
+            return TComponentHelper.GetOwner(this);
         }
 
         MarshalByRefObject IPersistent.GetOwner()
         {
-            MarshalByRefObject Result = GetOwner();
-            return Result;
+            return GetOwner();
         }
 
         protected internal TComponentSite GetSiteObject()
         {
-            TComponentSite Result = TComponentHelper.GetSiteObject(this);
-            return Result;
+            return TComponentHelper.GetSiteObject(this);
         }
 
         protected internal void HandleDisposed(object Sender, EventArgs Args)
@@ -1236,14 +1207,12 @@ namespace Borland.Vcl
 
         public virtual bool ExecuteAction(TBasicAction Action)
         {
-            bool Result = TComponentHelper.ExecuteAction(this, Action);
-            return Result;
+            return TComponentHelper.ExecuteAction(this, Action);
         }
 
         public Component FindComponent([In] string AName)
         {
-            Component Result = TComponentHelper.FindComponent(this, AName);
-            return Result;
+            return TComponentHelper.FindComponent(this, AName);
         }
 
         public void FreeNotification(Component AComponent)
@@ -1258,26 +1227,22 @@ namespace Borland.Vcl
 
         public TComponentEnumerator GetEnumerator()
         {
-            TComponentEnumerator Result = TComponentHelper.GetEnumerator(this);
-            return Result;
+            return TComponentHelper.GetEnumerator(this);
         }
 
         public virtual Component GetParentComponent()
         {
-            Component Result = TComponentHelper.GetParentComponent(this);
-            return Result;
+            return TComponentHelper.GetParentComponent(this);
         }
 
         public virtual string GetNamePath()
         {
-            string Result = TComponentHelper.GetNamePath(this);
-            return Result;
+            return TComponentHelper.GetNamePath(this);
         }
 
         public virtual bool HasParent()
         {
-            bool Result = TComponentHelper.HasParent(this);
-            return Result;
+            return TComponentHelper.HasParent(this);
         }
 
         public void InsertComponent(Component AComponent)
@@ -1302,20 +1267,17 @@ namespace Borland.Vcl
 
         public virtual bool UpdateAction(TBasicAction Action)
         {
-            bool Result = TComponentHelper.UpdateAction(this, Action);
-            return Result;
+            return TComponentHelper.UpdateAction(this, Action);
         }
 
         public bool IsImplementorOf([In] [IInterface] object I)
         {
-            bool Result = TComponentHelper.IsImplementorOf(this, I);
-            return Result;
+            return TComponentHelper.IsImplementorOf(this, I);
         }
 
         public bool ReferenceInterface([In] [IInterface] object I, TOperation Operation)
         {
-            bool Result = TComponentHelper.ReferenceInterface(this, I, Operation);
-            return Result;
+            return TComponentHelper.ReferenceInterface(this, I, Operation);
         }
 
         public static void ChangeComponentName(Component Instance, [In] string NewName)
@@ -1345,8 +1307,7 @@ namespace Borland.Vcl
 
         public virtual IDesignerNotify GetRootDesigner()
         {
-            IDesignerNotify Result = TPersistentHelper.GetRootDesigner(this);
-            return Result;
+            return TPersistentHelper.GetRootDesigner(this);
         }
 
         public void Free()
@@ -1357,8 +1318,7 @@ namespace Borland.Vcl
         [return: TAliasType(typeof (ClassFactoryBase))]
         public ClassFactoryBase ClassType()
         {
-            ClassFactoryBase Result = TObjectHelper.ClassType(this);
-            return Result;
+            return TObjectHelper.ClassType(this);
         }
 
         [ComVisible(false), CLSCompliant(false)]
@@ -1382,8 +1342,7 @@ namespace Borland.Vcl
 
             public virtual object CreateMenu(Component AOwner)
             {
-                object Result = new TMenu(AOwner);
-                return Result;
+                return new TMenu(AOwner);
             }
 
             protected internal virtual void UpdateRegistry(bool Register, [In] string ClassID, [In] string ProgID)
@@ -1395,57 +1354,49 @@ namespace Borland.Vcl
         [TMethod(4)]
         public static string ClassName(MenuMetaclass Self)
         {
-            string Result = TObjectHelper.ClassName(Self);
-            return Result;
+            return TObjectHelper.ClassName(Self);
         }
 
         [TMethod(4)]
         public static bool ClassNameIs(MenuMetaclass Self, [In] string Name)
         {
-            bool Result = TObjectHelper.ClassNameIs(Self, Name);
-            return Result;
+            return TObjectHelper.ClassNameIs(Self, Name);
         }
 
         [TMethod(4)]
         [return: TAliasType(typeof (ClassFactoryBase))]
         public static ClassFactoryBase ClassParent(MenuMetaclass Self)
         {
-            ClassFactoryBase Result = TObjectHelper.ClassParent(Self);
-            return Result;
+            return TObjectHelper.ClassParent(Self);
         }
 
         [TMethod(4)]
         public static Type ClassInfo(MenuMetaclass Self)
         {
-            Type Result = TObjectHelper.ClassInfo(Self);
-            return Result;
+            return TObjectHelper.ClassInfo(Self);
         }
 
         [TMethod(4)]
         public static bool InheritsFrom(MenuMetaclass Self, ClassFactoryBase AClass)
         {
-            bool Result = TObjectHelper.InheritsFrom(Self, AClass);
-            return Result;
+            return TObjectHelper.InheritsFrom(Self, AClass);
         }
 
         [TMethod(4)]
         public static MemberInfo MethodAddress(MenuMetaclass Self, [In] string AName)
         {
-            MemberInfo Result = TObjectHelper.MethodAddress(Self, AName);
-            return Result;
+            return TObjectHelper.MethodAddress(Self, AName);
         }
 
         [TMethod(4)]
         public static string MethodName(MenuMetaclass Self, MemberInfo ACode)
         {
-            string Result = TObjectHelper.MethodName(Self, ACode);
-            return Result;
+            return TObjectHelper.MethodName(Self, ACode);
         }
 
         public object FieldAddress([In] string AName)
         {
-            object Result = TObjectHelper.FieldAddress(this, AName);
-            return Result;
+            return TObjectHelper.FieldAddress(this, AName);
         }
 
         public void Dispatch(ref object Message)

@@ -254,8 +254,7 @@ namespace Borland.Vcl
         protected internal override bool GetEmpty()
         {
             TIconImage fImage = this.FImage;
-            bool flag = (fImage.FIcon == null) && (fImage.FMemoryImage == null);
-            return flag;
+            return (fImage.FIcon == null) && (fImage.FMemoryImage == null);
         }
 
         protected internal override int GetHeight()

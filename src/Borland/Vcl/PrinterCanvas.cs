@@ -66,8 +66,7 @@ namespace Borland.Vcl
 			
 			public override object CreateInstance(TPrinter APrinter)
 			{
-				object result = new PrinterCanvas(APrinter);
-				return result;
+				return new PrinterCanvas(APrinter);
 			}
 		}
 		

@@ -322,8 +322,7 @@ namespace Borland.Vcl
 
             public virtual object CreateInstance(System.ComponentModel.Component AOwner)
             {
-                object result = new TControl(AOwner);
-                return result;
+                return new TControl(AOwner);
             }
         }
         #endregion

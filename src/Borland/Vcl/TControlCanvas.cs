@@ -125,8 +125,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TControl result = this.FControl;
-				return result;
+				return this.FControl;
 			}
 			set
 			{
@@ -155,8 +154,7 @@ namespace Borland.Vcl
 			
 			public override object CreateInstance()
 			{
-				object result = new TControlCanvas();
-				return result;
+				return new TControlCanvas();
 			}
 		}
 		

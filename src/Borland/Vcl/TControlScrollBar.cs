@@ -27,8 +27,7 @@ namespace Borland.Vcl
 
             internal virtual object CreateInstance(TScrollingWinControl AControl, TScrollBarKind AKind)
             {
-                object Result = new Borland.Vcl.TControlScrollBar(AControl, AKind);
-                return Result;
+                return new Borland.Vcl.TControlScrollBar(AControl, AKind);
 
             }
         }
@@ -161,16 +160,14 @@ namespace Borland.Vcl
         {
             // The bar is needed only when the content is strictly larger than the client area
             // measured as if no window scroll bar were shown.
-            bool Result = (this.FRange > this.ControlSize(false, false));
-            return Result;
+            return (this.FRange > this.ControlSize(false, false));
         }
 
         internal bool IsIncrementStored()
         {
             // In smooth mode Update recalculates Increment from the page increment, so the value
             // is not saved.
-            bool Result = !this.Smooth;
-            return Result;
+            return !this.Smooth;
         }
 
         internal void ScrollMessage(ref TWMScroll Msg)
@@ -528,8 +525,7 @@ namespace Borland.Vcl
 
         internal bool IsRangeStored()
         {
-            bool Result = !this.FControl.AutoScroll;
-            return Result;
+            return !this.FControl.AutoScroll;
         }
 
         /// <summary>
@@ -638,8 +634,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TScrollBarKind Result = this.FKind;
-                return Result;
+                return this.FKind;
             }
         }
 
@@ -664,8 +659,7 @@ namespace Borland.Vcl
             {
                 TEMP100 = 0;
             }
-            bool Result = TEMP100 != 0;
-            return Result;
+            return TEMP100 != 0;
         }
 
         [Browsable(false)]
@@ -673,8 +667,7 @@ namespace Borland.Vcl
         {
             get
             {
-                int Result = this.GetScrollPos();
-                return Result;
+                return this.GetScrollPos();
             }
 
         }
@@ -684,8 +677,7 @@ namespace Borland.Vcl
         {
             get
             {
-                int Result = this.FButtonSize;
-                return Result;
+                return this.FButtonSize;
             }
 
             set
@@ -699,8 +691,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TColor Result = this.FColor;
-                return Result;
+                return this.FColor;
             }
 
             set
@@ -711,8 +702,7 @@ namespace Borland.Vcl
 
         public TScrollBarInc get_Increment()
         {
-            TScrollBarInc Result = this.FIncrement;
-            return Result;
+            return this.FIncrement;
         }
 
         public void set_Increment(TScrollBarInc Value)
@@ -722,8 +712,7 @@ namespace Borland.Vcl
 
         public bool stored_Increment()
         {
-            bool Result = this.IsIncrementStored();
-            return Result;
+            return this.IsIncrementStored();
         }
 
         [DefaultValue((short)0), Browsable(true)]
@@ -731,8 +720,7 @@ namespace Borland.Vcl
         {
             get
             {
-                ushort Result = this.FMargin;
-                return Result;
+                return this.FMargin;
             }
 
             set
@@ -746,8 +734,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool Result = this.FParentColor;
-                return Result;
+                return this.FParentColor;
             }
 
             set
@@ -761,8 +748,7 @@ namespace Borland.Vcl
         {
             get
             {
-                int Result = this.FPosition;
-                return Result;
+                return this.FPosition;
             }
 
             set
@@ -773,8 +759,7 @@ namespace Borland.Vcl
 
         public int get_Range()
         {
-            int Result = this.FRange;
-            return Result;
+            return this.FRange;
         }
 
         public void set_Range(int Value)
@@ -784,8 +769,7 @@ namespace Borland.Vcl
 
         public bool stored_Range()
         {
-            bool Result = this.IsRangeStored();
-            return Result;
+            return this.IsRangeStored();
         }
 
         [Browsable(true), DefaultValue((short)0)]
@@ -793,8 +777,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool Result = this.FSmooth;
-                return Result;
+                return this.FSmooth;
             }
 
             set
@@ -808,8 +791,7 @@ namespace Borland.Vcl
         {
             get
             {
-                int Result = this.FSize;
-                return Result;
+                return this.FSize;
             }
 
             set
@@ -823,8 +805,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TScrollBarStyle Result = this.@FStyle;
-                return Result;
+                return this.@FStyle;
             }
 
             set
@@ -838,8 +819,7 @@ namespace Borland.Vcl
         {
             get
             {
-                int Result = this.FThumbSize;
-                return Result;
+                return this.FThumbSize;
             }
 
             set
@@ -853,8 +833,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool Result = this.FTracking;
-                return Result;
+                return this.FTracking;
             }
 
             set
@@ -868,8 +847,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool Result = this.@FVisible;
-                return Result;
+                return this.@FVisible;
             }
 
             set
@@ -900,26 +878,22 @@ namespace Borland.Vcl
 
         protected internal virtual MarshalByRefObject GetOwner()
         {
-            MarshalByRefObject Result = TPersistentHelper.GetOwner(this);
-            return Result;
+            return TPersistentHelper.GetOwner(this);
         }
 
         MarshalByRefObject IPersistent.GetOwner()
         {
-            MarshalByRefObject Result = this.GetOwner();
-            return Result;
+            return this.GetOwner();
         }
 
         public virtual string GetNamePath()
         {
-            string Result = TPersistentHelper.GetNamePath(this);
-            return Result;
+            return TPersistentHelper.GetNamePath(this);
         }
 
         public virtual IDesignerNotify GetRootDesigner()
         {
-            IDesignerNotify Result = TPersistentHelper.GetRootDesigner(this);
-            return Result;
+            return TPersistentHelper.GetRootDesigner(this);
         }
 
         public void @Free()
@@ -930,64 +904,55 @@ namespace Borland.Vcl
         [return: TAliasType(typeof(Borland.Delphi.ClassFactoryBase))]
         public Borland.Delphi.ClassFactoryBase ClassType()
         {
-            Borland.Delphi.ClassFactoryBase Result = TObjectHelper.ClassType(this);
-            return Result;
+            return TObjectHelper.ClassType(this);
         }
 
         [TMethod(4u)]
         public static string ClassName(TControlScrollBar.ControlScrollBarClass Self)
         {
-            string Result = TObjectHelper.ClassName(Self);
-            return Result;
+            return TObjectHelper.ClassName(Self);
         }
 
         [TMethod(4u)]
         public static bool ClassNameIs(TControlScrollBar.ControlScrollBarClass Self, [In] string Name)
         {
-            bool Result = TObjectHelper.ClassNameIs(Self, Name);
-            return Result;
+            return TObjectHelper.ClassNameIs(Self, Name);
         }
 
         [TMethod(4u)]
         [return: TAliasType(typeof(Borland.Delphi.ClassFactoryBase))]
         public static Borland.Delphi.ClassFactoryBase ClassParent(TControlScrollBar.ControlScrollBarClass Self)
         {
-            Borland.Delphi.ClassFactoryBase Result = TObjectHelper.ClassParent(Self);
-            return Result;
+            return TObjectHelper.ClassParent(Self);
         }
 
         [TMethod(4u)]
         public static Type ClassInfo(TControlScrollBar.ControlScrollBarClass Self)
         {
-            Type Result = TObjectHelper.ClassInfo(Self);
-            return Result;
+            return TObjectHelper.ClassInfo(Self);
         }
 
         [TMethod(4u)]
         public static bool InheritsFrom(TControlScrollBar.ControlScrollBarClass Self, Borland.Delphi.ClassFactoryBase AClass)
         {
-            bool Result = TObjectHelper.InheritsFrom(Self, AClass);
-            return Result;
+            return TObjectHelper.InheritsFrom(Self, AClass);
         }
 
         [TMethod(4u)]
         public static System.Reflection.MemberInfo MethodAddress(TControlScrollBar.ControlScrollBarClass Self, [In] string AName)
         {
-            System.Reflection.MemberInfo Result = TObjectHelper.MethodAddress(Self, AName);
-            return Result;
+            return TObjectHelper.MethodAddress(Self, AName);
         }
 
         [TMethod(4u)]
         public static string MethodName(TControlScrollBar.ControlScrollBarClass Self, System.Reflection.MemberInfo ACode)
         {
-            string Result = TObjectHelper.MethodName(Self, ACode);
-            return Result;
+            return TObjectHelper.MethodName(Self, ACode);
         }
 
         public object FieldAddress([In] string AName)
         {
-            object Result = TObjectHelper.FieldAddress(this, AName);
-            return Result;
+            return TObjectHelper.FieldAddress(this, AName);
         }
 
         public void Dispatch(ref object Message)
@@ -1063,8 +1028,7 @@ namespace Borland.Vcl
                 Mask = ((int)(2097152));
             }
 
-            bool Result = (((uint)(Windows.GetWindowLong(Self.FControl.Handle, (-16)))) & ((uint)(Mask))) != 0;
-            return Result;
+            return (((uint)(Windows.GetWindowLong(Self.FControl.Handle, (-16)))) & ((uint)(Mask))) != 0;
         }
 
         /// <summary>

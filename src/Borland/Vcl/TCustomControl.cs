@@ -15,8 +15,7 @@ namespace Borland.Vcl
 	
 		internal TCanvas GetCanvas()
 		{
-			TCanvas result = this.FCanvas;
-			return result;
+			return this.FCanvas;
 		}
 		
 		[MessageMethod(Messages.WM_PAINT)]
@@ -87,8 +86,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TCanvas result = this.GetCanvas();
-				return result;
+				return this.GetCanvas();
 			}
 		}
 		
@@ -109,16 +107,14 @@ namespace Borland.Vcl
 			
 			public override object CreateInstance(Component AOwner)
 			{
-				object result = new TCustomControl(AOwner);
-				return result;
+				return new TCustomControl(AOwner);
 			}
 		}
 		
 		[SpecialName]
 		public TColor get_Color()
 		{
-			TColor result = base.Color;
-			return result;
+			return base.Color;
 		}
 		
 		[SpecialName]
@@ -129,8 +125,7 @@ namespace Borland.Vcl
 		
 		public bool stored_Color()
 		{
-			bool result = base.stored_Color();
-			return result;
+			return base.stored_Color();
 		}
 		
 		static TCustomControl()

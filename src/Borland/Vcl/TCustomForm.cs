@@ -525,8 +525,7 @@ namespace Borland.Vcl
 
             public override object CreateInstance(Component AOwner)
             {
-                object result = new TCustomForm(AOwner);
-                return result;
+                return new TCustomForm(AOwner);
             }
         }
 

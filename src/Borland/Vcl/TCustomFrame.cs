@@ -95,8 +95,7 @@ namespace Borland.Vcl
 			
 			public override object CreateInstance(Component AOwner)
 			{
-				object result = new TCustomFrame(AOwner);
-				return result;
+				return new TCustomFrame(AOwner);
 			}
 		}
 		

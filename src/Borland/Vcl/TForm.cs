@@ -36,8 +36,7 @@ namespace Borland.Vcl
 
             public override object CreateInstance(Component AOwner)
             {
-                object result = new TForm(AOwner);
-                return result;
+                return new TForm(AOwner);
             }
         }
 

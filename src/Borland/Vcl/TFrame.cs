@@ -32,8 +32,7 @@ namespace Borland.Vcl
 
             public override object CreateInstance(Component AOwner)
             {
-                object result = new TFrame(AOwner);
-                return result;
+                return new TFrame(AOwner);
             }
         }
 

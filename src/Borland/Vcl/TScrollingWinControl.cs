@@ -261,8 +261,7 @@ namespace Borland.Vcl
 
             public override object CreateInstance(Component AOwner)
             {
-                object result = new TScrollingWinControl(AOwner);
-                return result;
+                return new TScrollingWinControl(AOwner);
             }
         }
 

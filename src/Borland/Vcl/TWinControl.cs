@@ -240,8 +240,7 @@ namespace Borland.Vcl
 
         internal bool GetAlignDisabled()
         {
-            bool result = FAlignLevel != 0;
-            return result;
+            return FAlignLevel != 0;
         }
 
         /// <summary>
@@ -310,8 +309,7 @@ namespace Borland.Vcl
 
         internal bool GetParentBackground()
         {
-            bool result = (ControlStyle & TControlStyle.csParentBackground) != 0;
-            return result;
+            return (ControlStyle & TControlStyle.csParentBackground) != 0;
         }
 
         /// <summary>
@@ -421,8 +419,7 @@ namespace Borland.Vcl
 
         internal bool IsCtl3DStored()
         {
-            bool result = !this.FParentCtl3D;
-            return result;
+            return !this.FParentCtl3D;
         }
 
         [return: HWND]
@@ -2325,8 +2322,7 @@ namespace Borland.Vcl
 
         protected internal override bool CanResize(ref int NewWidth, ref int NewHeight)
         {
-            bool result = base.CanResize(ref NewWidth, ref NewHeight);
-            return result;
+            return base.CanResize(ref NewWidth, ref NewHeight);
         }
 
         /// <summary>
@@ -2613,8 +2609,7 @@ namespace Borland.Vcl
 
         protected internal virtual bool DockReplaceDockClient(TControl Client, TWinControl NewDockSite, TControl DropControl, TAlign ControlSide, TControl ReplacementClient)
         {
-            bool result = false;
-            return result;
+            return false;
         }
 
         protected internal virtual void DoDockOver(TDragDockObject Source, int X, int Y, TDragState State, ref bool Accept)
@@ -2879,8 +2874,7 @@ namespace Borland.Vcl
 
         protected internal override TControlActionLink.ControlActionLinkFactory GetActionLinkClass()
         {
-            TControlActionLink.ControlActionLinkFactory result = TWinControlActionLink.WinControlActionLinkFactory.qr;
-            return result;
+            return TWinControlActionLink.WinControlActionLinkFactory.qr;
         }
 
         protected internal override TPoint GetClientOrigin()
@@ -3708,8 +3702,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TBevelEdges result = FBevelEdges;
-                return result;
+                return FBevelEdges;
             }
             [param: In]
             set
@@ -3722,8 +3715,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TBevelCut result = FBevelInner;
-                return result;
+                return FBevelInner;
             }
             [param: In]
             set
@@ -3736,8 +3728,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TBevelCut result = FBevelOuter;
-                return result;
+                return FBevelOuter;
             }
             [param: In]
             set
@@ -3750,8 +3741,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TBevelKind result = FBevelKind;
-                return result;
+                return FBevelKind;
             }
             [param: In]
             set
@@ -3764,8 +3754,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TBevelWidth result = FBevelWidth;
-                return result;
+                return FBevelWidth;
             }
             [param: In]
             set
@@ -3778,8 +3767,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TBorderWidth result = FBorderWidth;
-                return result;
+                return FBorderWidth;
             }
             set
             {
@@ -3791,8 +3779,7 @@ namespace Borland.Vcl
         [SpecialName]
         protected internal bool get_Ctl3D()
         {
-            bool result = FCtl3D;
-            return result;
+            return FCtl3D;
         }
 
         [SpecialName]
@@ -3803,8 +3790,7 @@ namespace Borland.Vcl
 
         protected internal bool stored_Ctl3D()
         {
-            bool result = IsCtl3DStored();
-            return result;
+            return IsCtl3DStored();
         }
         #endregion
 
@@ -3812,8 +3798,7 @@ namespace Borland.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected internal TFNWndProc get_DefWndProc()
         {
-            TFNWndProc result = FDefWndProc;
-            return result;
+            return FDefWndProc;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -3840,8 +3825,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TImeMode result = FImeMode;
-                return result;
+                return FImeMode;
             }
 
             set
@@ -3855,8 +3839,7 @@ namespace Borland.Vcl
             [return: TImeName]
             get
             {
-                string result = FImeName;
-                return result;
+                return FImeName;
             }
 
             [param: TImeName]
@@ -3870,8 +3853,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool result = GetParentBackground();
-                return result;
+                return GetParentBackground();
             }
 
             set
@@ -3884,8 +3866,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool result = FParentCtl3D;
-                return result;
+                return FParentCtl3D;
             }
 
             set
@@ -3899,8 +3880,7 @@ namespace Borland.Vcl
             [return: HWND]
             get
             {
-                uint result = GetWindowHandle();
-                return result;
+                return GetWindowHandle();
             }
 
             [param: HWND]
@@ -3914,8 +3894,7 @@ namespace Borland.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected internal TAlignInsertBeforeEvent get_OnAlignInsertBefore()
         {
-            TAlignInsertBeforeEvent result = FOnAlignInsertBefore;
-            return result;
+            return FOnAlignInsertBefore;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -3940,8 +3919,7 @@ namespace Borland.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected internal TAlignPositionEvent get_OnAlignPosition()
         {
-            TAlignPositionEvent result = FOnAlignPosition;
-            return result;
+            return FOnAlignPosition;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -3962,8 +3940,7 @@ namespace Borland.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected internal TDockDropEvent get_OnDockDrop()
         {
-            TDockDropEvent result = FOnDockDrop;
-            return result;
+            return FOnDockDrop;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -3984,8 +3961,7 @@ namespace Borland.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected internal TDockOverEvent get_OnDockOver()
         {
-            TDockOverEvent result = FOnDockOver;
-            return result;
+            return FOnDockOver;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -4006,8 +3982,7 @@ namespace Borland.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected internal TNotifyEvent get_OnEnter()
         {
-            TNotifyEvent result = FOnEnter;
-            return result;
+            return FOnEnter;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -4028,8 +4003,7 @@ namespace Borland.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected internal TNotifyEvent get_OnExit()
         {
-            TNotifyEvent result = FOnExit;
-            return result;
+            return FOnExit;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -4050,8 +4024,7 @@ namespace Borland.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected internal TGetSiteInfoEvent get_OnGetSiteInfo()
         {
-            TGetSiteInfoEvent result = FOnGetSiteInfo;
-            return result;
+            return FOnGetSiteInfo;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -4072,8 +4045,7 @@ namespace Borland.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected internal TKeyEvent get_OnKeyDown()
         {
-            TKeyEvent result = FOnKeyDown;
-            return result;
+            return FOnKeyDown;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -4094,8 +4066,7 @@ namespace Borland.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected internal TKeyPressEvent get_OnKeyPress()
         {
-            TKeyPressEvent result = FOnKeyPress;
-            return result;
+            return FOnKeyPress;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -4116,8 +4087,7 @@ namespace Borland.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected internal TKeyEvent get_OnKeyUp()
         {
-            TKeyEvent result = FOnKeyUp;
-            return result;
+            return FOnKeyUp;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -4138,8 +4108,7 @@ namespace Borland.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected internal TUnDockEvent get_OnUnDock()
         {
-            TUnDockEvent result = FOnUnDock;
-            return result;
+            return FOnUnDock;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -4217,8 +4186,7 @@ namespace Borland.Vcl
         [TMethod(4u)]
         public static TWinControl CreateParentedControl(WinControlFactory Self, [HWND] uint ParentWindow)
         {
-            TWinControl result = CreateParented(Self, ParentWindow);
-            return result;
+            return CreateParented(Self, ParentWindow);
         }
         #endregion
 
@@ -4320,8 +4288,7 @@ namespace Borland.Vcl
                 Control = Control.Parent;
             }
 
-            bool result = Control != null;
-            return result;
+            return Control != null;
         }
 
         /// <summary>
@@ -4357,8 +4324,7 @@ namespace Borland.Vcl
 
             }
 
-            TControl result = Query.LControl;
-            return result;
+            return Query.LControl;
         }
 
         /// <summary>
@@ -4419,8 +4385,7 @@ namespace Borland.Vcl
         {
             get
             {
-                int result = GetDockClientCount();
-                return result;
+                return GetDockClientCount();
             }
         }
 
@@ -4430,8 +4395,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TControl result = GetDockClients(Index);
-                return result;
+                return GetDockClients(Index);
             }
         }
 
@@ -4446,8 +4410,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool result = FDockSite;
-                return result;
+                return FDockSite;
             }
 
             set
@@ -4461,8 +4424,7 @@ namespace Borland.Vcl
         {
             get
             {
-                IDockManager result = FDockManager;
-                return result;
+                return FDockManager;
             }
 
             set
@@ -4476,8 +4438,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool result = FDoubleBuffered;
-                return result;
+                return FDoubleBuffered;
             }
 
             set
@@ -4583,8 +4544,7 @@ namespace Borland.Vcl
 
         public virtual bool Focused()
         {
-            bool result = (WindowHandle != 0) && (Borland.Vcl.Units.Windows.GetFocus() == WindowHandle);
-            return result;
+            return (WindowHandle != 0) && (Borland.Vcl.Units.Windows.GetFocus() == WindowHandle);
         }
 
         public override void GetChildren(TGetChildProc Proc, System.ComponentModel.Component Root)
@@ -4623,8 +4583,7 @@ namespace Borland.Vcl
 
         public bool HandleAllocated()
         {
-            bool result = this.WindowHandle != 0;
-            return result;
+            return this.WindowHandle != 0;
         }
 
         /// <summary>
@@ -4757,8 +4716,7 @@ namespace Borland.Vcl
 
         public virtual bool PreProcessMessage(ref tagMSG Msg)
         {
-            bool result = false;
-            return result;
+            return false;
         }
 
         /// <summary>
@@ -4933,8 +4891,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool result = GetAlignDisabled();
-                return result;
+                return GetAlignDisabled();
             }
         }
 
@@ -4943,8 +4900,7 @@ namespace Borland.Vcl
         {
             get
             {
-                int result = GetVisibleDockClientCount();
-                return result;
+                return GetVisibleDockClientCount();
             }
         }
 
@@ -4953,16 +4909,14 @@ namespace Borland.Vcl
         {
             get
             {
-                TBrush result = FBrush;
-                return result;
+                return FBrush;
             }
         }
 
         [SpecialName]
         public TControl get_Controls(int Index)
         {
-            TControl result = this.GetControl(Index);
-            return result;
+            return this.GetControl(Index);
         }
 
         [Browsable(false)]
@@ -4970,8 +4924,7 @@ namespace Borland.Vcl
         {
             get
             {
-                int result = GetControlCount();
-                return result;
+                return GetControlCount();
             }
         }
 
@@ -4981,8 +4934,7 @@ namespace Borland.Vcl
             [return: HWND]
             get
             {
-                uint result = GetHandle();
-                return result;
+                return GetHandle();
             }
         }
 
@@ -4992,8 +4944,7 @@ namespace Borland.Vcl
             [return: HWND]
             get
             {
-                uint result = FParentWindow;
-                return result;
+                return FParentWindow;
             }
 
             [param: HWND]
@@ -5008,8 +4959,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool result = FShowing;
-                return result;
+                return FShowing;
             }
         }
 
@@ -5018,8 +4968,7 @@ namespace Borland.Vcl
         {
             get
             {
-                TTabOrder result = this.GetTabOrder();
-                return result;
+                return this.GetTabOrder();
             }
 
             set
@@ -5033,8 +4982,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool result = FTabStop;
-                return result;
+                return FTabStop;
             }
 
             set
@@ -5048,8 +4996,7 @@ namespace Borland.Vcl
         {
             get
             {
-                bool result = FUseDockManager;
-                return result;
+                return FUseDockManager;
             }
 
             set
@@ -5358,8 +5305,7 @@ namespace Borland.Vcl
 
         private static bool SamePoint([In] TPoint P1, [In] TPoint P2)
         {
-            bool result = (P1.X == P2.X) && (P1.Y == P2.Y);
-            return result;
+            return (P1.X == P2.X) && (P1.Y == P2.Y);
         }
 
         /// <summary>
@@ -5497,8 +5443,7 @@ namespace Borland.Vcl
 
             public override object CreateInstance(System.ComponentModel.Component AOwner)
             {
-                object result = new TWinControl(AOwner);
-                return result;
+                return new TWinControl(AOwner);
             }
         }
         #endregion

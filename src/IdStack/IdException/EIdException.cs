@@ -23,16 +23,13 @@ namespace IdException {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(EIdException).TypeHandle);
             }
             public virtual object __n44d8890f883820620ec58307(string AMsg) {
-                object instance = new EIdException(AMsg);
-                return instance;
+                return new EIdException(AMsg);
             }
             public virtual object __n44d8890f883820620ec58307() {
-                object instance = new EIdException();
-                return instance;
+                return new EIdException();
             }
             public virtual object __n44d8890f883820620ec58307(string message, System.Exception innerException) {
-                object instance = new EIdException(message, innerException);
-                return instance;
+                return new EIdException(message, innerException);
             }
         }
     }

@@ -20,8 +20,7 @@ namespace IdGlobal {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIdBaseStream).TypeHandle);
             }
             public override object __n44d8890f883820620ec58307() {
-                object instance = System.Activator.CreateInstance(typeof(TIdBaseStream));
-                return instance;
+                return System.Activator.CreateInstance(typeof(TIdBaseStream));
             }
         }
     }

@@ -20,24 +20,20 @@ namespace IdStack {
             /// omitted, it takes the default value of its type.
             /// </summary>
             public virtual object CreateError([System.Runtime.InteropServices.In] int AErr, [System.Runtime.InteropServices.In] string AMsg, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.DefaultParameterValue(default(ao))] ao AKind) {
-                object error = new EIdSocketError(AErr, AMsg, AKind);
-                return error;
+                return new EIdSocketError(AErr, AMsg, AKind);
             }
             public override object __n44d8890f883820620ec58307(string AMsg) {
-                object instance = new EIdSocketError(AMsg);
-                return instance;
+                return new EIdSocketError(AMsg);
             }
             public override object __n44d8890f883820620ec58307() {
-                object instance = new EIdSocketError();
-                return instance;
+                return new EIdSocketError();
             }
             /// <summary>
             /// This keeps the inner exception, so the original failure stays reachable from the
             /// socket error.
             /// </summary>
             public override object __n44d8890f883820620ec58307(string message, System.Exception innerException) {
-                object instance = new EIdSocketError(message, innerException);
-                return instance;
+                return new EIdSocketError(message, innerException);
             }
         }
     }

@@ -13,16 +13,14 @@ namespace IdStack {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIdSocketList).TypeHandle);
             }
             public virtual object __n44d8890f883820620ec58307() {
-                object instance = System.Activator.CreateInstance(typeof(TIdSocketList));
-                return instance;
+                return System.Activator.CreateInstance(typeof(TIdSocketList));
             }
             /// <summary>
             /// The default ATimeout of -2 marks "no timeout given". Overrides must keep that
             /// meaning.
             /// </summary>
             public virtual bool Select(TIdSocketList AReadList, TIdSocketList AWriteList, TIdSocketList AExceptList, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.DefaultParameterValue(-2)] int ATimeout) {
-                bool result = false;
-                return result;
+                return false;
             }
         }
     }

@@ -19,8 +19,7 @@ namespace IdStack {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIdStack).TypeHandle);
             }
             public virtual object __n44d8890f883820620ec58307() {
-                object instance = System.Activator.CreateInstance(typeof(TIdStack));
-                return instance;
+                return System.Activator.CreateInstance(typeof(TIdStack));
             }
         }
     }

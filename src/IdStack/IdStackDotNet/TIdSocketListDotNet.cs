@@ -14,8 +14,7 @@ namespace IdStackDotNet {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIdSocketListDotNet).TypeHandle);
             }
             public override object __n44d8890f883820620ec58307() {
-                object instance = new TIdSocketListDotNet();
-                return instance;
+                return new TIdSocketListDotNet();
             }
             /// <summary>
             /// This returns true when any socket in the three lists is ready. Each list should be a

@@ -18,8 +18,7 @@ namespace IdStackDotNet {
             public override object __n44d8890f883820620ec58307() {
                 // The instance is built with a direct constructor call rather than by reflection,
                 // because TIdStackDotNet is concrete.
-                object instance = new TIdStackDotNet();
-                return instance;
+                return new TIdStackDotNet();
             }
         }
     }

@@ -15,8 +15,7 @@ namespace IdStream {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIdStream).TypeHandle);
             }
             public virtual object __n44d8890f883820620ec58307() {
-                object instance = System.Activator.CreateInstance(typeof(TIdStream));
-                return instance;
+                return System.Activator.CreateInstance(typeof(TIdStream));
             }
         }
     }

@@ -16,8 +16,7 @@ namespace IdStreamRandomAccess {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIdStreamRandomAccess).TypeHandle);
             }
             public override object __n44d8890f883820620ec58307() {
-                object instance = System.Activator.CreateInstance(typeof(TIdStreamRandomAccess));
-                return instance;
+                return System.Activator.CreateInstance(typeof(TIdStreamRandomAccess));
             }
         }
     }

@@ -18,8 +18,7 @@ namespace IdStreamVCL {
             /// AStream. Callers that keep using AStream elsewhere should leave it false.
             /// </summary>
             public override object __n44d8890f883820620ec58307(Borland.Vcl.TStream AStream, [System.Runtime.InteropServices.DefaultParameterValue(false)] bool AFreeStream) {
-                object instance = new TIdStreamVCL(AStream, AFreeStream);
-                return instance;
+                return new TIdStreamVCL(AStream, AFreeStream);
             }
         }
     }

@@ -18,20 +18,17 @@ namespace IdStreamVCLBase {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(EIdEndOfStream).TypeHandle);
             }
             public override object __n44d8890f883820620ec58307(string AMsg) {
-                object instance = new EIdEndOfStream(AMsg);
-                return instance;
+                return new EIdEndOfStream(AMsg);
             }
             public override object __n44d8890f883820620ec58307() {
-                object instance = new EIdEndOfStream();
-                return instance;
+                return new EIdEndOfStream();
             }
             /// <summary>
             /// The inner exception is passed on, so the cause of an end-of-stream error is kept
             /// when it is wrapped.
             /// </summary>
             public override object __n44d8890f883820620ec58307(string message, System.Exception innerException) {
-                object instance = new EIdEndOfStream(message, innerException);
-                return instance;
+                return new EIdEndOfStream(message, innerException);
             }
         }
     }

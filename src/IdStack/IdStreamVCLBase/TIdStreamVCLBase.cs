@@ -18,8 +18,7 @@ namespace IdStreamVCLBase {
             /// arguments. Both derived metaclasses override it with direct constructor calls.
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(Borland.Vcl.TStream AStream, [System.Runtime.InteropServices.DefaultParameterValue(false)] bool AFreeStream) {
-                object instance = System.Activator.CreateInstance(typeof(TIdStreamVCLBase), AStream, AFreeStream);
-                return instance;
+                return System.Activator.CreateInstance(typeof(TIdStreamVCLBase), AStream, AFreeStream);
             }
         }
     }

@@ -18,8 +18,7 @@ namespace IdStreamVCLDotNET {
             /// AFreeStream defaults to false.
             /// </summary>
             public override object __n44d8890f883820620ec58307(Borland.Vcl.TStream AStream, [System.Runtime.InteropServices.DefaultParameterValue(false)] bool AFreeStream) {
-                object instance = new TIdStreamVCLDotNET(AStream, AFreeStream);
-                return instance;
+                return new TIdStreamVCLDotNET(AStream, AFreeStream);
             }
         }
     }

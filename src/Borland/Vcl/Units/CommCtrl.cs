@@ -32,8 +32,7 @@ namespace Borland.Vcl.Units
         /// </summary>
         internal static int ImageList_AddIcon(int ImageList, [Borland.Vcl.HICON] uint Icon)
         {
-            int r = CommCtrl.ImageList_ReplaceIcon(ImageList, -1, Icon);
-            return r;
+            return CommCtrl.ImageList_ReplaceIcon(ImageList, -1, Icon);
         }
 
         [DllImport("comctl32.dll", CharSet = CharSet.Ansi, SetLastError = true), SuppressUnmanagedCodeSecurity]
@@ -51,8 +50,7 @@ namespace Borland.Vcl.Units
         /// </summary>
         internal static int IndexToOverlayMask(int Index)
         {
-            int r = Index << 8;
-            return r;
+            return Index << 8;
         }
 
         [DllImport("comctl32.dll", CharSet = CharSet.Ansi, SetLastError = true), SuppressUnmanagedCodeSecurity]
