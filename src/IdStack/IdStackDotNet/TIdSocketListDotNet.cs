@@ -27,18 +27,18 @@ namespace IdStackDotNet {
                     // -2 means wait with no caller limit. int.MaxValue microseconds is passed,
                     // which is roughly 35 minutes per call.
                     if (ATimeout == -2) {
-                        System.Net.Sockets.Socket.Select((System.Collections.IList)((object)AReadList as TIdSocketListDotNet).Sockets, (System.Collections.IList)((object)AWriteList as TIdSocketListDotNet).Sockets, (System.Collections.IList)((object)AExceptList as TIdSocketListDotNet).Sockets, int.MaxValue);
+                        System.Net.Sockets.Socket.Select((AReadList as TIdSocketListDotNet).Sockets, (AWriteList as TIdSocketListDotNet).Sockets, (AExceptList as TIdSocketListDotNet).Sockets, int.MaxValue);
                     } else {
                         // Socket.Select takes microseconds, so the millisecond timeout is scaled.
                         // For example, 500 ms becomes 500000 µs. Above 2147483 ms, checked
                         // arithmetic throws OverflowException, which the general catch below
                         // rethrows through BuildException.
-                        System.Net.Sockets.Socket.Select((System.Collections.IList)((object)AReadList as TIdSocketListDotNet).Sockets, (System.Collections.IList)((object)AWriteList as TIdSocketListDotNet).Sockets, (System.Collections.IList)((object)AExceptList as TIdSocketListDotNet).Sockets, checked(ATimeout * 1000));
+                        System.Net.Sockets.Socket.Select((AReadList as TIdSocketListDotNet).Sockets, (AWriteList as TIdSocketListDotNet).Sockets, (AExceptList as TIdSocketListDotNet).Sockets, checked(ATimeout * 1000));
                     }
                     // Socket.Select removes sockets that are not ready from the lists it is given,
                     // so the counts after the call show only the ready sockets.
                     int found;
-                    if (((object)AReadList as TIdSocketListDotNet).Sockets.Count <= 0 && ((object)AWriteList as TIdSocketListDotNet).Sockets.Count <= 0 && ((object)AExceptList as TIdSocketListDotNet).Sockets.Count <= 0) {
+                    if ((AReadList as TIdSocketListDotNet).Sockets.Count <= 0 && (AWriteList as TIdSocketListDotNet).Sockets.Count <= 0 && (AExceptList as TIdSocketListDotNet).Sockets.Count <= 0) {
                         found = 0;
                     } else {
                         found = 1;
