@@ -22,7 +22,6 @@ namespace IdStackDotNet {
             /// </summary>
             public override bool Select(IdStack.TIdSocketList AReadList, IdStack.TIdSocketList AWriteList, IdStack.TIdSocketList AExceptList, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.DefaultParameterValue(-2)] int ATimeout) {
                 bool result;
-                System.Exception error;
                 try {
                     // -2 means wait with no caller limit. int.MaxValue microseconds is passed,
                     // which is roughly 35 minutes per call.
@@ -52,10 +51,9 @@ namespace IdStackDotNet {
                     Borland.Delphi.Units.System.__n27183e02080b4dd4d85181a9 = null;
                 } catch (System.Exception otherError) {
                     Borland.Delphi.Units.System.__n27183e02080b4dd4d85181a9 = otherError;
-                    error = otherError;
                     // Every other failure is turned into a library exception through
                     // BuildException, so callers see one error family.
-                    throw IdStackDotNet.Units.IdStackDotNet.BuildException(error);
+                    throw IdStackDotNet.Units.IdStackDotNet.BuildException(otherError);
                 }
                 return result;
             }
