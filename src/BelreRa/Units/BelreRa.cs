@@ -30,12 +30,10 @@ namespace BelreRa
 				// Initialize must come before CreateForm so the application object is ready to own
 				// the form.
 				Borland.Vcl.Units.Forms.Application.Initialize();
-				Borland.Vcl.TApplication application = Borland.Vcl.Units.Forms.Application;
-				BBAutoUpdate_DBAbgleich.TFDBAbgleich.FormFactory formClass = BBAutoUpdate_DBAbgleich.TFDBAbgleich.FormFactory.Instance;
 				// CreateForm takes the field by reference; the created form is written back into
 				// the static field afterward, so other code reaches the window through it.
 				object form = BBAutoUpdate_DBAbgleich.Units.BBAutoUpdate_DBAbgleich.FDBAbgleich;
-				application.CreateForm(formClass, ref form);
+				Borland.Vcl.Units.Forms.Application.CreateForm(BBAutoUpdate_DBAbgleich.TFDBAbgleich.FormFactory.Instance, ref form);
 				BBAutoUpdate_DBAbgleich.Units.BBAutoUpdate_DBAbgleich.FDBAbgleich = form as BBAutoUpdate_DBAbgleich.TFDBAbgleich;
 				// Blocks in the message loop until the main form closes.
 				Borland.Vcl.Units.Forms.Application.Run();
