@@ -48,7 +48,6 @@ public class VclPaintDockScrollTests
         return p;
     }
 
-    // L3
     [Fact]
     public void PaintMessageReachesPaintOnItsCanvas()
     {
@@ -130,7 +129,6 @@ public class VclPaintDockScrollTests
         });
     }
 
-    // L4
     [Fact]
     public void DockSiteTakesLaysOutAndGivesUpControls()
     {
@@ -175,7 +173,6 @@ public class VclPaintDockScrollTests
         });
     }
 
-    // L5
     [Fact]
     public void FrameScrollsChildByPositionAndMessages()
     {
