@@ -146,7 +146,7 @@ public class VclGraphicsTests
 
         var made = new TBitmap { PixelFormat = TPixelFormat.pf8bit, Width = 11, Height = 6 };
         var bm = Log(made);   // the handle has the size and depth set
-        Assert.Equal(new[] { 11, 6, 8 }, new[] { bm.bmWidth, bm.bmHeight, (int)bm.bmBitsPixel });
+        Assert.Equal(new[] { 11, 6, 8 }, new[] { bm.bmWidth, bm.bmHeight, bm.bmBitsPixel });
     }
 
     [Fact]

@@ -103,7 +103,7 @@ public class VclMenuPrinterTests
     [Fact]
     public void Menu_ShortCutTextAndMovedShortCut()
     {
-        var sc = Menus.ShortCut((ushort)'S', TShiftState.ssCtrl | TShiftState.ssShift);
+        var sc = Menus.ShortCut('S', TShiftState.ssCtrl | TShiftState.ssShift);
         Assert.Equal("Shift+Ctrl+S", Menus.ShortCutToText(sc));
         Assert.Equal(sc, Menus.TextToShortCut("shift+ctrl+s"));
         Assert.Equal(Menus.ShortCut(0x73, TShiftState.ssAlt), Menus.TextToShortCut("Alt+F4"));
