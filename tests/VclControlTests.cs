@@ -109,7 +109,7 @@ public class VclControlTests
             Assert.True(a.Focused());
             f.Next(a, true, true);
             Assert.True(b.Focused());
-            Key(256, 16); Key(256, 65); Key(257, 65); Key(257, 16);
+            Key(Messages.WM_KEYDOWN, 16); Key(Messages.WM_KEYDOWN, 65); Key(Messages.WM_KEYUP, 65); Key(Messages.WM_KEYUP, 16);
             Assert.Equal(new[] { "b down 16 ssShift", "b down 65 ssShift", "b press A", "b up 65 ssShift", "b up 16 0" }, Log);
         });
     }
@@ -129,11 +129,11 @@ public class VclControlTests
             a.PopupMenu = menu;
             f.OnShortCut = (ref TWMKey m, ref bool handled) => handled = m.CharCode == 75;
             a.SetFocus();
-            Key(256, 9); Key(257, 9);
+            Key(Messages.WM_KEYDOWN, 9); Key(Messages.WM_KEYUP, 9);
             Assert.True(b.Focused());
-            Key(256, 16); Key(256, 9); Key(257, 9); Key(257, 16);
+            Key(Messages.WM_KEYDOWN, 16); Key(Messages.WM_KEYDOWN, 9); Key(Messages.WM_KEYUP, 9); Key(Messages.WM_KEYUP, 16);
             Assert.True(a.Focused());
-            Key(256, 17); Key(256, 72); Key(257, 72); Key(256, 75); Key(257, 75); Key(257, 17);
+            Key(Messages.WM_KEYDOWN, 17); Key(Messages.WM_KEYDOWN, 72); Key(Messages.WM_KEYUP, 72); Key(Messages.WM_KEYDOWN, 75); Key(Messages.WM_KEYUP, 75); Key(Messages.WM_KEYUP, 17);
             Assert.Equal(new[] { "b up 9 0", "b down 16 ssShift", "a up 9 ssShift", "a up 16 0",
                 "a down 17 ssCtrl", "menu", "a up 72 ssCtrl", "a up 75 ssCtrl", "a up 17 0" }, Log);
         });
@@ -224,10 +224,10 @@ public class VclControlTests
         Run(f =>
         {
             new Box(f, "a", 0, 0, 10, 10).SetFocus();
-            Key(256, 66, 1 << 29); Key(257, 66, 1 << 29);
+            Key(Messages.WM_KEYDOWN, 66, 1 << 29); Key(Messages.WM_KEYUP, 66, 1 << 29);
             f.KeyPreview = true;
-            Key(256, 81); Key(257, 81);
-            Key(256, 82);
+            Key(Messages.WM_KEYDOWN, 81); Key(Messages.WM_KEYUP, 81);
+            Key(Messages.WM_KEYDOWN, 82);
             Assert.Equal(new[] { "a down 66 ssAlt", "a press b", "a up 66 ssAlt", "form down 81", "form press q", "a up 81 0",
                 "form down 82", "a down 82 0", "form press r", "a press r" }, Log);
         });

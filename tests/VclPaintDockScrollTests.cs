@@ -81,7 +81,7 @@ public class VclPaintDockScrollTests
             // A DC in the message (WM_PRINTCLIENT style) is painted on and leaves the window invalid.
             uint dc = W.CreateCompatibleDC(0);
             p.Invalidate();
-            p.Perform(15u, (int)dc, 0);
+            p.Perform(Messages.WM_PAINT, (int)dc, 0);
             Assert.Equal(dc, p.Dc);
             W.UpdateWindow(p.Handle);
             Assert.Equal(3, p.Count);
@@ -184,11 +184,11 @@ public class VclPaintDockScrollTests
             Assert.Equal(270, bar.get_Range());
             bar.Position = 30;
             Assert.Equal(220, c.Top);
-            W.SendMessage(f.Handle, 277, 1, 0);          // SB_LINEDOWN by Increment (8)
+            W.SendMessage(f.Handle, Messages.WM_VSCROLL, 1, 0);          // SB_LINEDOWN by Increment (8)
             Assert.Equal(new[] { 38, 212 }, new[] { bar.Position, c.Top });
-            W.SendMessage(f.Handle, 277, 3, 0);          // SB_PAGEDOWN by the client height
+            W.SendMessage(f.Handle, Messages.WM_VSCROLL, 3, 0);          // SB_PAGEDOWN by the client height
             Assert.Equal(138, bar.Position);
-            W.SendMessage(f.Handle, 277, 2, 0);          // SB_PAGEUP
+            W.SendMessage(f.Handle, Messages.WM_VSCROLL, 2, 0);          // SB_PAGEUP
             Assert.Equal(38, bar.Position);
         });
     }
@@ -205,12 +205,12 @@ public class VclPaintDockScrollTests
             Assert.Equal(170, bar.Position);             // Range - client height
             bar.Position = -5;
             Assert.Equal(0, bar.Position);
-            W.SendMessage(f.Handle, 277, 7, 0);          // SB_BOTTOM
+            W.SendMessage(f.Handle, Messages.WM_VSCROLL, 7, 0);          // SB_BOTTOM
             Assert.Equal(170, bar.Position);
-            W.SendMessage(f.Handle, 277, 6, 0);          // SB_TOP
-            W.SendMessage(f.Handle, 277, 5 | (60 << 16), 0); // SB_THUMBTRACK ignored without Tracking
+            W.SendMessage(f.Handle, Messages.WM_VSCROLL, 6, 0);          // SB_TOP
+            W.SendMessage(f.Handle, Messages.WM_VSCROLL, 5 | (60 << 16), 0); // SB_THUMBTRACK ignored without Tracking
             Assert.Equal(0, bar.Position);
-            W.SendMessage(f.Handle, 277, 4 | (60 << 16), 0); // SB_THUMBPOSITION
+            W.SendMessage(f.Handle, Messages.WM_VSCROLL, 4 | (60 << 16), 0); // SB_THUMBPOSITION
             Assert.Equal(new[] { 60, 190 }, new[] { bar.Position, c.Top });
             f.ScrollInView(c);
             Assert.Equal(new[] { 170, 80 }, new[] { bar.Position, c.Top });
