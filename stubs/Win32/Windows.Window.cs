@@ -132,7 +132,7 @@ namespace Borland.Vcl.Units
 			{
 				if (Child) Siblings(Wd).Add(H); else TopLevel.Insert(0, H);
 			}
-			if (Send(H, 0x81, 0, 0) == 0 || Send(H, 1, 0, 0) == -1) // WM_NCCREATE, WM_CREATE
+			if (Send(H, Messages.WM_NCCREATE, 0, 0) == 0 || Send(H, Messages.WM_CREATE, 0, 0) == -1)
 			{
 				DestroyWindow(H);
 				return 0;
@@ -141,7 +141,7 @@ namespace Borland.Vcl.Units
 				return 0;
 			SendSizeMove(H, Wd);
 			if (Child && (ExStyle & WS_EX_NOPARENTNOTIFY) == 0)
-				Send(Wd.Parent, 0x210, 1 | (Wd.Id << 16), (int)H); // WM_PARENTNOTIFY(WM_CREATE)
+				Send(Wd.Parent, Messages.WM_PARENTNOTIFY, Messages.WM_CREATE | (Wd.Id << 16), (int)H);
 			if ((Style & WS_VISIBLE) != 0)
 				ShowWindow(H, 5);
 			return H;
@@ -151,12 +151,12 @@ namespace Borland.Vcl.Units
 		{
 			TRect R;
 			GetClientRect(H, out R);
-			Send(H, 5, Wd.Iconic ? 1 : Wd.Zoomed ? 2 : 0, (R.Right & 0xFFFF) | (R.Bottom << 16)); // WM_SIZE
+			Send(H, Messages.WM_SIZE, Wd.Iconic ? 1 : Wd.Zoomed ? 2 : 0, (R.Right & 0xFFFF) | (R.Bottom << 16));
 			TPoint P = new TPoint(0, 0);
 			ClientToScreen(H, ref P);
 			if (Wd.Parent != 0 && (Wd.Style & WS_CHILD) != 0)
 				ScreenToClient(Wd.Parent, ref P);
-			Send(H, 3, 0, (P.X & 0xFFFF) | (P.Y << 16)); // WM_MOVE
+			Send(H, Messages.WM_MOVE, 0, (P.X & 0xFFFF) | (P.Y << 16));
 		}
 
 		/// <summary>
@@ -175,7 +175,7 @@ namespace Borland.Vcl.Units
 			foreach (uint O in Owned)
 				if (W(O) != null && W(O).Owner == hWnd) DestroyWindow(O);
 			if ((Wd.Style & WS_CHILD) != 0 && (Wd.ExStyle & WS_EX_NOPARENTNOTIFY) == 0 && W(Wd.Parent) != null && !W(Wd.Parent).Dying)
-				Send(Wd.Parent, 0x210, 2 | (Wd.Id << 16), (int)hWnd); // WM_PARENTNOTIFY(WM_DESTROY)
+				Send(Wd.Parent, Messages.WM_PARENTNOTIFY, Messages.WM_DESTROY | (Wd.Id << 16), (int)hWnd);
 			DestroyTree(hWnd);
 			return true;
 		}
@@ -186,12 +186,12 @@ namespace Borland.Vcl.Units
 			Wd.Dying = true;
 			if (IsChild(H, FocusWnd) || FocusWnd == H) FocusWnd = 0;
 			if (CaptureWnd == H) CaptureWnd = 0;
-			Send(H, 2, 0, 0); // WM_DESTROY
+			Send(H, Messages.WM_DESTROY, 0, 0);
 			uint[] Kids;
 			lock (Lock) Kids = Wd.Kids.ToArray();
 			foreach (uint K in Kids)
 				if (W(K) != null) DestroyTree(K);
-			Send(H, 0x82, 0, 0); // WM_NCDESTROY
+			Send(H, Messages.WM_NCDESTROY, 0, 0);
 			lock (Lock)
 			{
 				Siblings(Wd).Remove(H);
@@ -311,7 +311,7 @@ namespace Borland.Vcl.Units
 				if (Enable) Wd.Style &= ~WS_DISABLED; else Wd.Style |= WS_DISABLED;
 				if (!Enable && (FocusWnd == hWnd || IsChild(hWnd, FocusWnd))) SetFocus(0);
 				if (!Enable && (CaptureWnd == hWnd)) ReleaseCapture();
-				Send(hWnd, 0xA, Enable ? 1 : 0, 0); // WM_ENABLE
+				Send(hWnd, Messages.WM_ENABLE, Enable ? 1 : 0, 0);
 			}
 			return WasDisabled;
 		}
@@ -452,7 +452,7 @@ namespace Borland.Vcl.Units
 				// would change nothing (a control pushing its size to apply its constraints).
 				tagWINDOWPOS Req = new tagWINDOWPOS { hwnd = hWnd, hwndInsertAfter = hWndInsertAfter, x = X, y = Y, cx = cx, cy = cy, flags = Flags };
 				GCHandle RG = GCHandle.Alloc(Req);
-				try { Send(hWnd, 0x46, 0, (int)GCHandle.ToIntPtr(RG)); Req = (tagWINDOWPOS)RG.Target; } // WM_WINDOWPOSCHANGING
+				try { Send(hWnd, Messages.WM_WINDOWPOSCHANGING, 0, (int)GCHandle.ToIntPtr(RG)); Req = (tagWINDOWPOS)RG.Target; }
 				finally { RG.Free(); }
 				if (W(hWnd) == null) return false;
 				hWndInsertAfter = Req.hwndInsertAfter; X = Req.x; Y = Req.y; cx = Req.cx; cy = Req.cy; Flags = Req.flags;
@@ -497,7 +497,7 @@ namespace Borland.Vcl.Units
 				}
 				G.Target = Pos;
 				if (Activate && (Wd.Style & WS_VISIBLE) != 0) SetActiveWindow(hWnd);
-				Send(hWnd, 0x47, 0, (int)GCHandle.ToIntPtr(G)); // WM_WINDOWPOSCHANGED
+				Send(hWnd, Messages.WM_WINDOWPOSCHANGED, 0, (int)GCHandle.ToIntPtr(G));
 			}
 			finally { G.Free(); }
 			return true;
@@ -550,7 +550,7 @@ namespace Borland.Vcl.Units
 			bool Show = CmdShow != 0;
 			uint NoAct = (CmdShow == 4 || CmdShow == 7 || CmdShow == 8 || (CmdShow == 0)) ? SWP_NOACTIVATE : 0;
 			if (Show != Was)
-				Send(hWnd, 0x18, Show ? 1 : 0, 0); // WM_SHOWWINDOW
+				Send(hWnd, Messages.WM_SHOWWINDOW, Show ? 1 : 0, 0);
 			if (W(hWnd) == null) return Was;
 			uint Vis = Show ? SWP_SHOWWINDOW : SWP_HIDEWINDOW;
 			int Sc = Wd.Iconic ? 1 : Wd.Zoomed ? 2 : 0, New = Sc;
@@ -646,8 +646,8 @@ namespace Borland.Vcl.Units
 				if (hWnd == FocusWnd) return Old;
 			}
 			FocusWnd = hWnd;
-			if (Old != 0 && W(Old) != null) Send(Old, 8, (int)hWnd, 0); // WM_KILLFOCUS
-			if (hWnd != 0 && FocusWnd == hWnd) Send(hWnd, 7, (int)Old, 0); // WM_SETFOCUS
+			if (Old != 0 && W(Old) != null) Send(Old, Messages.WM_KILLFOCUS, (int)hWnd, 0);
+			if (hWnd != 0 && FocusWnd == hWnd) Send(hWnd, Messages.WM_SETFOCUS, (int)Old, 0);
 			return Old;
 		}
 
@@ -666,16 +666,16 @@ namespace Borland.Vcl.Units
 			if (hWnd == Old || (hWnd != 0 && (Wd == null || (Wd.Style & WS_CHILD) != 0))) return Old;
 			if (Old != 0 && W(Old) != null)
 			{
-				Send(Old, 0x86, 0, 0);                 // WM_NCACTIVATE
-				Send(Old, 6, 0, (int)hWnd);            // WM_ACTIVATE(WA_INACTIVE)
+				Send(Old, Messages.WM_NCACTIVATE, 0, 0);
+				Send(Old, Messages.WM_ACTIVATE, 0, (int)hWnd); // WA_INACTIVE
 				if (hWnd == 0) AppActivate(false);
 			}
 			ActiveWnd = hWnd;
 			if (hWnd == 0) return Old;
 			if (Old == 0 || W(Old) == null) AppActivate(true);
 			lock (Lock) { TopLevel.Remove(hWnd); TopLevel.Insert(0, hWnd); }
-			Send(hWnd, 0x86, 1, 0);
-			Send(hWnd, 6, 1 | ((Wd.Iconic ? 1 : 0) << 16), (int)Old); // WM_ACTIVATE(WA_ACTIVE)
+			Send(hWnd, Messages.WM_NCACTIVATE, 1, 0);
+			Send(hWnd, Messages.WM_ACTIVATE, 1 | ((Wd.Iconic ? 1 : 0) << 16), (int)Old); // WA_ACTIVE
 			return Old;
 		}
 
@@ -684,7 +684,7 @@ namespace Borland.Vcl.Units
 			uint[] Tops;
 			lock (Lock) Tops = TopLevel.ToArray();
 			foreach (uint T in Tops)
-				if (W(T) != null) Send(T, 0x1C, Active ? 1 : 0, 0); // WM_ACTIVATEAPP
+				if (W(T) != null) Send(T, Messages.WM_ACTIVATEAPP, Active ? 1 : 0, 0);
 		}
 
 		[return: HWND]
@@ -773,7 +773,7 @@ namespace Borland.Vcl.Units
 		{
 			Wnd Wd = W(hWnd);
 			if (Wd == null) return false;
-			if (Wd.Dirty && IsWindowVisible(hWnd)) Send(hWnd, 0xF, 0, 0);
+			if (Wd.Dirty && IsWindowVisible(hWnd)) Send(hWnd, Messages.WM_PAINT, 0, 0);
 			return true;
 		}
 
@@ -790,7 +790,7 @@ namespace Borland.Vcl.Units
 			Paint.rcPaint = Wd.Dirty ? Wd.Update : default(TRect);
 			bool Erase = Wd.Erase;
 			Wd.Dirty = Wd.Erase = false;
-			Paint.fErase = Erase && Send(hWnd, 0x14, (int)DC, 0) == 0; // WM_ERASEBKGND
+			Paint.fErase = Erase && Send(hWnd, Messages.WM_ERASEBKGND, (int)DC, 0) == 0;
 			return DC;
 		}
 
@@ -879,18 +879,18 @@ namespace Borland.Vcl.Units
 						if (Remove) Queue.Remove(N);
 						break;
 					}
-				if (Msg.message == 0 && QuitPosted && Match(0, 0, 0x12, Min, Max))
+				if (Msg.message == 0 && QuitPosted && Match(0, 0, Messages.WM_QUIT, Min, Max))
 				{
-					Msg = new tagMSG { message = 0x12, wParam = QuitCode, time = GetTickCount(), pt = CursorPos };
+					Msg = new tagMSG { message = Messages.WM_QUIT, wParam = QuitCode, time = GetTickCount(), pt = CursorPos };
 					if (Remove) QuitPosted = false;
 				}
 			}
-			if (Msg.message == 0 && Match(0, 0, 0xF, Min, Max))
+			if (Msg.message == 0 && Match(0, 0, Messages.WM_PAINT, Min, Max))
 			{
 				uint D;
 				lock (Lock) D = FindDirty(TopLevel);
-				if (D != 0 && Match(D, hWnd, 0xF, Min, Max))
-					Msg = new tagMSG { hwnd = D, message = 0xF, time = GetTickCount(), pt = CursorPos };
+				if (D != 0 && Match(D, hWnd, Messages.WM_PAINT, Min, Max))
+					Msg = new tagMSG { hwnd = D, message = Messages.WM_PAINT, time = GetTickCount(), pt = CursorPos };
 			}
 			if (Msg.message == 0 && Msg.hwnd == 0)
 				return false;
@@ -898,8 +898,8 @@ namespace Borland.Vcl.Units
 			{
 				LastMsgTime = Msg.time;
 				LastMsgPos = (Msg.pt.X & 0xFFFF) | (Msg.pt.Y << 16);
-				if (Msg.message == 0x100 || Msg.message == 0x104) KeyState[Msg.wParam & 255] = (byte)(0x80 | ((KeyState[Msg.wParam & 255] & 1) ^ 1));
-				if (Msg.message == 0x101 || Msg.message == 0x105) KeyState[Msg.wParam & 255] &= 1;
+				if (Msg.message == Messages.WM_KEYDOWN || Msg.message == Messages.WM_SYSKEYDOWN) KeyState[Msg.wParam & 255] = (byte)(0x80 | ((KeyState[Msg.wParam & 255] & 1) ^ 1));
+				if (Msg.message == Messages.WM_KEYUP || Msg.message == Messages.WM_SYSKEYUP) KeyState[Msg.wParam & 255] &= 1;
 			}
 			return true;
 		}
@@ -914,7 +914,7 @@ namespace Borland.Vcl.Units
 				lock (Queue)
 					if (Queue.Count == 0 && !QuitPosted)
 						Monitor.Wait(Queue, 100);
-			return Msg.message != 0x12;
+			return Msg.message != Messages.WM_QUIT;
 		}
 
 		/// <summary>PM_REMOVE (1) takes the message out of the queue.</summary>
@@ -926,7 +926,7 @@ namespace Borland.Vcl.Units
 		/// <summary>Posts WM_CHAR (WM_SYSCHAR) after a key-down of a key that gives a character.</summary>
 		public static LongBool TranslateMessage(ref tagMSG Msg)
 		{
-			if (Msg.message != 0x100 && Msg.message != 0x104) return false;
+			if (Msg.message != Messages.WM_KEYDOWN && Msg.message != Messages.WM_SYSKEYDOWN) return false;
 			int K = Msg.wParam & 255, C = 0;
 			bool Shift = (KeyState[0x10] & 0x80) != 0, Ctrl = (KeyState[0x11] & 0x80) != 0;
 			if (K >= 0x41 && K <= 0x5A) C = Ctrl ? K - 0x40 : Shift ^ ((KeyState[0x14] & 1) != 0) ? K : K + 32;
@@ -934,7 +934,7 @@ namespace Borland.Vcl.Units
 			else if (K >= 0x60 && K <= 0x69) C = K - 0x30;
 			else if (K == 8 || K == 9 || K == 13 || K == 27 || K == 32) C = K;
 			if (C == 0) return false;
-			PostMessage(Msg.hwnd, Msg.message == 0x104 ? 0x106u : 0x102u, C, Msg.lParam);
+			PostMessage(Msg.hwnd, Msg.message == Messages.WM_SYSKEYDOWN ? (uint)Messages.WM_SYSCHAR : Messages.WM_CHAR, C, Msg.lParam);
 			return true;
 		}
 
@@ -958,21 +958,21 @@ namespace Borland.Vcl.Units
 			if (Wd == null) return 0;
 			switch (Msg)
 			{
-				case 0x81: return 1;                                  // WM_NCCREATE
-				case 0xC:                                             // WM_SETTEXT
+				case Messages.WM_NCCREATE: return 1;
+				case Messages.WM_SETTEXT:
 					if (LParam != 0) Wd.Text = Messages.GetLParamObject(LParam) as string ?? "";
 					return 1;
-				case 0xE: return Wd.Text.Length;                      // WM_GETTEXTLENGTH
-				case 0x10: DestroyWindow(hWnd); return 0;             // WM_CLOSE
-				case 0xF:                                             // WM_PAINT
+				case Messages.WM_GETTEXTLENGTH: return Wd.Text.Length;
+				case Messages.WM_CLOSE: DestroyWindow(hWnd); return 0;
+				case Messages.WM_PAINT:
 					{
 						tagPAINTSTRUCT PS;
 						BeginPaint(hWnd, out PS);
 						EndPaint(hWnd, ref PS);
 						return 0;
 					}
-				case 0x14: return 1;                                  // WM_ERASEBKGND
-				case 0x47:                                            // WM_WINDOWPOSCHANGED
+				case Messages.WM_ERASEBKGND: return 1;
+				case Messages.WM_WINDOWPOSCHANGED:
 					{
 						object O = Messages.GetLParamObject(LParam);
 						uint F = O is tagWINDOWPOS ? ((tagWINDOWPOS)O).flags : 0;
@@ -980,25 +980,25 @@ namespace Borland.Vcl.Units
 						{
 							TRect R;
 							GetClientRect(hWnd, out R);
-							Send(hWnd, 5, Wd.Iconic ? 1 : Wd.Zoomed ? 2 : 0, (R.Right & 0xFFFF) | (R.Bottom << 16));
+							Send(hWnd, Messages.WM_SIZE, Wd.Iconic ? 1 : Wd.Zoomed ? 2 : 0, (R.Right & 0xFFFF) | (R.Bottom << 16));
 						}
 						if ((F & SWP_NOMOVE) == 0 || (F & SWP_FRAMECHANGED) != 0)
 						{
 							TPoint P = new TPoint(0, 0);
 							ClientToScreen(hWnd, ref P);
 							if ((Wd.Style & WS_CHILD) != 0) ScreenToClient(Wd.Parent, ref P);
-							Send(hWnd, 3, 0, (P.X & 0xFFFF) | (P.Y << 16));
+							Send(hWnd, Messages.WM_MOVE, 0, (P.X & 0xFFFF) | (P.Y << 16));
 						}
 						return 0;
 					}
-				case 6:                                               // WM_ACTIVATE
+				case Messages.WM_ACTIVATE:
 					if ((WParam & 0xFFFF) != 0 && (WParam >> 16) == 0 && FocusWnd != hWnd && !IsChild(hWnd, FocusWnd)) SetFocus(hWnd);
 					return 0;
-				case 0x84: return 1;                                  // WM_NCHITTEST: HTCLIENT
-				case 0x21: return 1;                                  // WM_MOUSEACTIVATE: MA_ACTIVATE
-				case 0x86: return 1;                                  // WM_NCACTIVATE
-				case 0x7B:                                            // WM_CONTEXTMENU goes to the parent
-				case 0x20:                                            // WM_SETCURSOR
+				case Messages.WM_NCHITTEST: return 1;     // HTCLIENT
+				case Messages.WM_MOUSEACTIVATE: return 1; // MA_ACTIVATE
+				case Messages.WM_NCACTIVATE: return 1;
+				case Messages.WM_CONTEXTMENU:             // goes to the parent
+				case Messages.WM_SETCURSOR:
 					if ((Wd.Style & WS_CHILD) != 0) return Send(Wd.Parent, Msg, WParam, LParam);
 					return 0;
 			}
