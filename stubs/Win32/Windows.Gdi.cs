@@ -277,7 +277,7 @@ namespace Borland.Vcl.Units
 
 		public static uint LoadImage(int hInstance, int Id, uint Type, int CX, int CY, uint Flags)
 		{
-			if (Type == 1 && hInstance == 0) return LoadIcon(0, Id);
+			if (Type == IMAGE_ICON && hInstance == 0) return LoadIcon(0, Id);
 			LastError = 1813; // ERROR_RESOURCE_TYPE_NOT_FOUND
 			return 0;
 		}
@@ -506,18 +506,18 @@ namespace Borland.Vcl.Units
 			switch (Index)
 			{
 				case 0: return 0x400;                                        // DRIVERVERSION
-				case 2: return P ? 2 : 1;                                    // TECHNOLOGY: DT_RASPRINTER, DT_RASDISPLAY
+				case TECHNOLOGY: return P ? 2 : 1;                           // DT_RASPRINTER, DT_RASDISPLAY
 				case 4: return MulDiv(W, 254, Dpi * 10);                     // HORZSIZE in mm
 				case 6: return MulDiv(H, 254, Dpi * 10);                     // VERTSIZE in mm
-				case 8: case 110: case 118: return W;                        // HORZRES, PHYSICALWIDTH, DESKTOPHORZRES
-				case 10: case 111: case 117: return H;                       // VERTRES, PHYSICALHEIGHT, DESKTOPVERTRES
-				case 12: return 32;                                          // BITSPIXEL
-				case 14: return 1;                                           // PLANES
-				case 24: return -1;                                          // NUMCOLORS
-				case 38: return 0x1 | 0x8 | 0x80 | 0x200 | 0x800 | 0x2000;   // RASTERCAPS, no RC_PALETTE
+				case HORZRES: case PHYSICALWIDTH: case 118: return W;        // DESKTOPHORZRES
+				case VERTRES: case PHYSICALHEIGHT: case 117: return H;       // DESKTOPVERTRES
+				case BITSPIXEL: return 32;
+				case PLANES: return 1;
+				case NUMCOLORS: return -1;
+				case RASTERCAPS: return 0x1 | 0x8 | 0x80 | 0x200 | 0x800 | 0x2000; // no RC_PALETTE
 				case 40: return 36; case 42: return 36; case 44: return 51;  // ASPECTX, ASPECTY, ASPECTXY
-				case 88: case 90: return Dpi;                                // LOGPIXELSX, LOGPIXELSY
-				case 104: return 0;                                          // SIZEPALETTE
+				case LOGPIXELSX: case LOGPIXELSY: return Dpi;
+				case SIZEPALETTE: return 0;
 				case 106: return 20;                                         // NUMRESERVED
 				case 108: return 24;                                         // COLORRES
 				case 112: case 113: return P ? 50 : 0;                       // PHYSICALOFFSETX/Y
