@@ -37,11 +37,6 @@ namespace Borland.Vcl.Units
 			public bool Topmost;
 		}
 
-		struct Posted
-		{
-			public tagMSG Msg;
-		}
-
 		static readonly Dictionary<string, WndClass> Classes = new Dictionary<string, WndClass>(StringComparer.OrdinalIgnoreCase);
 		static readonly List<uint> TopLevel = new List<uint>();
 		static readonly LinkedList<tagMSG> Queue = new LinkedList<tagMSG>();
@@ -170,9 +165,9 @@ namespace Borland.Vcl.Units
 			Wd.Dying = true;
 			if ((Wd.Style & WS_VISIBLE) != 0)
 				SetWindowPos(hWnd, 0, 0, 0, 0, 0, SWP_HIDEWINDOW | SWP_NOSIZE | SWP_NOMOVE | SWP_NOZORDER | SWP_NOACTIVATE);
-			uint[] Owned;
-			lock (Lock) Owned = TopLevel.ToArray();
-			foreach (uint O in Owned)
+			uint[] Tops;
+			lock (Lock) Tops = TopLevel.ToArray();
+			foreach (uint O in Tops)
 				if (W(O) != null && W(O).Owner == hWnd) DestroyWindow(O);
 			if ((Wd.Style & WS_CHILD) != 0 && (Wd.ExStyle & WS_EX_NOPARENTNOTIFY) == 0 && W(Wd.Parent) != null && !W(Wd.Parent).Dying)
 				Send(Wd.Parent, Messages.WM_PARENTNOTIFY, Messages.WM_DESTROY | (Wd.Id << 16), (int)hWnd);
@@ -553,21 +548,21 @@ namespace Borland.Vcl.Units
 				Send(hWnd, Messages.WM_SHOWWINDOW, Show ? 1 : 0, 0);
 			if (W(hWnd) == null) return Was;
 			uint Vis = Show ? SWP_SHOWWINDOW : SWP_HIDEWINDOW;
-			int Sc = Wd.Iconic ? 1 : Wd.Zoomed ? 2 : 0, New = Sc;
+			int OldState = Wd.Iconic ? 1 : Wd.Zoomed ? 2 : 0, NewState = OldState;
 			TRect N = Wd.Normal;
 			switch (CmdShow)
 			{
-				case 2: case 6: case 7: New = 1; break;
-				case 3: New = 2; break;
-				case 1: case 9: New = 0; break;
+				case 2: case 6: case 7: NewState = 1; break;
+				case 3: NewState = 2; break;
+				case 1: case 9: NewState = 0; break;
 			}
-			if (New != Sc && (Wd.Style & WS_CHILD) == 0)
+			if (NewState != OldState && (Wd.Style & WS_CHILD) == 0)
 			{
-				Wd.Iconic = New == 1;
-				Wd.Zoomed = New == 2;
-				if (New == 1)
+				Wd.Iconic = NewState == 1;
+				Wd.Zoomed = NewState == 2;
+				if (NewState == 1)
 					SetWindowPos(hWnd, 0, 0, ScreenHeight - 30, 160, 24, Vis | SWP_NOZORDER | SWP_NOACTIVATE | SWP_FRAMECHANGED);
-				else if (New == 2)
+				else if (NewState == 2)
 					SetWindowPos(hWnd, 0, -4, -4, ScreenWidth + 8, ScreenHeight - 30 + 8, Vis | NoAct | SWP_FRAMECHANGED);
 				else
 					SetWindowPos(hWnd, 0, N.Left, N.Top, N.Right - N.Left, N.Bottom - N.Top, Vis | NoAct | SWP_FRAMECHANGED);
