@@ -308,7 +308,7 @@ namespace Borland.Vcl.Units
 
 		// ---------------------------------------------------------------- objects
 
-		/// <summary>Frees a GDI object; false for stock objects, unknown handles and a bitmap still selected into a DC.</summary>
+		/// <summary>Frees a GDI object; a stock font, pen, brush or palette stays (true); false for a stock bitmap, a bitmap still selected into a DC and handles that are no such object.</summary>
 		public static LongBool DeleteObject(uint Obj)
 		{
 			object O;
