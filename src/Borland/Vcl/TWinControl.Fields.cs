@@ -184,7 +184,7 @@ namespace Borland.Vcl
 				{
 					Borland.Vcl.Units.Controls.MoveWindowOrg(DC, C.Left, C.Top);
 					Borland.Vcl.Units.Windows.IntersectClipRect(DC, 0, 0, C.Width, C.Height);
-					C.Perform(15u, (int)DC, 0);
+					C.Perform(Borland.Vcl.Units.Messages.WM_PAINT, (int)DC, 0);
 				}
 				finally
 				{

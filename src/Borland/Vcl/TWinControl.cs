@@ -485,7 +485,7 @@ namespace Borland.Vcl
                         if ((Value != FBevelInner))
                         {
                             FBevelInner = Value;
-                            Perform(45115u, 0, 0);
+                            Perform(Borland.Vcl.Units.Messages.CM_BORDERCHANGED, 0, 0);
                         }
                         break;
                     }
@@ -494,7 +494,7 @@ namespace Borland.Vcl
                         if ((Value != FBevelOuter))
                         {
                             FBevelOuter = Value;
-                            Perform(45115u, 0, 0);
+                            Perform(Borland.Vcl.Units.Messages.CM_BORDERCHANGED, 0, 0);
                         }
                         break;
                     }
@@ -506,7 +506,7 @@ namespace Borland.Vcl
             if ((Value != FBevelEdges))
             {
                 FBevelEdges = Value;
-                Perform(45115u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_BORDERCHANGED, 0, 0);
             }
         }
 
@@ -515,7 +515,7 @@ namespace Borland.Vcl
             if ((Value != FBevelKind))
             {
                 FBevelKind = Value;
-                Perform(45115u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_BORDERCHANGED, 0, 0);
             }
         }
 
@@ -524,7 +524,7 @@ namespace Borland.Vcl
             if ((Value != FBevelWidth))
             {
                 FBevelWidth = Value;
-                Perform(45115u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_BORDERCHANGED, 0, 0);
             }
         }
 
@@ -533,7 +533,7 @@ namespace Borland.Vcl
             if ((FBorderWidth != Value))
             {
                 FBorderWidth = Value;
-                Perform(45115u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_BORDERCHANGED, 0, 0);
             }
         }
 
@@ -546,7 +546,7 @@ namespace Borland.Vcl
             {
                 FCtl3D = Value;
                 FParentCtl3D = false;
-                Perform(45072u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_CTL3DCHANGED, 0, 0);
             }
         }
 
@@ -591,7 +591,7 @@ namespace Borland.Vcl
             {
                 FParentCtl3D = Value;
                 if ((FParent != null) && (TComponentHelper.get_ComponentState(this) & TComponentState.csReading) == 0)
-                    Perform(45073u, 0, 0);
+                    Perform(Borland.Vcl.Units.Messages.CM_PARENTCTL3DCHANGED, 0, 0);
             }
         }
 
@@ -611,7 +611,7 @@ namespace Borland.Vcl
                     // On Windows NT 5 or later, WM_CHANGEUISTATE with UIS_INITIALIZE hides the
                     // focus and accelerator cues.
                     if (((Borland.Vcl.Units.SysUtils.Win32MajorVersion >= 5) && (Borland.Vcl.Units.SysUtils.Win32Platform == 2)))
-                        Perform(295u, 3 | (3 << 16), 0);
+                        Perform(Borland.Vcl.Units.Messages.WM_CHANGEUISTATE, 3 | (3 << 16), 0);
                 }
                 else
                 {
@@ -651,7 +651,7 @@ namespace Borland.Vcl
                     Borland.Vcl.Units.Windows.SetWindowLong(this.WindowHandle, -16, Style);
                 }
 
-                Perform(45096u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_TABSTOPCHANGED, 0, 0);
             }
 
         }
@@ -799,7 +799,7 @@ namespace Borland.Vcl
                 FShowing = OldShowing;
                 try
                 {
-                    Perform(45081u, 0, 0);
+                    Perform(Borland.Vcl.Units.Messages.CM_SHOWINGCHANGED, 0, 0);
                 }
                 catch (Exception Ex)
                 {
@@ -848,7 +848,7 @@ namespace Borland.Vcl
                     return true;
             }
 
-            return Borland.Vcl.Units.Controls.SendAppMessage(45078u, Message.CharCode, Message.KeyData) != 0;
+            return Borland.Vcl.Units.Controls.SendAppMessage(Borland.Vcl.Units.Messages.CM_APPKEYDOWN, Message.CharCode, Message.KeyData) != 0;
         }
 
         /// <summary>
@@ -894,7 +894,7 @@ namespace Borland.Vcl
         public virtual void WMSysColorChange(ref TWMNoParams Message)
         {
             Borland.Vcl.Units.Graphics.PaletteChanged();
-            Perform(45092u, 0, 0);
+            Perform(Borland.Vcl.Units.Messages.CM_SYSCOLORCHANGE, 0, 0);
         }
 
         [MessageMethod(Borland.Vcl.Units.Messages.WM_HSCROLL)]
@@ -1174,7 +1174,7 @@ namespace Borland.Vcl
                         {
                             // A left click on a blocked window while the application's last active
                             // popup is not in front brings the application forward instead.
-                            if ((Message.MouseMsg == 513) && (Borland.Vcl.Units.Forms.Application.Handle != 0) && (Borland.Vcl.Units.Windows.GetForegroundWindow() != Borland.Vcl.Units.Windows.GetLastActivePopup(Borland.Vcl.Units.Forms.Application.Handle)))
+                            if ((Message.MouseMsg == Borland.Vcl.Units.Messages.WM_LBUTTONDOWN) && (Borland.Vcl.Units.Forms.Application.Handle != 0) && (Borland.Vcl.Units.Windows.GetForegroundWindow() != Borland.Vcl.Units.Windows.GetLastActivePopup(Borland.Vcl.Units.Forms.Application.Handle)))
                             {
                                 Borland.Vcl.Units.Forms.Application.BringToFront();
                                 return;
@@ -1286,7 +1286,7 @@ namespace Borland.Vcl
             {
                 TCustomForm CustomForm;
                 CustomForm = Borland.Vcl.Units.Forms.GetParentForm(this, true);
-                if ((CustomForm != null) && (CustomForm.Perform(45079u, Message.OriginalMessage.WParam, Message.OriginalMessage.LParam) != 0))
+                if ((CustomForm != null) && (CustomForm.Perform(Borland.Vcl.Units.Messages.CM_APPSYSCOMMAND, Message.OriginalMessage.WParam, Message.OriginalMessage.LParam) != 0))
                     return;
             }
 
@@ -1324,7 +1324,7 @@ namespace Borland.Vcl
             bool Handled;
             object TempMessage;
             // Only child creation and destruction events are routed to the child.
-            if (((Message.Event == 1) || (Message.Event == 2)))
+            if (((Message.Event == Borland.Vcl.Units.Messages.WM_CREATE) || (Message.Event == Borland.Vcl.Units.Messages.WM_DESTROY)))
             {
                 TempMessage = Message;
                 Handled = Borland.Vcl.Units.Controls.DoControlMsg((uint)(Message.ChildWnd), ref TempMessage);
@@ -1503,19 +1503,19 @@ namespace Borland.Vcl
         [MessageMethod(Borland.Vcl.Units.Messages.WM_WININICHANGE)]
         public virtual void WMWinIniChange(ref TMessage Message)
         {
-            Perform(45093u, Message.WParam, Message.LParam);
+            Perform(Borland.Vcl.Units.Messages.CM_WININICHANGE, Message.WParam, Message.LParam);
         }
 
         [MessageMethod(Borland.Vcl.Units.Messages.WM_FONTCHANGE)]
         public virtual void WMFontChange(ref TMessage Message)
         {
-            Perform(45094u, 0, 0);
+            Perform(Borland.Vcl.Units.Messages.CM_FONTCHANGE, 0, 0);
         }
 
         [MessageMethod(Borland.Vcl.Units.Messages.WM_TIMECHANGE)]
         public virtual void WMTimeChange(ref TMessage Message)
         {
-            Perform(45095u, 0, 0);
+            Perform(Borland.Vcl.Units.Messages.CM_TIMECHANGE, 0, 0);
         }
 
         [MessageMethod(Borland.Vcl.Units.Messages.WM_SETFOCUS)]
@@ -1571,7 +1571,7 @@ namespace Borland.Vcl
                 TPoint P = Borland.Vcl.Units.Types.Point(Pos.X, Pos.Y);
                 Control = ControlAtPos(this.ScreenToClient(P), false, false, false);
                 if ((Control != null))
-                    Message.Result = Control.Perform(123u, 0, Message.OriginalMessage.LParam);
+                    Message.Result = Control.Perform(Borland.Vcl.Units.Messages.WM_CONTEXTMENU, 0, Message.OriginalMessage.LParam);
                 if ((Message.Result == 0))
                     base.WMContextMenu(ref Message);
             }
@@ -1642,7 +1642,7 @@ namespace Borland.Vcl
         {
             base.CMColorChanged(ref Message);
             FBrush.Color = this.FColor;
-            NotifyControls(45065);
+            NotifyControls(Borland.Vcl.Units.Messages.CM_PARENTCOLORCHANGED);
         }
 
         [MessageMethod(Borland.Vcl.Units.Messages.CM_FONTCHANGED)]
@@ -1652,8 +1652,8 @@ namespace Borland.Vcl
             // changed.
             base.CMFontChanged(ref Message);
             if ((this.HandleAllocated()))
-                Perform(48u, (int)(FFont.Handle), 0);
-            NotifyControls(45320);
+                Perform(Borland.Vcl.Units.Messages.WM_SETFONT, (int)(FFont.Handle), 0);
+            NotifyControls(Borland.Vcl.Units.Messages.CM_PARENTFONTCHANGED);
         }
 
         /// <summary>
@@ -1687,7 +1687,7 @@ namespace Borland.Vcl
             {
                 Borland.Vcl.Units.Windows.GetCursorPos(out P);
                 if (object.Equals(Borland.Vcl.Units.Controls.FindDragTarget(P, false), this))
-                    Perform(32u, (int)(Handle), 1);
+                    Perform(Borland.Vcl.Units.Messages.WM_SETCURSOR, (int)(Handle), 1);
             }
 
         }
@@ -1697,7 +1697,7 @@ namespace Borland.Vcl
         {
             if (((ControlStyle & TControlStyle.csFramed) != 0) && ((Parent != null)) && this.HandleAllocated() && (Borland.Vcl.Units.Windows.IsWindowVisible(WindowHandle) != (Borland.Delphi.LongBool)0))
                 InvalidateFrame();
-            NotifyControls(45073);
+            NotifyControls(Borland.Vcl.Units.Messages.CM_PARENTCTL3DCHANGED);
         }
 
         /// <summary>
@@ -1730,7 +1730,7 @@ namespace Borland.Vcl
             object TempMessage = Message;
             DefaultHandler(ref TempMessage);
             Message = TempMessage as TMessage;
-            NotifyControls(45091);
+            NotifyControls(Borland.Vcl.Units.Messages.CM_PARENTSHOWHINTCHANGED);
         }
 
         [MessageMethod(Borland.Vcl.Units.Messages.CM_ENTER)]
@@ -1857,7 +1857,7 @@ namespace Borland.Vcl
                 if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0)
                 {
                     // The parent chain (CMChildKey) gets the key first and can consume it.
-                    if (Perform(45102u, (int)(Message.CharCode), (int)Handle) != 0)
+                    if (Perform(Borland.Vcl.Units.Messages.CM_CHILDKEY, (int)(Message.CharCode), (int)Handle) != 0)
                         return;
                     Code = 0;
                     // The code is the WM_GETDLGCODE bit the control must have set to keep the key:
@@ -1889,7 +1889,7 @@ namespace Borland.Vcl
                     }
                     // Only keys the control does not want are offered to the form as dialog keys
                     // (CMDialogKey), and the key ends only if the form uses it.
-                    if ((Code != 0) && (Perform(45086u, (int)(Message.CharCode), 0) == 0) && ((Perform(135u, 0, 0) & Code) == 0) && (Borland.Vcl.Units.Forms.GetParentForm(this, true).Perform(45061u, (int)(Message.CharCode), Message.KeyData) != 0))
+                    if ((Code != 0) && (Perform(Borland.Vcl.Units.Messages.CM_WANTSPECIALKEY, (int)(Message.CharCode), 0) == 0) && ((Perform(Borland.Vcl.Units.Messages.WM_GETDLGCODE, 0, 0) & Code) == 0) && (Borland.Vcl.Units.Forms.GetParentForm(this, true).Perform(Borland.Vcl.Units.Messages.CM_DIALOGKEY, (int)(Message.CharCode), Message.KeyData) != 0))
                         return;
                 }
 
@@ -1915,7 +1915,7 @@ namespace Borland.Vcl
                     case 40:
                     case 43:
                         {
-                            Message.Result = Perform(45086u, (int)(Message.CharCode), 0);
+                            Message.Result = Perform(Borland.Vcl.Units.Messages.CM_WANTSPECIALKEY, (int)(Message.CharCode), 0);
                             break;
                         }
                 }
@@ -1931,7 +1931,7 @@ namespace Borland.Vcl
                 Message.Result = 1;
                 // DLGC_WANTCHARS (128) keeps the character for the control; otherwise the form's
                 // CMDialogChar decides.
-                if (((Perform(135u, 0, 0) & 128) != 0) || (Borland.Vcl.Units.Forms.GetParentForm(this, true).Perform(45062u, (int)(Message.CharCode), Message.KeyData) == 0))
+                if (((Perform(Borland.Vcl.Units.Messages.WM_GETDLGCODE, 0, 0) & 128) != 0) || (Borland.Vcl.Units.Forms.GetParentForm(this, true).Perform(Borland.Vcl.Units.Messages.CM_DIALOGCHAR, (int)(Message.CharCode), Message.KeyData) == 0))
                     Message.Result = 0;
             }
 
@@ -1946,8 +1946,8 @@ namespace Borland.Vcl
             if (!IsMenuKey(ref Message))
             {
                 if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0)
-                || ((Perform(45102u, (int)(Message.CharCode), (int)Handle) == 0)
-                && (Borland.Vcl.Units.Forms.GetParentForm(this, true).Perform(45061u, (int)(Message.CharCode), Message.KeyData) == 0)))
+                || ((Perform(Borland.Vcl.Units.Messages.CM_CHILDKEY, (int)(Message.CharCode), (int)Handle) == 0)
+                && (Borland.Vcl.Units.Forms.GetParentForm(this, true).Perform(Borland.Vcl.Units.Messages.CM_DIALOGKEY, (int)(Message.CharCode), Message.KeyData) == 0)))
                     Message.Result = 0;
             }
 
@@ -1958,7 +1958,7 @@ namespace Borland.Vcl
         {
             // Alt+Space is left alone because it opens the system menu.
             if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0) && (Message.CharCode != 32))
-                Message.Result = Borland.Vcl.Units.Forms.GetParentForm(this, true).Perform(45062u, (int)(Message.CharCode), Message.KeyData);
+                Message.Result = Borland.Vcl.Units.Forms.GetParentForm(this, true).Perform(Borland.Vcl.Units.Messages.CM_DIALOGCHAR, (int)(Message.CharCode), Message.KeyData);
         }
 
         /// <summary>
@@ -1987,7 +1987,7 @@ namespace Borland.Vcl
             if ((this.HandleAllocated()))
             {
                 if ((Parent != null))
-                    Parent.Perform(45108u, 1, 0);
+                    Parent.Perform(Borland.Vcl.Units.Messages.CM_INVALIDATE, 1, 0);
                 if ((Message.WParam == 0))
                 {
                     // Only non-opaque controls erase the background when repainted.
@@ -2020,7 +2020,7 @@ namespace Borland.Vcl
             base.CMBiDiModeChanged(ref Message);
             if ((Borland.Vcl.Units.SysUtils.SysLocale.MiddleEast) && (Message.WParam == 0))
                 RecreateWnd();
-            NotifyControls(45117);
+            NotifyControls(Borland.Vcl.Units.Messages.CM_PARENTBIDIMODECHANGED);
         }
 
         [MessageMethod(Borland.Vcl.Units.Messages.CM_TEXTCHANGED)]
@@ -2042,7 +2042,7 @@ namespace Borland.Vcl
             int SaveIndex;
             if ((Message.Result != 1))
             {
-                if (((Message.Flags & 1) == 0) || Visible)
+                if (((Message.Flags & Borland.Vcl.Units.Messages.PRF_CHECKVISIBLE) == 0) || Visible)
                 {
                     SaveIndex = Borland.Vcl.Units.Windows.SaveDC(Message.DC);
                     try
@@ -2084,7 +2084,7 @@ namespace Borland.Vcl
             {
                 string sLocalString = null;
                 // The buffer has one extra slot for the terminating null.
-                Perform(13u, Size + 1, ref sLocalString, (uint)(Size + 1), true);
+                Perform(Borland.Vcl.Units.Messages.WM_GETTEXT, Size + 1, ref sLocalString, (uint)(Size + 1), true);
                 result = sLocalString;
             }
             else
@@ -2100,7 +2100,7 @@ namespace Borland.Vcl
         {
             int result;
             if ((WindowHandle != 0))
-                result = Perform(14u, 0, 0);
+                result = Perform(Borland.Vcl.Units.Messages.WM_GETTEXTLENGTH, 0, 0);
             else
             {
                 string __selector = FText;
@@ -2121,10 +2121,10 @@ namespace Borland.Vcl
             if ((Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(GetText(), Value) != 0))
             {
                 if ((WindowHandle != 0))
-                    Perform(12u, 0, Value);
+                    Perform(Borland.Vcl.Units.Messages.WM_SETTEXT, 0, Value);
                 else
                     FText = Value;
-                Perform(45074u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_TEXTCHANGED, 0, 0);
             }
 
         }
@@ -2529,7 +2529,7 @@ namespace Borland.Vcl
             FText = null;
             UpdateBounds();
             // lParam 1 makes WM_SETFONT redraw with the new font.
-            Perform(48u, (int)(FFont.Handle), 1);
+            Perform(Borland.Vcl.Units.Messages.WM_SETFONT, (int)(FFont.Handle), 1);
             if (AutoSize)
                 AdjustSize();
         }
@@ -2656,7 +2656,7 @@ namespace Borland.Vcl
                 }
 
                 for (I = 0; I <= (List.Count - 1); I++)
-                    (List[I] as TControl).Perform(45118u, 0, 0);
+                    (List[I] as TControl).Perform(Borland.Vcl.Units.Messages.CM_ALLCHILDRENFLIPPED, 0, 0);
             }
             finally
             {
@@ -3012,7 +3012,7 @@ namespace Borland.Vcl
                 System.Runtime.InteropServices.GCHandle ptr = System.Runtime.InteropServices.GCHandle.Alloc(this);
                 try
                 {
-                    ctl.SendDockNotification(45382u, (int)((System.IntPtr)(ptr)), FocusLost ? 1 : 0);
+                    ctl.SendDockNotification(Borland.Vcl.Units.Messages.CM_INVALIDATEDOCKHOST, (int)((System.IntPtr)(ptr)), FocusLost ? 1 : 0);
                 }
                 finally
                 {
@@ -3087,18 +3087,18 @@ namespace Borland.Vcl
                 {
                     // Right-button messages, client and nonclient, down and up; the next group is
                     // the middle button. Anything else counts as left.
-                    case 164:
-                    case 165:
-                    case 516:
-                    case 517:
+                    case Borland.Vcl.Units.Messages.WM_NCRBUTTONDOWN:
+                    case Borland.Vcl.Units.Messages.WM_NCRBUTTONUP:
+                    case Borland.Vcl.Units.Messages.WM_RBUTTONDOWN:
+                    case Borland.Vcl.Units.Messages.WM_RBUTTONUP:
                         {
                             MA.Button = TMouseButton.mbRight;
                             break;
                         }
-                    case 167:
-                    case 168:
-                    case 519:
-                    case 520:
+                    case Borland.Vcl.Units.Messages.WM_NCMBUTTONDOWN:
+                    case Borland.Vcl.Units.Messages.WM_NCMBUTTONUP:
+                    case Borland.Vcl.Units.Messages.WM_MBUTTONDOWN:
+                    case Borland.Vcl.Units.Messages.WM_MBUTTONUP:
                         {
                             MA.Button = TMouseButton.mbMiddle;
                             break;
@@ -3112,9 +3112,9 @@ namespace Borland.Vcl
                 Borland.Vcl.Units.Windows.GetKeyboardState(KeyData);
                 MA.ShiftState = Borland.Vcl.Units.Forms.KeyboardStateToShiftState(KeyData);
                 CM = new TCMMouseActivate();
-                CM.Msg = 45131u;
+                CM.Msg = Borland.Vcl.Units.Messages.CM_MOUSEACTIVATE;
                 CM.MouseActivateRec = MA;
-                Message.Result = Control.Perform(45131u, (TCMObjectMsg)CM);
+                Message.Result = Control.Perform(Borland.Vcl.Units.Messages.CM_MOUSEACTIVATE, (TCMObjectMsg)CM);
                 result = true;
             }
             else
@@ -3250,7 +3250,7 @@ namespace Borland.Vcl
         {
             TMessage LocalMessage;
             object LocalMessage1;
-            LocalMessage = new TMessage(15u, (int)DC, 0);
+            LocalMessage = new TMessage(Borland.Vcl.Units.Messages.WM_PAINT, (int)DC, 0);
             LocalMessage1 = LocalMessage;
             DefaultHandler(ref LocalMessage1);
             LocalMessage = LocalMessage1 as TMessage;
@@ -3295,14 +3295,14 @@ namespace Borland.Vcl
             }
             FixupTabList();
             if ((FParent != null))
-                Perform(45073u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_PARENTCTL3DCHANGED, 0, 0);
             UpdateControlState();
         }
 
         protected internal void RecreateWnd()
         {
             if ((WindowHandle != 0))
-                Perform(45107u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_RECREATEWND, 0, 0);
         }
 
         protected internal virtual void ReloadDockedControl([In] string AControlName, ref TControl AControl)
@@ -3577,13 +3577,13 @@ namespace Borland.Vcl
                     case 40:
                         {
                             // clear the focus-hidden state
-                            CustomForm.Perform(295u, 2 | (1 << 16), 0);
+                            CustomForm.Perform(Borland.Vcl.Units.Messages.WM_CHANGEUISTATE, 2 | (1 << 16), 0);
                             break;
                         }
                     case 18:
                         {
                             // clear the accelerator-hidden state
-                            CustomForm.Perform(295u, 2 | (2 << 16), 0);
+                            CustomForm.Perform(Borland.Vcl.Units.Messages.WM_CHANGEUISTATE, 2 | (2 << 16), 0);
                             break;
                         }
                 }
@@ -3605,7 +3605,7 @@ namespace Borland.Vcl
             int Msg = Message.Msg;
             switch (Msg)
             {
-                case 7: // WM_SETFOCUS
+                case Borland.Vcl.Units.Messages.WM_SETFOCUS:
                     {
                         CustomForm = Borland.Vcl.Units.Forms.GetParentForm(this, true);
                         if ((CustomForm != null))
@@ -3618,14 +3618,14 @@ namespace Borland.Vcl
 
                         break;
                     }
-                case 8: // WM_KILLFOCUS
+                case Borland.Vcl.Units.Messages.WM_KILLFOCUS:
                     {
                         // WM_KILLFOCUS is swallowed while focus is being moved programmatically.
                         if ((ControlState & TControlState.csFocusing) != 0)
                             return;
                         break;
                     }
-                case 132: // WM_NCHITTEST
+                case Borland.Vcl.Units.Messages.WM_NCHITTEST:
                     {
                         base.WndProc(ref Message);
                         // Only HTTRANSPARENT (-1) is reconsidered: over a graphic child the window
@@ -3638,7 +3638,7 @@ namespace Borland.Vcl
                             Message.Result = 1;
                         return;
                     }
-                case 33: // WM_MOUSEACTIVATE
+                case Borland.Vcl.Units.Messages.WM_MOUSEACTIVATE:
                     {
                         ActivateMsg = new TWMMouseActivate(Message);
                         // WM_MOUSEACTIVATE is turned into a message to the child under the cursor.
@@ -3650,12 +3650,12 @@ namespace Borland.Vcl
                         base.WndProc(ref Message);
                         return;
                     }
-                case 31: // WM_CANCELMODE
+                case Borland.Vcl.Units.Messages.WM_CANCELMODE:
                     {
                         // WM_CANCELMODE is passed on to the capturing graphic control, but only
                         // when it is a direct child.
                         if ((Borland.Vcl.Units.Windows.GetCapture() == Handle) && (Borland.Vcl.Units.Controls.CaptureControl != null) && object.Equals(Borland.Vcl.Units.Controls.CaptureControl.Parent, this))
-                            Borland.Vcl.Units.Controls.CaptureControl.Perform(31u, 0, 0);
+                            Borland.Vcl.Units.Controls.CaptureControl.Perform(Borland.Vcl.Units.Messages.WM_CANCELMODE, 0, 0);
                         break;
                     }
                 case 45127:
@@ -3665,7 +3665,7 @@ namespace Borland.Vcl
                             CustomForm.Perform(45127u, Message.WParam, Message.LParam);
                         break;
                     }
-                case 45130:
+                case Borland.Vcl.Units.Messages.CM_DESTROYHANDLE:
                     {
                         DestroyHandle();
                         return;
@@ -3673,13 +3673,13 @@ namespace Borland.Vcl
                 default:
                     {
                         // Keyboard messages are dropped while a drag is in progress.
-                        if (Msg >= 256 && Msg <= 264)
+                        if (Msg >= Borland.Vcl.Units.Messages.WM_KEYFIRST && Msg <= Borland.Vcl.Units.Messages.WM_KEYLAST)
                         {
                             // keyboard messages
                             if ((Dragging()))
                                 return;
                         }
-                        else if (Msg >= 512 && Msg <= 522)
+                        else if (Msg >= Borland.Vcl.Units.Messages.WM_MOUSEFIRST && Msg <= Borland.Vcl.Units.Messages.WM_MOUSELAST)
                         {
                             // mouse messages
                             MouseMsg = new TWMMouse(Message);
@@ -4339,19 +4339,19 @@ namespace Borland.Vcl
                 TMessage m = Borland.Vcl.Units.Messages.UnwrapMessage(Message);
                 // WM_CONTEXTMENU is offered to the parent first. A nonzero result ends handling,
                 // so the default procedure never sees it.
-                if ((m.Msg == 123) && (Parent != null))
+                if ((m.Msg == Borland.Vcl.Units.Messages.WM_CONTEXTMENU) && (Parent != null))
                 {
                     m.Result = Parent.Perform((uint)m.Msg, m.WParam, m.LParam);
                     if ((m.Result != 0))
                         return;
                 }
 
-                if (m.Msg >= 306 && m.Msg <= 312)
+                if (m.Msg >= Borland.Vcl.Units.Messages.WM_CTLCOLORMSGBOX && m.Msg <= Borland.Vcl.Units.Messages.WM_CTLCOLORSTATIC)
                 {
                     // reflect WM_CTLCOLOR* to the child control
-                    m.Result = Borland.Vcl.Units.Controls.SendMessage((uint)m.LParam, (uint)(48128 + m.Msg), m.WParam, m.LParam);
+                    m.Result = Borland.Vcl.Units.Controls.SendMessage((uint)m.LParam, (uint)(Borland.Vcl.Units.Messages.CN_BASE + m.Msg), m.WParam, m.LParam);
                 }
-                else if (m.Msg >= 48434 && m.Msg <= 48440)
+                else if (m.Msg >= Borland.Vcl.Units.Messages.CN_CTLCOLORMSGBOX && m.Msg <= Borland.Vcl.Units.Messages.CN_CTLCOLORSTATIC)
                 {
                     // The reflected colour request is answered from this control's font colour and
                     // brush. The brush handle is returned so Windows paints the background with
@@ -4365,7 +4365,7 @@ namespace Borland.Vcl
 
                 // Text changes are reported to the dock host after the window has stored the new
                 // text.
-                if ((m.Msg == 12))
+                if ((m.Msg == Borland.Vcl.Units.Messages.WM_SETTEXT))
                     SendDockNotification((uint)m.Msg, m.WParam, m.LParam);
             }
             else
@@ -4611,15 +4611,15 @@ namespace Borland.Vcl
             Insert(AControl);
             if ((TComponentHelper.get_ComponentState(AControl) & TComponentState.csReading) == 0)
             {
-                AControl.Perform(45065u, 0, 0);
-                AControl.Perform(45320u, 0, 0);
-                AControl.Perform(45091u, 0, 0);
-                AControl.Perform(45117u, 0, 0);
+                AControl.Perform(Borland.Vcl.Units.Messages.CM_PARENTCOLORCHANGED, 0, 0);
+                AControl.Perform(Borland.Vcl.Units.Messages.CM_PARENTFONTCHANGED, 0, 0);
+                AControl.Perform(Borland.Vcl.Units.Messages.CM_PARENTSHOWHINTCHANGED, 0, 0);
+                AControl.Perform(Borland.Vcl.Units.Messages.CM_PARENTBIDIMODECHANGED, 0, 0);
                 if ((AControl is TWinControl))
                 {
                     // A windowed child takes the parent's Ctl3D, and UpdateControlState may create
                     // its window now.
-                    AControl.Perform(45073u, 0, 0);
+                    AControl.Perform(Borland.Vcl.Units.Messages.CM_PARENTCTL3DCHANGED, 0, 0);
                     UpdateControlState();
                 }
                 else
@@ -4636,7 +4636,7 @@ namespace Borland.Vcl
 
         public override void Invalidate()
         {
-            Perform(45108u, 0, 0);
+            Perform(Borland.Vcl.Units.Messages.CM_INVALIDATE, 0, 0);
         }
 
         /// <summary>
@@ -4680,8 +4680,8 @@ namespace Borland.Vcl
                     Borland.Vcl.Units.Windows.IntersectClipRect(DC, 0, 0, R.Right - R.Left, R.Bottom - R.Top);
                 }
 
-                Perform(20u, (int)(DC), 0);
-                Perform(15u, (int)(DC), 0);
+                Perform(Borland.Vcl.Units.Messages.WM_ERASEBKGND, (int)(DC), 0);
+                Perform(Borland.Vcl.Units.Messages.WM_PAINT, (int)(DC), 0);
                 if ((FWinControls != null))
                 {
                     for (J = 0; J <= (FWinControls.Count - 1); J++)
@@ -5361,7 +5361,7 @@ namespace Borland.Vcl
                     && (AControl.Visible || (AControl.ControlStyle & TControlStyle.csNoDesignVisible) == 0))
                 || (AControl.Visible
                     && (AControl.Enabled || Query.AllowDisabled)
-                    && (AControl.Perform(45066u, 0, Borland.Vcl.Units.WinUtils.PointToLParam(Query.P)) != 0)));
+                    && (AControl.Perform(Borland.Vcl.Units.Messages.CM_HITTEST, 0, Borland.Vcl.Units.WinUtils.PointToLParam(Query.P)) != 0)));
             if ((result))
                 Query.LControl = AControl;
             return result;
@@ -5383,7 +5383,7 @@ namespace Borland.Vcl
                     Control = Container.get_Controls(I);
                     if (Control.Visible && Control.Enabled)
                     {
-                        if ((((Control.ControlStyle & TControlStyle.csMenuEvents) != 0) && (Control.Perform(274u, Message.OriginalMessage.WParam, Message.OriginalMessage.LParam) != 0))
+                        if ((((Control.ControlStyle & TControlStyle.csMenuEvents) != 0) && (Control.Perform(Borland.Vcl.Units.Messages.WM_SYSCOMMAND, Message.OriginalMessage.WParam, Message.OriginalMessage.LParam) != 0))
                             || ((Control is TWinControl) && HandleSysCommand(ref Message, Control as TWinControl)))
                         {
                             result = true;
