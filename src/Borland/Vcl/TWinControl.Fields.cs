@@ -75,7 +75,7 @@ namespace Borland.Vcl
 				FControlState &= ~TControlState.csDestroyingHandle;
 			}
 			if (WindowHandle != 0)
-				Borland.Vcl.Units.Controls.ControlHash.Remove((object)WindowHandle);
+				Borland.Vcl.Units.Controls.ControlHash.Remove(WindowHandle);
 			WindowHandle = 0;
 			FShowing = false;
 		}

@@ -760,7 +760,7 @@ namespace Borland.Vcl
                 if (((short)LocalValue != CurOrder))
                 {
                     FParent.FTabList.Delete(CurOrder);
-                    FParent.FTabList.Insert((int)(short)LocalValue, this);
+                    FParent.FTabList.Insert((int)LocalValue, this);
                 }
 
             }
@@ -862,7 +862,7 @@ namespace Borland.Vcl
             bool Handled;
             object TempMessage;
             TempMessage = Message;
-            Handled = Borland.Vcl.Units.Controls.DoControlMsg((uint)(Message.Ctl), ref TempMessage);
+            Handled = Borland.Vcl.Units.Controls.DoControlMsg(Message.Ctl, ref TempMessage);
             Message = TempMessage as TWMCommand;
             if ((!Handled))
             {
@@ -879,7 +879,7 @@ namespace Borland.Vcl
             bool Handled;
             object TempMessage;
             TempMessage = Message;
-            Handled = Borland.Vcl.Units.Controls.DoControlMsg(((uint)(Message.NMHdr.hwndFrom)), ref TempMessage);
+            Handled = Borland.Vcl.Units.Controls.DoControlMsg(Message.NMHdr.hwndFrom, ref TempMessage);
             Message = TempMessage as TWMNotify;
             if ((!Handled))
             {
@@ -903,7 +903,7 @@ namespace Borland.Vcl
             bool Handled;
             object TempMessage;
             TempMessage = Message;
-            Handled = Borland.Vcl.Units.Controls.DoControlMsg((uint)(Message.ScrollBar), ref TempMessage);
+            Handled = Borland.Vcl.Units.Controls.DoControlMsg(Message.ScrollBar, ref TempMessage);
             Message = TempMessage as TWMScroll;
             if ((!Handled))
             {
@@ -920,7 +920,7 @@ namespace Borland.Vcl
             bool Handled;
             object TempMessage;
             TempMessage = Message;
-            Handled = Borland.Vcl.Units.Controls.DoControlMsg((uint)(Message.ScrollBar), ref TempMessage);
+            Handled = Borland.Vcl.Units.Controls.DoControlMsg(Message.ScrollBar, ref TempMessage);
             Message = TempMessage as TWMScroll;
             if ((!Handled))
             {
@@ -937,7 +937,7 @@ namespace Borland.Vcl
             bool Handled;
             object TempMessage;
             TempMessage = Message;
-            Handled = Borland.Vcl.Units.Controls.DoControlMsg((uint)(Message.CompareItemStruct.CtlID), ref TempMessage);
+            Handled = Borland.Vcl.Units.Controls.DoControlMsg(Message.CompareItemStruct.CtlID, ref TempMessage);
             Message = TempMessage as TWMCompareItem;
             if ((!Handled))
             {
@@ -954,7 +954,7 @@ namespace Borland.Vcl
             bool Handled;
             object TempMessage;
             TempMessage = Message;
-            Handled = Borland.Vcl.Units.Controls.DoControlMsg((uint)(Message.DeleteItemStruct.CtlID), ref TempMessage);
+            Handled = Borland.Vcl.Units.Controls.DoControlMsg(Message.DeleteItemStruct.CtlID, ref TempMessage);
             Message = TempMessage as TWMDeleteItem;
             if ((!Handled))
             {
@@ -971,7 +971,7 @@ namespace Borland.Vcl
             bool Handled;
             object TempMessage;
             TempMessage = Message;
-            Handled = Borland.Vcl.Units.Controls.DoControlMsg((uint)(Message.DrawItemStruct.CtlID), ref TempMessage);
+            Handled = Borland.Vcl.Units.Controls.DoControlMsg(Message.DrawItemStruct.CtlID, ref TempMessage);
             Message = TempMessage as TWMDrawItem;
             if ((!Handled))
             {
@@ -988,7 +988,7 @@ namespace Borland.Vcl
             bool Handled;
             object TempMessage;
             TempMessage = Message;
-            Handled = Borland.Vcl.Units.Controls.DoControlMsg((uint)(Message.MeasureItemStruct.CtlID), ref TempMessage);
+            Handled = Borland.Vcl.Units.Controls.DoControlMsg(Message.MeasureItemStruct.CtlID, ref TempMessage);
             Message = TempMessage as TWMMeasureItem;
             if ((!Handled))
             {
@@ -1307,7 +1307,7 @@ namespace Borland.Vcl
             bool Handled;
             object TempMessage;
             TempMessage = Message;
-            Handled = Borland.Vcl.Units.Controls.DoControlMsg((uint)(Message.ListBox), ref TempMessage);
+            Handled = Borland.Vcl.Units.Controls.DoControlMsg(Message.ListBox, ref TempMessage);
             Message = TempMessage as TWMCharToItem;
             if ((!Handled))
             {
@@ -1327,7 +1327,7 @@ namespace Borland.Vcl
             if (((Message.Event == Borland.Vcl.Units.Messages.WM_CREATE) || (Message.Event == Borland.Vcl.Units.Messages.WM_DESTROY)))
             {
                 TempMessage = Message;
-                Handled = Borland.Vcl.Units.Controls.DoControlMsg((uint)(Message.ChildWnd), ref TempMessage);
+                Handled = Borland.Vcl.Units.Controls.DoControlMsg(Message.ChildWnd, ref TempMessage);
                 Message = TempMessage as TWMParentNotify;
                 if (Handled)
                     return;
@@ -1344,7 +1344,7 @@ namespace Borland.Vcl
             bool Handled;
             object TempMessage;
             TempMessage = Message;
-            Handled = Borland.Vcl.Units.Controls.DoControlMsg((uint)(Message.ListBox), ref TempMessage);
+            Handled = Borland.Vcl.Units.Controls.DoControlMsg(Message.ListBox, ref TempMessage);
             Message = TempMessage as TWMCharToItem;
             if ((!Handled))
             {
@@ -1389,7 +1389,7 @@ namespace Borland.Vcl
             object TempMessage = Message;
             DefaultHandler(ref TempMessage);
             Message = TempMessage as TWMNoParams;
-            Borland.Vcl.Units.Controls.ControlHash[(object)this.WindowHandle] = null;
+            Borland.Vcl.Units.Controls.ControlHash[this.WindowHandle] = null;
             this.WindowHandle = 0;
             this.FShowing = false;
         }
@@ -1437,7 +1437,7 @@ namespace Borland.Vcl
                     // The client area is clipped out so that only nonclient pixels get filled.
                     Borland.Vcl.Units.Windows.ExcludeClipRect(DC, ClientR.Left, ClientR.Top, ClientR.Right, ClientR.Bottom);
                     FillRect = Window;
-                    Borland.Vcl.Units.Windows.InflateRect(ref ClientR, (int)(uint)BorderWidth, (int)(uint)BorderWidth);
+                    Borland.Vcl.Units.Windows.InflateRect(ref ClientR, (int)BorderWidth, (int)BorderWidth);
                     BevelRect = ClientR;
                     Delta = Borland.Vcl.Units.Windows.GetWindowLong(Handle, -16);
                     // WS_VSCROLL and WS_HSCROLL: the bevel extends around the scroll bars as well.
@@ -1451,9 +1451,9 @@ namespace Borland.Vcl
                         // at width 1 push the bevel 2 pixels out on each edge in BevelEdges.
                         Delta = 0;
                         if ((BevelInner != TBevelCut.bvNone))
-                            Delta = Delta + (int)(uint)BevelWidth;
+                            Delta = Delta + (int)BevelWidth;
                         if ((BevelOuter != TBevelCut.bvNone))
-                            Delta = Delta + (int)(uint)BevelWidth;
+                            Delta = Delta + (int)BevelWidth;
                         if ((BevelEdges & TBevelEdges.beLeft) != 0)
                             BevelRect.Left = BevelRect.Left - Delta;
                         if ((BevelEdges & TBevelEdges.beTop) != 0)
@@ -1464,7 +1464,7 @@ namespace Borland.Vcl
                             BevelRect.Bottom = BevelRect.Bottom + Delta;
                         // The 8192 flag is BF_ADJUST, so DrawEdge shrinks BevelRect to the area
                         // inside the edge it just drew.
-                        Borland.Vcl.Units.Windows.DrawEdge(DC, ref BevelRect, (uint)(BevelStyles.InnerStyles[(int)(byte)BevelInner] | BevelStyles.OuterStyles[(int)(byte)BevelOuter]), (uint)((byte)BevelEdges | BevelStyles.EdgeStyles[(int)(byte)BevelKind] | BevelStyles.Ctl3DStyles[get_Ctl3D() ? 1 : 0] | 8192));
+                        Borland.Vcl.Units.Windows.DrawEdge(DC, ref BevelRect, (uint)(BevelStyles.InnerStyles[(int)BevelInner] | BevelStyles.OuterStyles[(int)BevelOuter]), (uint)((byte)BevelEdges | BevelStyles.EdgeStyles[(int)BevelKind] | BevelStyles.Ctl3DStyles[get_Ctl3D() ? 1 : 0] | 8192));
                     }
 
                     // With the client excluded and the clip cut down to the inside of the bevel,
@@ -3307,7 +3307,7 @@ namespace Borland.Vcl
 
         protected internal virtual void ReloadDockedControl([In] string AControlName, ref TControl AControl)
         {
-            AControl = (TControl)(object)(TComponentHelper.FindComponent(TComponentHelper.get_Owner(this), AControlName));
+            AControl = (TControl)TComponentHelper.FindComponent(TComponentHelper.get_Owner(this), AControlName);
         }
 
         /// <summary>
@@ -3431,7 +3431,7 @@ namespace Borland.Vcl
                         {
                             Index = Borland.Vcl.Units.Forms.Screen.Imes.IndexOf(FImeName);
                             if (Index >= 0)
-                                Loc = (uint)(object)Borland.Vcl.Units.Forms.Screen.Imes.get_Objects(Index);
+                                Loc = (uint)Borland.Vcl.Units.Forms.Screen.Imes.get_Objects(Index);
                         }
 
                         Borland.Vcl.Units.Windows.ActivateKeyboardLayout(Loc, 1u);
@@ -5405,19 +5405,19 @@ namespace Borland.Vcl
         private static void GetChildConstraints(TControl Control, ref int MinWidth, ref int MinHeight, ref int MaxWidth, ref int MaxHeight)
         {
             if (((uint)Control.Constraints.MinWidth > 0u))
-                MinWidth = (int)(uint)Control.Constraints.MinWidth;
+                MinWidth = (int)Control.Constraints.MinWidth;
             else
                 MinWidth = 0;
             if (((uint)Control.Constraints.MinHeight > 0u))
-                MinHeight = (int)(uint)Control.Constraints.MinHeight;
+                MinHeight = (int)Control.Constraints.MinHeight;
             else
                 MinHeight = 0;
             if (((uint)Control.Constraints.MaxWidth > 0u))
-                MaxWidth = (int)(uint)Control.Constraints.MaxWidth;
+                MaxWidth = (int)Control.Constraints.MaxWidth;
             else
                 MaxWidth = 0;
             if (((uint)Control.Constraints.MaxHeight > 0u))
-                MaxHeight = (int)(uint)Control.Constraints.MaxHeight;
+                MaxHeight = (int)Control.Constraints.MaxHeight;
             else
                 MaxHeight = 0;
             Control.ConstrainedResize(ref MinWidth, ref MinHeight, ref MaxWidth, ref MaxHeight);
