@@ -20,10 +20,10 @@ namespace Borland.Vcl
         /// </summary>
         internal void CalcConstraints(ref int MinWidth, ref int MinHeight, ref int MaxWidth, ref int MaxHeight)
         {
-            int XSlack = 0;
-            int YSlack = 0;
-            int dx = 0;
-            int dy = 0;
+            int ChildMinWidth = 0;
+            int ChildMinHeight = 0;
+            int ChildMaxWidth = 0;
+            int ChildMaxHeight = 0;
             if ((HandleAllocated() && ControlCount != 0))
             {
                 TRect ClientRect = this.GetClientRect();
@@ -63,8 +63,8 @@ namespace Borland.Vcl
                             TControl C = get_Controls(I);
                             if (C.Visible || ((TComponentHelper.get_ComponentState(C) & TComponentState.csDesigning) != 0 && (C.ControlStyle & TControlStyle.csNoDesignVisible) == 0))
                             {
-                                GetChildConstraints(C, ref XSlack, ref YSlack, ref dx, ref dy);
-                                StretchMode X1;
+                                GetChildConstraints(C, ref ChildMinWidth, ref ChildMinHeight, ref ChildMaxWidth, ref ChildMaxHeight);
+                                StretchMode XMode;
                                 switch (C.Align)
                                 {
                                     case TAlign.alNone:
@@ -74,29 +74,29 @@ namespace Borland.Vcl
                                             // bottom-aligned child on the horizontal axis.
                                             if (((C.Anchors & (TAnchors.akLeft | TAnchors.akRight)) == (TAnchors.akLeft | TAnchors.akRight)))
                                             {
-                                                X1 = StretchMode.sReg;
-                                                if ((XSlack > 0))
-                                                    XSlack = ClientRect.Right - ClientRect.Left - C.Width + XSlack;
+                                                XMode = StretchMode.sReg;
+                                                if ((ChildMinWidth > 0))
+                                                    ChildMinWidth = ClientRect.Right - ClientRect.Left - C.Width + ChildMinWidth;
                                                 // The child's max width becomes the client width at
                                                 // which the child reaches that max. Client 180,
                                                 // child 100 wide with MaxWidth 150, gives 180 + 150
                                                 // - 100 = 230.
-                                                if ((dx > 0))
-                                                    dx = ClientRect.Right - ClientRect.Left + dx - C.Width;
+                                                if ((ChildMaxWidth > 0))
+                                                    ChildMaxWidth = ClientRect.Right - ClientRect.Left + ChildMaxWidth - C.Width;
                                             }
                                             else
-                                                X1 = StretchMode.sNone;
+                                                XMode = StretchMode.sNone;
                                             break;
                                         }
                                     case TAlign.alTop:
                                     case TAlign.alBottom:
                                         {
-                                            X1 = StretchMode.sReg;
+                                            XMode = StretchMode.sReg;
                                             break;
                                         }
                                     case TAlign.alClient:
                                         {
-                                            X1 = StretchMode.sStretch;
+                                            XMode = StretchMode.sStretch;
                                             break;
                                         }
                                     // alLeft, alRight and alCustom children keep their own width,
@@ -104,45 +104,45 @@ namespace Borland.Vcl
                                     // stretching children.
                                     default:
                                         {
-                                            X1 = StretchMode.sOther;
+                                            XMode = StretchMode.sOther;
                                             break;
                                         }
                                 }
-                                StretchMode Y1;
+                                StretchMode YMode;
                                 switch (C.Align)
                                 {
                                     case TAlign.alNone:
                                         {
                                             if (((C.Anchors & (TAnchors.akTop | TAnchors.akBottom)) == (TAnchors.akTop | TAnchors.akBottom)))
                                             {
-                                                Y1 = StretchMode.sReg;
-                                                if ((YSlack > 0))
-                                                    YSlack = ClientRect.Bottom - ClientRect.Top - C.Height + YSlack;
-                                                if ((dy > 0))
-                                                    dy = ClientRect.Bottom - ClientRect.Top + dy - C.Height;
+                                                YMode = StretchMode.sReg;
+                                                if ((ChildMinHeight > 0))
+                                                    ChildMinHeight = ClientRect.Bottom - ClientRect.Top - C.Height + ChildMinHeight;
+                                                if ((ChildMaxHeight > 0))
+                                                    ChildMaxHeight = ClientRect.Bottom - ClientRect.Top + ChildMaxHeight - C.Height;
                                             }
                                             else
-                                                Y1 = StretchMode.sNone;
+                                                YMode = StretchMode.sNone;
                                             break;
                                         }
                                     case TAlign.alLeft:
                                     case TAlign.alRight:
                                         {
-                                            Y1 = StretchMode.sReg;
+                                            YMode = StretchMode.sReg;
                                             break;
                                         }
                                     case TAlign.alClient:
                                         {
-                                            Y1 = StretchMode.sStretch;
+                                            YMode = StretchMode.sStretch;
                                             break;
                                         }
                                     default:
                                         {
-                                            Y1 = StretchMode.sOther;
+                                            YMode = StretchMode.sOther;
                                             break;
                                         }
                                 }
-                                switch (X1)
+                                switch (XMode)
                                 {
                                     case StretchMode.sReg:
                                     case StretchMode.sStretch:
@@ -150,18 +150,18 @@ namespace Borland.Vcl
                                             // The largest child minimum wins. SumCWidth remembers
                                             // it so the side-aligned widths can be added on top
                                             // later.
-                                            if ((XSlack > 0) && (XSlack > MinWidth))
+                                            if ((ChildMinWidth > 0) && (ChildMinWidth > MinWidth))
                                             {
-                                                MinWidth = XSlack;
+                                                MinWidth = ChildMinWidth;
                                                 if ((MinWidth > SumCWidth))
                                                     SumCWidth = MinWidth;
                                             }
-                                            // A child's maximum only ever tightens MaxWidth. dx
+                                            // A child's maximum only ever tightens MaxWidth. ChildMaxWidth
                                             // counts only when it is positive, because zero means
                                             // the child has no maximum.
-                                            if ((dx > 0) && (dx < MaxWidth))
+                                            if ((ChildMaxWidth > 0) && (ChildMaxWidth < MaxWidth))
                                             {
-                                                MaxWidth = dx;
+                                                MaxWidth = ChildMaxWidth;
                                                 if ((MaxWidth > MaxCWidth))
                                                     MaxCWidth = MaxWidth;
                                             }
@@ -174,20 +174,20 @@ namespace Borland.Vcl
                                             break;
                                         }
                                 }
-                                switch (Y1)
+                                switch (YMode)
                                 {
                                     case StretchMode.sReg:
                                     case StretchMode.sStretch:
                                         {
-                                            if ((YSlack > 0) && (YSlack > MinHeight))
+                                            if ((ChildMinHeight > 0) && (ChildMinHeight > MinHeight))
                                             {
-                                                MinHeight = YSlack;
+                                                MinHeight = ChildMinHeight;
                                                 if ((MinHeight > SumCHeight))
                                                     SumCHeight = MinHeight;
                                             }
-                                            if ((dy > 0) && (dy < MaxHeight))
+                                            if ((ChildMaxHeight > 0) && (ChildMaxHeight < MaxHeight))
                                             {
-                                                MaxHeight = dy;
+                                                MaxHeight = ChildMaxHeight;
                                                 if ((MaxHeight > MaxCHeight))
                                                     MaxCHeight = MaxHeight;
                                             }
@@ -692,7 +692,7 @@ namespace Borland.Vcl
         internal void SetZOrderPosition(int Position)
         {
             int OldPosition;
-            int LocalWinControlIndex;
+            int WinControlCount;
             uint PositionHandle;
             if ((FParent != null))
             {
@@ -703,11 +703,11 @@ namespace Borland.Vcl
                 {
                     // Clamped to the windowed list. Only a control found in that list is moved in
                     // it.
-                    LocalWinControlIndex = FParent.FWinControls.Count;
+                    WinControlCount = FParent.FWinControls.Count;
                     if ((Position < 0))
                         Position = 0;
-                    if ((Position >= LocalWinControlIndex))
-                        Position = LocalWinControlIndex - 1;
+                    if ((Position >= WinControlCount))
+                        Position = WinControlCount - 1;
                     if ((Position != OldPosition))
                     {
                         FParent.FWinControls.Delete(OldPosition);
@@ -774,13 +774,13 @@ namespace Borland.Vcl
         /// </summary>
         internal void UpdateShowing()
         {
-            bool OldShowing;
+            bool NewShowing;
             if ((FVisible || (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0) && ((ControlStyle & TControlStyle.csNoDesignVisible) == 0)))
                 && ((ControlState & TControlState.csReadingState) == 0))
-                OldShowing = true;
+                NewShowing = true;
             else
-                OldShowing = false;
-            if (OldShowing)
+                NewShowing = false;
+            if (NewShowing)
             {
                 if ((WindowHandle == 0))
                     this.CreateHandle();
@@ -794,9 +794,9 @@ namespace Borland.Vcl
 
             // Only a real change with an existing window is reported. If CMShowingChanged throws,
             // FShowing is put back and the exception goes on.
-            if ((WindowHandle != 0) && (FShowing != OldShowing))
+            if ((WindowHandle != 0) && (FShowing != NewShowing))
             {
-                FShowing = OldShowing;
+                FShowing = NewShowing;
                 try
                 {
                     Perform(Borland.Vcl.Units.Messages.CM_SHOWINGCHANGED, 0, 0);
@@ -805,7 +805,7 @@ namespace Borland.Vcl
                 {
                     object E = Ex is RuntimeWrappedException ? ((RuntimeWrappedException)Ex).WrappedException : Ex;
                     Borland.Delphi.Units.System.__n27183e02080b4dd4d85181a9 = E;
-                    FShowing = !OldShowing;
+                    FShowing = !NewShowing;
                     throw;
                 }
 
@@ -1417,6 +1417,7 @@ namespace Borland.Vcl
         public virtual void WMNCPaint(ref TWMNCPaint Message)
         {
             uint DC;
+            int Style;
             int Delta;
             TRect Window;
             TRect ClientR;
@@ -1439,11 +1440,11 @@ namespace Borland.Vcl
                     FillRect = Window;
                     Borland.Vcl.Units.Windows.InflateRect(ref ClientR, (int)BorderWidth, (int)BorderWidth);
                     BevelRect = ClientR;
-                    Delta = Borland.Vcl.Units.Windows.GetWindowLong(Handle, -16);
+                    Style = Borland.Vcl.Units.Windows.GetWindowLong(Handle, -16);
                     // WS_VSCROLL and WS_HSCROLL: the bevel extends around the scroll bars as well.
-                    if ((Delta & 2097152) != 0)
+                    if ((Style & 2097152) != 0)
                         BevelRect.Right = BevelRect.Right + Borland.Vcl.Units.MultiMon.GetSystemMetrics(20);
-                    if ((Delta & 1048576) != 0)
+                    if ((Style & 1048576) != 0)
                         BevelRect.Bottom = BevelRect.Bottom + Borland.Vcl.Units.MultiMon.GetSystemMetrics(21);
                     if ((BevelKind != TBevelKind.bkNone))
                     {
@@ -2082,10 +2083,10 @@ namespace Borland.Vcl
             string result;
             if ((WindowHandle != 0))
             {
-                string sLocalString = null;
+                string Buffer = null;
                 // The buffer has one extra slot for the terminating null.
-                Perform(Borland.Vcl.Units.Messages.WM_GETTEXT, Size + 1, ref sLocalString, (uint)(Size + 1), true);
-                result = sLocalString;
+                Perform(Borland.Vcl.Units.Messages.WM_GETTEXT, Size + 1, ref Buffer, (uint)(Size + 1), true);
+                result = Buffer;
             }
             else
                 result = base.GetTextPiece(Size);
@@ -2103,11 +2104,11 @@ namespace Borland.Vcl
                 result = Perform(Borland.Vcl.Units.Messages.WM_GETTEXTLENGTH, 0, 0);
             else
             {
-                string __selector = FText;
-                if ((__selector == null))
+                string StoredText = FText;
+                if ((StoredText == null))
                     result = 0;
                 else
-                    result = __selector.Length;
+                    result = StoredText.Length;
             }
             return result;
         }
@@ -2997,26 +2998,26 @@ namespace Borland.Vcl
         /// </summary>
         protected internal void InvalidateDockHostSite(bool FocusLost)
         {
-            TWinControl h;
-            TControl ctl;
-            ctl = this;
-            h = Parent;
-            while ((ctl.HostDockSite == null) && !((h == null)))
+            TWinControl ParentControl;
+            TControl Control;
+            Control = this;
+            ParentControl = Parent;
+            while ((Control.HostDockSite == null) && !((ParentControl == null)))
             {
-                ctl = h;
-                h = h.Parent;
+                Control = ParentControl;
+                ParentControl = ParentControl.Parent;
             }
 
-            if ((ctl != null))
+            if ((Control != null))
             {
-                System.Runtime.InteropServices.GCHandle ptr = System.Runtime.InteropServices.GCHandle.Alloc(this);
+                System.Runtime.InteropServices.GCHandle SelfHandle = System.Runtime.InteropServices.GCHandle.Alloc(this);
                 try
                 {
-                    ctl.SendDockNotification(Borland.Vcl.Units.Messages.CM_INVALIDATEDOCKHOST, (int)((System.IntPtr)(ptr)), FocusLost ? 1 : 0);
+                    Control.SendDockNotification(Borland.Vcl.Units.Messages.CM_INVALIDATEDOCKHOST, (int)((System.IntPtr)(SelfHandle)), FocusLost ? 1 : 0);
                 }
                 finally
                 {
-                    ptr.Free();
+                    SelfHandle.Free();
                 }
             }
 
@@ -3170,12 +3171,12 @@ namespace Borland.Vcl
         protected internal void NotifyControls(ushort Msg)
         {
             TMessage LocalMessage;
-            object LocalMessage1;
+            object TempMessage;
             LocalMessage = new TMessage((uint)Msg, 0, 0);
             LocalMessage.Result = 0;
-            LocalMessage1 = LocalMessage;
-            Broadcast(ref LocalMessage1);
-            LocalMessage = LocalMessage1 as TMessage;
+            TempMessage = LocalMessage;
+            Broadcast(ref TempMessage);
+            LocalMessage = TempMessage as TMessage;
         }
 
         /// <summary>
@@ -3249,11 +3250,11 @@ namespace Borland.Vcl
         protected internal virtual void PaintWindow([HDC] uint DC)
         {
             TMessage LocalMessage;
-            object LocalMessage1;
+            object TempMessage;
             LocalMessage = new TMessage(Borland.Vcl.Units.Messages.WM_PAINT, (int)DC, 0);
-            LocalMessage1 = LocalMessage;
-            DefaultHandler(ref LocalMessage1);
-            LocalMessage = LocalMessage1 as TMessage;
+            TempMessage = LocalMessage;
+            DefaultHandler(ref TempMessage);
+            LocalMessage = TempMessage as TMessage;
         }
 
         /// <summary>
@@ -4550,12 +4551,12 @@ namespace Borland.Vcl
         public override void GetChildren(TGetChildProc Proc, System.ComponentModel.Component Root)
         {
             int I;
-            TControl TempObject;
+            TControl Control;
             for (I = 0; I <= (ControlCount - 1); I++)
             {
-                TempObject = get_Controls(I);
-                if (object.Equals(TComponentHelper.get_Owner(TempObject), Root))
-                    Proc.Invoke(TempObject);
+                Control = get_Controls(I);
+                if (object.Equals(TComponentHelper.get_Owner(Control), Root))
+                    Proc.Invoke(Control);
             }
 
         }
@@ -4814,7 +4815,7 @@ namespace Borland.Vcl
         /// </summary>
         public override void SetBounds(int ALeft, int ATop, int AWidth, int AHeight)
         {
-            tagWINDOWPLACEMENT LLocal = default(tagWINDOWPLACEMENT);
+            tagWINDOWPLACEMENT Placement = default(tagWINDOWPLACEMENT);
             if ((((ALeft != FLeft || ATop != FTop) || AWidth != FWidth) || AHeight != FHeight))
             {
                 if (this.HandleAllocated() && Borland.Vcl.Units.Windows.IsIconic(WindowHandle) == (Borland.Delphi.LongBool)0)
@@ -4829,10 +4830,10 @@ namespace Borland.Vcl
                     {
                         // A minimized window's normal placement is updated so that restoring uses
                         // the new bounds.
-                        LLocal.length = (uint)(Marshal.SizeOf(typeof(tagWINDOWPLACEMENT)));
-                        Borland.Vcl.Units.Windows.GetWindowPlacement(WindowHandle, out LLocal);
-                        LLocal.rcNormalPosition = BoundsRect;
-                        Borland.Vcl.Units.Windows.SetWindowPlacement(WindowHandle, ref LLocal);
+                        Placement.length = (uint)(Marshal.SizeOf(typeof(tagWINDOWPLACEMENT)));
+                        Borland.Vcl.Units.Windows.GetWindowPlacement(WindowHandle, out Placement);
+                        Placement.rcNormalPosition = BoundsRect;
+                        Borland.Vcl.Units.Windows.SetWindowPlacement(WindowHandle, ref Placement);
                     }
 
                 }
