@@ -3329,7 +3329,7 @@ namespace Borland.Vcl
                         Borland.Vcl.Units.Windows.ActivateKeyboardLayout(Borland.Vcl.Units.Forms.Screen.DefaultKbLayout, 1u);
                 }
 
-                if ((byte)(FImeMode) == 0)
+                if (FImeMode == TImeMode.imDisable)
                     Borland.Vcl.Units.Controls.Win32NLSEnableIME(Handle, true);
             }
 
@@ -3428,7 +3428,7 @@ namespace Borland.Vcl
                     if ((Res != 0) && (Borland.Vcl.Units.Forms.Screen.Imes.Count != 0))
                     {
                         Loc = Borland.Vcl.Units.Forms.Screen.DefaultKbLayout;
-                        if ((byte)(FImeMode) != 0)
+                        if (FImeMode != TImeMode.imDisable)
                         {
                             Index = Borland.Vcl.Units.Forms.Screen.Imes.IndexOf(FImeName);
                             if (Index >= 0)
