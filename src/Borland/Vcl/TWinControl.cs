@@ -301,10 +301,8 @@ namespace Borland.Vcl
         [return: HWND]
         internal uint GetHandle()
         {
-            uint result;
             this.HandleNeeded();
-            result = this.WindowHandle;
-            return result;
+            return this.WindowHandle;
         }
 
         internal bool GetParentBackground()
@@ -330,7 +328,6 @@ namespace Borland.Vcl
         {
             int Count;
             int I;
-            int result;
             Count = GetDockClientCount();
             if (Count > 0)
             {
@@ -342,8 +339,7 @@ namespace Borland.Vcl
 
             }
 
-            result = Count;
-            return result;
+            return Count;
         }
 
         [return: HWND]
