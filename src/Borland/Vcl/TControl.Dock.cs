@@ -216,7 +216,7 @@ namespace Borland.Vcl
         protected internal void SendDockNotification(uint Msg, int WParam, int LParam)
         {
             if (FHostDockSite != null && FHostDockSite.HandleAllocated())
-                FHostDockSite.Perform(45108u, 0, 0);
+                FHostDockSite.Perform(Borland.Vcl.Units.Messages.CM_INVALIDATE, 0, 0);
         }
         #endregion
 
@@ -306,7 +306,7 @@ namespace Borland.Vcl
             FDragPos = ClientToScreen(Borland.Vcl.Units.Types.Point((short)(LParam & 0xFFFF), (short)(LParam >> 16)));
             if (!FDragActive && (Math.Abs(FDragPos.X - FDragStart.X) >= FDragThreshold || Math.Abs(FDragPos.Y - FDragStart.Y) >= FDragThreshold))
                 FDragActive = true;
-            if (Msg == 514)
+            if (Msg == Borland.Vcl.Units.Messages.WM_LBUTTONUP)
             {
                 bool Active = FDragActive;
                 EndDrag(true);

@@ -95,14 +95,14 @@ namespace Borland.Vcl
         protected internal virtual void WndProc(ref TMessage Message)
         {
             int Msg = (int)Message.Msg;
-            if (Msg >= 512 && Msg <= 521)
+            if (Msg >= Borland.Vcl.Units.Messages.WM_MOUSEFIRST && Msg <= Borland.Vcl.Units.Messages.WM_MBUTTONDBLCLK)
             {
-                if (Dragging() && (Msg == 512 || Msg == 514) && DragMouseMessage(Msg, Message.LParam))
+                if (Dragging() && (Msg == Borland.Vcl.Units.Messages.WM_MOUSEMOVE || Msg == Borland.Vcl.Units.Messages.WM_LBUTTONUP) && DragMouseMessage(Msg, Message.LParam))
                     return;
                 switch (Msg)
                 {
-                    case 513: // WM_LBUTTONDOWN
-                    case 515: // WM_LBUTTONDBLCLK
+                    case Borland.Vcl.Units.Messages.WM_LBUTTONDOWN:
+                    case Borland.Vcl.Units.Messages.WM_LBUTTONDBLCLK:
                         if ((FControlStyle & TControlStyle.csCaptureMouse) != 0)
                             MouseCapture = true;
                         if ((FControlStyle & TControlStyle.csClickEvents) != 0)
@@ -118,7 +118,7 @@ namespace Borland.Vcl
                             }
                         }
                         break;
-                    case 514: // WM_LBUTTONUP
+                    case Borland.Vcl.Units.Messages.WM_LBUTTONUP:
                         FControlState &= ~TControlState.csLButtonDown;
                         break;
                 }
@@ -137,11 +137,11 @@ namespace Borland.Vcl
             TMessage M = Borland.Vcl.Units.Messages.UnwrapMessage(Message);
             switch ((int)M.Msg)
             {
-                case 12: // WM_SETTEXT
+                case Borland.Vcl.Units.Messages.WM_SETTEXT:
                     FText = Borland.Vcl.Units.Messages.GetLParamObject(M.LParam) as string;
                     M.Result = 1;
                     break;
-                case 13: // WM_GETTEXT
+                case Borland.Vcl.Units.Messages.WM_GETTEXT:
                     {
                         StringBuilder Buffer = Borland.Vcl.Units.Messages.GetLParamObject(M.LParam) as StringBuilder;
                         string S = FText == null ? "" : FText;
@@ -154,7 +154,7 @@ namespace Borland.Vcl
                         M.Result = N;
                         break;
                     }
-                case 14: // WM_GETTEXTLENGTH
+                case Borland.Vcl.Units.Messages.WM_GETTEXTLENGTH:
                     M.Result = FText == null ? 0 : FText.Length;
                     break;
             }
@@ -188,7 +188,7 @@ namespace Borland.Vcl
             if (GetText() != (Value == null ? "" : Value))
             {
                 FText = Value;
-                Perform(45074u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_TEXTCHANGED, 0, 0);
             }
         }
 

@@ -20,7 +20,7 @@ namespace Borland.Vcl
             if (FVisible != Value)
             {
                 FVisible = Value;
-                Perform(45067u, Value ? 1 : 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_VISIBLECHANGED, Value ? 1 : 0, 0);
                 RequestAlign();
             }
         }
@@ -57,7 +57,7 @@ namespace Borland.Vcl
             if (FEnabled != Value)
             {
                 FEnabled = Value;
-                Perform(45068u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_ENABLEDCHANGED, 0, 0);
             }
         }
         #endregion
@@ -85,7 +85,7 @@ namespace Borland.Vcl
                 if (FCursor != value)
                 {
                     FCursor = value;
-                    Perform(45071u, 0, 0);
+                    Perform(Borland.Vcl.Units.Messages.CM_CURSORCHANGED, 0, 0);
                 }
             }
         }
@@ -131,7 +131,7 @@ namespace Borland.Vcl
             {
                 FColor = Value;
                 FParentColor = false;
-                Perform(45069u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_COLORCHANGED, 0, 0);
             }
         }
 
@@ -149,7 +149,7 @@ namespace Borland.Vcl
                 {
                     FParentColor = value;
                     if (FParent != null && (TComponentHelper.get_ComponentState(this) & TComponentState.csReading) == 0)
-                        Perform(45065u, 0, 0);
+                        Perform(Borland.Vcl.Units.Messages.CM_PARENTCOLORCHANGED, 0, 0);
                 }
             }
         }
@@ -166,7 +166,7 @@ namespace Borland.Vcl
         internal void FontChanged(object Sender)
         {
             FParentFont = false;
-            Perform(45070u, 0, 0);
+            Perform(Borland.Vcl.Units.Messages.CM_FONTCHANGED, 0, 0);
         }
 
         public bool stored_Font()
@@ -183,7 +183,7 @@ namespace Borland.Vcl
                 {
                     FParentFont = value;
                     if (FParent != null && (TComponentHelper.get_ComponentState(this) & TComponentState.csReading) == 0)
-                        Perform(45320u, 0, 0);
+                        Perform(Borland.Vcl.Units.Messages.CM_PARENTFONTCHANGED, 0, 0);
                 }
             }
         }
@@ -208,7 +208,7 @@ namespace Borland.Vcl
             {
                 FShowHint = Value;
                 FParentShowHint = false;
-                Perform(45090u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_SHOWHINTCHANGED, 0, 0);
             }
         }
 
@@ -221,7 +221,7 @@ namespace Borland.Vcl
                 {
                     FParentShowHint = value;
                     if (FParent != null && (TComponentHelper.get_ComponentState(this) & TComponentState.csReading) == 0)
-                        Perform(45091u, 0, 0);
+                        Perform(Borland.Vcl.Units.Messages.CM_PARENTSHOWHINTCHANGED, 0, 0);
                 }
             }
         }
@@ -337,7 +337,7 @@ namespace Borland.Vcl
             {
                 FBiDiMode = Value;
                 FParentBiDiMode = false;
-                Perform(45116u, 0, 0);
+                Perform(Borland.Vcl.Units.Messages.CM_BIDIMODECHANGED, 0, 0);
             }
         }
 
@@ -350,7 +350,7 @@ namespace Borland.Vcl
                 {
                     FParentBiDiMode = value;
                     if (FParent != null && (TComponentHelper.get_ComponentState(this) & TComponentState.csReading) == 0)
-                        Perform(45117u, 0, 0);
+                        Perform(Borland.Vcl.Units.Messages.CM_PARENTBIDIMODECHANGED, 0, 0);
                 }
             }
         }

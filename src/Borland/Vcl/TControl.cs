@@ -152,13 +152,13 @@ namespace Borland.Vcl
             if (FParent != null)
             {
                 if (FParentColor)
-                    Perform(45065u, 0, 0);
+                    Perform(Borland.Vcl.Units.Messages.CM_PARENTCOLORCHANGED, 0, 0);
                 if (FParentFont)
-                    Perform(45320u, 0, 0);
+                    Perform(Borland.Vcl.Units.Messages.CM_PARENTFONTCHANGED, 0, 0);
                 if (FParentShowHint)
-                    Perform(45091u, 0, 0);
+                    Perform(Borland.Vcl.Units.Messages.CM_PARENTSHOWHINTCHANGED, 0, 0);
                 if (FParentBiDiMode)
-                    Perform(45117u, 0, 0);
+                    Perform(Borland.Vcl.Units.Messages.CM_PARENTBIDIMODECHANGED, 0, 0);
             }
             UpdateAnchorRules();
             RequestAlign();

@@ -210,7 +210,7 @@ namespace Borland.Vcl.Units
 			if (Control == null)
 				return false;
 			TMessage M = Borland.Vcl.Units.Messages.UnwrapMessage(Message);
-			M.Result = Control.Perform((uint)(M.Msg + 48128), M.WParam, M.LParam);
+			M.Result = Control.Perform((uint)(M.Msg + Borland.Vcl.Units.Messages.CN_BASE), M.WParam, M.LParam);
 			return true;
 		}
 
@@ -223,7 +223,7 @@ namespace Borland.Vcl.Units
 			MoveWindowOrg(DC, -Control.Left, -Control.Top);
 			try
 			{
-				Control.Parent.Perform(20u, (int)DC, (int)DC);
+				Control.Parent.Perform(Borland.Vcl.Units.Messages.WM_ERASEBKGND, (int)DC, (int)DC);
 			}
 			finally
 			{
