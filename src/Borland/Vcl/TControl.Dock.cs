@@ -361,7 +361,7 @@ namespace Borland.Vcl
                 case TDragMessage.dmDragMove:
                     {
                         bool Accept = true;
-                        TDragState State = (TDragState)(byte)DragMsg.DragMessage;
+                        TDragState State = (TDragState)DragMsg.DragMessage;
                         if (Docking)
                             Site.DockOver(DockSource, P.X, P.Y, State, ref Accept);
                         else

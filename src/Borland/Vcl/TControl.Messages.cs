@@ -94,7 +94,7 @@ namespace Borland.Vcl
         /// </summary>
         protected internal virtual void WndProc(ref TMessage Message)
         {
-            int Msg = (int)Message.Msg;
+            int Msg = Message.Msg;
             if (Msg >= Borland.Vcl.Units.Messages.WM_MOUSEFIRST && Msg <= Borland.Vcl.Units.Messages.WM_MBUTTONDBLCLK)
             {
                 if (Dragging() && (Msg == Borland.Vcl.Units.Messages.WM_MOUSEMOVE || Msg == Borland.Vcl.Units.Messages.WM_LBUTTONUP) && DragMouseMessage(Msg, Message.LParam))
@@ -135,7 +135,7 @@ namespace Borland.Vcl
         public virtual void DefaultHandler(ref object Message)
         {
             TMessage M = Borland.Vcl.Units.Messages.UnwrapMessage(Message);
-            switch ((int)M.Msg)
+            switch (M.Msg)
             {
                 case Borland.Vcl.Units.Messages.WM_SETTEXT:
                     FText = Borland.Vcl.Units.Messages.GetLParamObject(M.LParam) as string;

@@ -263,7 +263,7 @@ namespace Borland.Vcl
         [return: TAliasType(typeof(ClassFactoryBase))]
         public ClassFactoryBase ClassType()
         {
-            return (ClassFactoryBase)TObjectHelper.ClassType(this);
+            return TObjectHelper.ClassType(this);
         }
 
         [TMethod(4u)]

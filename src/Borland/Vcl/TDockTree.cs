@@ -324,8 +324,7 @@ namespace Borland.Vcl
 		{
 			using (BinaryReader Reader = new BinaryReader(Stream, Encoding.UTF8, true))
 			{
-				TDockZone Top = ReadZone(Reader);
-				FTopZone = Top ?? new TDockZone(this);
+				FTopZone = ReadZone(Reader) ?? new TDockZone(this);
 				if (FTopZone.FChildControl != null)
 					Wrap(FTopZone);
 			}

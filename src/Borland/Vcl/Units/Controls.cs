@@ -80,7 +80,7 @@ namespace Borland.Vcl.Units
 			{
 				Control = CreationControl;
 				CreationControl = null;
-				ControlHash[(object)hWnd] = Control;
+				ControlHash[hWnd] = Control;
 				Control.WindowHandle = hWnd;
 			}
 			if (Control == null)
@@ -100,7 +100,7 @@ namespace Borland.Vcl.Units
 		{
 			if (Handle == 0)
 				return null;
-			return ControlHash[(object)Handle] as TWinControl;
+			return ControlHash[Handle] as TWinControl;
 		}
 
 		/// <summary>
