@@ -33,7 +33,7 @@ namespace Borland.Vcl
                     }
                     if (this.FBitmapDC.OldPalette != 0)
                     {
-                        Windows.SelectPalette((uint)this.FBitmapDC.Handle, this.FBitmapDC.OldPalette, unchecked((LongBool)(-1)));
+                        Windows.SelectPalette((uint)this.FBitmapDC.Handle, this.FBitmapDC.OldPalette, LongBool.True);
                     }
                     // The canvas handle is cleared before the DC is deleted, so the canvas never
                     // holds a handle to a DC that no longer exists.
@@ -74,7 +74,7 @@ namespace Borland.Vcl
                     }
                     if (this.FBitmap.FImage.FPalette != 0)
                     {
-                        this.FBitmapDC.OldPalette = Windows.SelectPalette((uint)this.FBitmapDC.Handle, this.FBitmap.FImage.FPalette, unchecked((LongBool)(-1)));
+                        this.FBitmapDC.OldPalette = Windows.SelectPalette((uint)this.FBitmapDC.Handle, this.FBitmap.FImage.FPalette, LongBool.True);
                         Windows.RealizePalette((uint)this.FBitmapDC.Handle);
                     }
                     else

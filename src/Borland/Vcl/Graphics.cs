@@ -255,7 +255,7 @@ namespace Borland.Vcl
 			// Every new font starts on the shared default font entry, so no handle exists until
 			// Handle is read.
 			FResource = Units.Graphics.FontManager.EnterResource(Units.Graphics.DefFontData);
-			FColor = (TColor) (-16777208);
+			FColor = TColor.clWindowText;
 			// New fonts take the screen resolution; Size conversions depend on it.
 			FPixelsPerInch = Units.Graphics.ScreenLogPixels;
 		}

@@ -38,13 +38,13 @@ namespace Borland.Vcl
 		
 		public void UpdateFont()
 		{
-			// GetDeviceCaps index 90 is the vertical pixels per inch. The point size is saved and
+			// LOGPIXELSY is the vertical pixels per inch. The point size is saved and
 			// restored, so changing PixelsPerInch keeps a 10 point font at 10 points on a 600 dpi
 			// printer rather than keeping its pixel height.
-			if (Windows.GetDeviceCaps(this.Printer.DC, 90) != this.Font.PixelsPerInch)
+			if (Windows.GetDeviceCaps(this.Printer.DC, Windows.LOGPIXELSY) != this.Font.PixelsPerInch)
 			{
 				int size = this.Font.Size;
-				this.Font.PixelsPerInch = Windows.GetDeviceCaps(this.Printer.DC, 90);
+				this.Font.PixelsPerInch = Windows.GetDeviceCaps(this.Printer.DC, Windows.LOGPIXELSY);
 				this.Font.Size = size;
 			}
 		}

@@ -190,17 +190,17 @@ namespace Borland.Vcl
       }
     }
     /// <summary>
-    /// 0x20000000 is the auto sentinel. In auto mode, a monochrome image uses white and any other
+    /// clDefault is the auto sentinel. In auto mode, a monochrome image uses white and any other
     /// image uses its bottom-left pixel.
     /// </summary>
     internal TColor GetTransparentColor()
     {
       TColor Result = default(TColor);
-      if (((FTransparentColor) == (unchecked((TColor)0x20000000))))
+      if (((FTransparentColor) == (TColor.clDefault)))
       {
         if (Monochrome)
         {
-          Result = ((TColor)(0xFFFFFF));
+          Result = TColor.clWhite;
         }
         else
         {
@@ -434,7 +434,7 @@ namespace Borland.Vcl
       if (((Value) != (FTransparentColor)))
       {
         // Setting the auto sentinel switches to tmAuto; any other value fixes the color.
-        if (((Value) == (unchecked((TColor)0x20000000))))
+        if (((Value) == (TColor.clDefault)))
         {
           FTransparentMode = TTransparentMode.tmAuto;
         }
@@ -460,7 +460,7 @@ namespace Borland.Vcl
       {
         if (((Value) == (TTransparentMode.tmAuto)))
         {
-          SetTransparentColor(unchecked((TColor)0x20000000));
+          SetTransparentColor(TColor.clDefault);
         }
         else
         {
@@ -826,7 +826,7 @@ namespace Borland.Vcl
     /// </summary>
     public TBitmap(): base()
     {
-      FTransparentColor = unchecked((TColor)0x20000000);
+      FTransparentColor = TColor.clDefault;
       FImage = new TBitmapImage();
       FImage.Reference();
       if (Graphics.DDBsOnly)

@@ -189,7 +189,7 @@ namespace Borland.Vcl
             // default.
             if (brushData.Style == TBrushStyle.bsClear)
             {
-                brushData.Color = (TColor)0xffffff;
+                brushData.Color = TColor.clWhite;
             }
             this.SetBrushData(brushData);
         }

@@ -40,7 +40,7 @@ namespace Borland.Vcl.Units
             DefFontData.Style = 0;
             DefFontData.Charset = (TFontCharset)1;
             uint DC = Windows.GetDC(0);
-            ScreenLogPixels = Windows.GetDeviceCaps(DC, 90);
+            ScreenLogPixels = Windows.GetDeviceCaps(DC, Windows.LOGPIXELSY);
             Windows.ReleaseDC(0, DC);
             if (ScreenLogPixels == 0)
                 ScreenLogPixels = 96;
