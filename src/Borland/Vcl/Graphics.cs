@@ -29,7 +29,7 @@ namespace Borland.Vcl
 			{
 				// EnterResource yields the managed entry for this data. Changed only fires when the
 				// entry actually differs, so assigning an identical value raises no event.
-				TempResource = Units.Graphics.FontManager.EnterResource((TFontData) FontData);
+				TempResource = Units.Graphics.FontManager.EnterResource(FontData);
 				if (!TempResource.Equals(FResource))
 				{
 					OldResource = FResource;
@@ -124,7 +124,7 @@ namespace Borland.Vcl
 					Units.Graphics.FontManager.Unlock();
 				}
 			}
-			result = ((uint) FData.Handle);
+			result = FData.Handle;
 			return result;
 		}
 		protected internal int GetHeight()
@@ -179,7 +179,7 @@ namespace Borland.Vcl
 		{
 			if (FColor != Value)
 			{
-				FColor = (TColor) Value;
+				FColor = Value;
 				Changed();
 			}
 		}
@@ -187,20 +187,20 @@ namespace Borland.Vcl
 		protected internal void SetHandle( [HFONT] uint Value)
 		{
 			if (Handle != Value)
-				SetFontData(Units.Graphics.GetHandleFontData((uint) Value));
+				SetFontData(Units.Graphics.GetHandleFontData(Value));
 		}
 		protected internal void SetHeight( int Value)
 		{
 			TFontData LData;
 			LData = GetFontData();
-			LData.Height = (int) Value;
+			LData.Height = Value;
 			SetFontData(LData);
 		}
 		protected internal void SetOrientation( int Value)
 		{
 			TFontData LData;
 			LData = GetFontData();
-			LData.Orientation = (int) Value;
+			LData.Orientation = Value;
 			SetFontData(LData);
 		}
 		
@@ -208,11 +208,8 @@ namespace Borland.Vcl
 		protected internal void SetName( [TFontName] string Value)
 		{
 			TFontData LData;
-			string TempS1, TempS2;
-			TempS1 = (string) Value;
-			TempS2 = (string) "";
 			// A null or empty name is ignored, and the current face is kept.
-			if (string.CompareOrdinal(TempS1 ?? "", TempS2) != 0)
+			if (string.CompareOrdinal(Value ?? "", "") != 0)
 			{
 				LData = GetFontData();
 				LData.Name = Value;
@@ -224,7 +221,7 @@ namespace Borland.Vcl
 		{
 			TFontData LData;
 			LData = GetFontData();
-			LData.Pitch = (TFontPitch) Value;
+			LData.Pitch = Value;
 			SetFontData(LData);
 		}
 		protected internal void SetSize( int Value)
@@ -232,20 +229,20 @@ namespace Borland.Vcl
 			// This is the inverse of GetSize. Size 12 at 96 pixels per inch gives MulDiv(12, 96,
 			// 72) = 16, stored as Height -16. Going through the Height property means the change
 			// reaches SetFontData and listeners.
-			Height = (int) (-Units.Windows.MulDiv((int) Value, (int) FPixelsPerInch, 72));
+			Height = (-Units.Windows.MulDiv(Value, FPixelsPerInch, 72));
 		}
 		protected internal void SetStyle( TFontStyles Value)
 		{
 			TFontData LData;
 			LData = GetFontData();
-			LData.Style = (TFontStyles) Value;
+			LData.Style = Value;
 			SetFontData(LData);
 		}
 		protected internal void SetCharset( TFontCharset Value)
 		{
 			TFontData LData;
 			LData = GetFontData();
-			LData.Charset = (TFontCharset) Value;
+			LData.Charset = Value;
 			SetFontData(LData);
 		}
 		
@@ -295,7 +292,7 @@ namespace Borland.Vcl
 			}
 			else
 				
-				base.Assign((MarshalByRefObject) Source);
+				base.Assign(Source);
 		}
 		
 		[System.ComponentModel.Browsable(false)]
@@ -324,7 +321,7 @@ namespace Borland.Vcl
 			}
 			set
 			{
-				SetHandle((uint) value);
+				SetHandle(value);
 			}
 		}
 		
@@ -339,7 +336,7 @@ namespace Borland.Vcl
 			}
 			set
 			{
-				FPixelsPerInch = (int) value;
+				FPixelsPerInch = value;
 			}
 		}
 		
@@ -349,12 +346,12 @@ namespace Borland.Vcl
 			get
 			{
 				TFontCharset result;
-				result = (TFontCharset) GetCharset();
+				result = GetCharset();
 				return result;
 			}
 			set
 			{
-				SetCharset((TFontCharset) value);
+				SetCharset(value);
 			}
 		}
 		
@@ -364,12 +361,12 @@ namespace Borland.Vcl
 			get
 			{
 				TColor result;
-				result = (TColor) FColor;
+				result = FColor;
 				return result;
 			}
 			set
 			{
-				SetColor((TColor) value);
+				SetColor(value);
 			}
 		}
 		
@@ -384,7 +381,7 @@ namespace Borland.Vcl
 			}
 			set
 			{
-				SetHeight((int) value);
+				SetHeight(value);
 			}
 		}
 		
@@ -399,7 +396,7 @@ namespace Borland.Vcl
 			}
 			set
 			{
-				SetName((string) value);
+				SetName(value);
 			}
 		}
 		
@@ -414,7 +411,7 @@ namespace Borland.Vcl
 			}
 			set
 			{
-				SetOrientation((int) value);
+				SetOrientation(value);
 			}
 		}
 		
@@ -424,12 +421,12 @@ namespace Borland.Vcl
 			get
 			{
 				TFontPitch result;
-				result = (TFontPitch) GetPitch();
+				result = GetPitch();
 				return result;
 			}
 			set
 			{
-				SetPitch((TFontPitch) value);
+				SetPitch(value);
 			}
 		}
 		
@@ -443,7 +440,7 @@ namespace Borland.Vcl
 			}
 			set
 			{
-				SetSize((int) value);
+				SetSize(value);
 			}
 		}
 		
@@ -463,12 +460,12 @@ namespace Borland.Vcl
 			get
 			{
 				TFontStyles result;
-				result = (TFontStyles) GetStyle();
+				result = GetStyle();
 				return result;
 			}
 			set
 			{
-				SetStyle((TFontStyles) value);
+				SetStyle(value);
 			}
 		}
 		
@@ -541,7 +538,7 @@ namespace Borland.Vcl
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public void set_OnChange(TNotifyEvent Value)
 		{
-			FOnChange = (TNotifyEvent) Value;
+			FOnChange = Value;
 		}
 		
 
@@ -588,7 +585,7 @@ namespace Borland.Vcl
 		}
 		void IPersistent.AssignTo(MarshalByRefObject Dest)
 		{
-			AssignTo((MarshalByRefObject) Dest);
+			AssignTo(Dest);
 		}
 		
 
@@ -598,7 +595,7 @@ namespace Borland.Vcl
 		}
 		void IPersistent.DefineProperties(TFiler Filer)
 		{
-			DefineProperties((TFiler) Filer);
+			DefineProperties(Filer);
 		}
 		
 		protected internal virtual MarshalByRefObject GetOwner()
@@ -641,7 +638,7 @@ namespace Borland.Vcl
 		public ClassFactoryBase ClassType()
 		{
 			ClassFactoryBase result;
-			result = (ClassFactoryBase) TObjectHelper.ClassType(this);
+			result = TObjectHelper.ClassType(this);
 			return result;
 		}
 		
@@ -666,7 +663,7 @@ namespace Borland.Vcl
 		public static ClassFactoryBase ClassParent(TGraphicsObject.GraphicsObjectClass Self)
 		{
 			ClassFactoryBase result;
-			result = (ClassFactoryBase) TObjectHelper.ClassParent(Self);
+			result = TObjectHelper.ClassParent(Self);
 			return result;
 		}
 		
@@ -772,7 +769,7 @@ namespace Borland.Vcl
 		protected internal TColor GetColor()
 		{
 			TColor result;
-			result = (TColor) ((TPenData) FResource).Color;
+			result = ((TPenData) FResource).Color;
 			return result;
 		}
 		
@@ -780,7 +777,7 @@ namespace Borland.Vcl
 		{
 			TPenData LData;
 			LData = GetPenData();
-			LData.Color = (TColor) Value;
+			LData.Color = Value;
 			SetPenData(LData);
 		}
 		
@@ -813,7 +810,7 @@ namespace Borland.Vcl
 					Units.Graphics.PenManager.Unlock();
 				}
 			}
-			result = ((uint) FData.Handle);
+			result = FData.Handle;
 			return result;
 		}
 		
@@ -831,7 +828,7 @@ namespace Borland.Vcl
 		{
 			if (FMode != Value)
 			{
-				FMode = (TPenMode) Value;
+				FMode = Value;
 				Changed();
 			}
 		}
@@ -839,7 +836,7 @@ namespace Borland.Vcl
 		protected internal TPenStyle GetStyle()
 		{
 			TPenStyle result;
-			result = (TPenStyle) ((TPenData) FResource).Style;
+			result = ((TPenData) FResource).Style;
 			return result;
 		}
 		
@@ -847,7 +844,7 @@ namespace Borland.Vcl
 		{
 			TPenData LData;
 			LData = GetPenData();
-			LData.Style = (TPenStyle) Value;
+			LData.Style = Value;
 			SetPenData(LData);
 		}
 		
@@ -865,7 +862,7 @@ namespace Borland.Vcl
 			if (Value >= 0)
 			{
 				LData = GetPenData();
-				LData.Width = (int) Value;
+				LData.Width = Value;
 				SetPenData(LData);
 			}
 		}
@@ -892,7 +889,7 @@ namespace Borland.Vcl
 						SetPenData((TPenData) LSource.FResource);
 						// Mode lives outside the shared resource, so it is copied separately and
 						// fires its own change when it differs.
-						SetMode((TPenMode) LSource.FMode);
+						SetMode(LSource.FMode);
 					}
 					finally
 					{
@@ -906,7 +903,7 @@ namespace Borland.Vcl
 			}
 			else
 				
-				base.Assign((MarshalByRefObject) Source);
+				base.Assign(Source);
 		}
 		
 		[System.ComponentModel.Browsable(false)]
@@ -920,7 +917,7 @@ namespace Borland.Vcl
 			}
 			set
 			{
-				SetHandle((uint) value);
+				SetHandle(value);
 			}
 		}
 		
@@ -930,12 +927,12 @@ namespace Borland.Vcl
 			get
 			{
 				TColor result;
-				result = (TColor) GetColor();
+				result = GetColor();
 				return result;
 			}
 			set
 			{
-				SetColor((TColor) value);
+				SetColor(value);
 			}
 		}
 		
@@ -945,12 +942,12 @@ namespace Borland.Vcl
 			get
 			{
 				TPenMode result;
-				result = (TPenMode) FMode;
+				result = FMode;
 				return result;
 			}
 			set
 			{
-				SetMode((TPenMode) value);
+				SetMode(value);
 			}
 		}
 		
@@ -960,12 +957,12 @@ namespace Borland.Vcl
 			get
 			{
 				TPenStyle result;
-				result = (TPenStyle) GetStyle();
+				result = GetStyle();
 				return result;
 			}
 			set
 			{
-				SetStyle((TPenStyle) value);
+				SetStyle(value);
 			}
 		}
 		
@@ -980,7 +977,7 @@ namespace Borland.Vcl
 			}
 			set
 			{
-				SetWidth((int) value);
+				SetWidth(value);
 			}
 		}
 		
