@@ -900,7 +900,7 @@ namespace Borland.Vcl
     {
       TMemoryStream MemoryStream = new TMemoryStream();
       SaveToStream(MemoryStream);
-      ((TStream)(MemoryStream)).Size = ((TStream)(MemoryStream)).Size;
+      MemoryStream.Size = MemoryStream.Size;
       tagDIBSECTION WDIB = default(tagDIBSECTION);
       WDIB = FImage.FDIB;
       WDIB.DeepCopy();
@@ -1005,7 +1005,7 @@ namespace Borland.Vcl
       UInt32 WHandle = 0;
       tagDIBSECTION WDIB = default(tagDIBSECTION);
       WDIB.__Initialize__();
-      WHandle = (uint)Windows.LoadImage(Instance, ResName, Windows.IMAGE_BITMAP, 0, 0, (Windows.LR_CREATEDIBSECTION | Windows.LR_DEFAULTSIZE));
+      WHandle = Windows.LoadImage(Instance, ResName, Windows.IMAGE_BITMAP, 0, 0, (Windows.LR_CREATEDIBSECTION | Windows.LR_DEFAULTSIZE));
       Windows.GetObject(WHandle, Marshal.SizeOf(WDIB.GetType()), out WDIB);
       NewImage(WHandle, 0, WDIB, null, null);
       Changed(this);
@@ -1015,7 +1015,7 @@ namespace Borland.Vcl
       UInt32 WHandle = 0;
       tagDIBSECTION WDIB = default(tagDIBSECTION);
       WDIB.__Initialize__();
-      WHandle = (uint)Windows.LoadImage(Instance, ResID, Windows.IMAGE_BITMAP, 0, 0, (Windows.LR_CREATEDIBSECTION | Windows.LR_DEFAULTSIZE));
+      WHandle = Windows.LoadImage(Instance, ResID, Windows.IMAGE_BITMAP, 0, 0, (Windows.LR_CREATEDIBSECTION | Windows.LR_DEFAULTSIZE));
       Windows.GetObject(WHandle, Marshal.SizeOf(WDIB.GetType()), out WDIB);
       NewImage(WHandle, 0, WDIB, null, null);
       Changed(this);

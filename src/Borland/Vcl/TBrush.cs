@@ -166,7 +166,7 @@ namespace Borland.Vcl
                     Graphics.BrushManager.Unlock();
                 }
             }
-            return (uint)fResource.Handle;
+            return fResource.Handle;
         }
 
         protected internal void SetHandle([HBRUSH] uint Value)

@@ -73,14 +73,14 @@ namespace Borland.Vcl
             if ((fImage.FIcon == null) && (fImage.FMemoryImage != null))
             {
                 fImage.FMemoryImage.Position = 0;
-                switch (Graphics.GetStoredIconType((TStream)fImage.FMemoryImage))
+                switch (Graphics.GetStoredIconType(fImage.FMemoryImage))
                 {
                     case 0:
                         icon = System.Drawing.Icon.FromHandle(((IntPtr)((int)Graphics.StockIcon)));
                         break;
 
                     case 1:
-                        icon = new System.Drawing.Icon((System.IO.Stream)(TStream)fImage.FMemoryImage);
+                        icon = new System.Drawing.Icon(fImage.FMemoryImage);
                         break;
 
                     default:
@@ -115,7 +115,7 @@ namespace Borland.Vcl
                     }
                     else
                     {
-                        fImage.FIcon.Save((System.IO.Stream)(TStream)obj2);
+                        fImage.FIcon.Save(obj2);
                     }
                 }
                 catch
@@ -236,7 +236,7 @@ namespace Borland.Vcl
                 Stream.ReadBuffer(stream.Memory, (int)stream.Size);
                 // Type 0, the stock marker, and type 1, an icon, are accepted; anything else is
                 // rejected before the image changes.
-                if (Graphics.GetStoredIconType((TStream)stream) >= 2)
+                if (Graphics.GetStoredIconType(stream) >= 2)
                 {
                     Graphics.InvalidIcon();
                 }

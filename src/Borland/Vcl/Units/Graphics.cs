@@ -113,7 +113,7 @@ namespace Borland.Vcl.Units
             TPenData Result = DefPenData();
             if (Handle != 0 && Windows.GetObject(Handle, Marshal.SizeOf(typeof(tagLOGPEN)), out LogPen) != 0)
             {
-                Result.Style = (TPenStyle)Array.IndexOf(GraphicsImpl.PenStyles, (uint)LogPen.lopnStyle);
+                Result.Style = (TPenStyle)Array.IndexOf(GraphicsImpl.PenStyles, LogPen.lopnStyle);
                 Result.Width = LogPen.lopnWidth.X;
                 Result.Color = (TColor)LogPen.lopnColor;
                 Result.PenHandle = Handle;
