@@ -101,10 +101,10 @@ namespace Borland.Vcl
         /// </summary>
         internal void DIBNeeded()
         {
-            TBitmapImage Temp = FImage;
-            if (Temp.FHandle == 0 || Temp.FDIBHandle != 0)
+            TBitmapImage Image = FImage;
+            if (Image.FHandle == 0 || Image.FDIBHandle != 0)
                 return;
-            tagDIBSECTION DIB = Temp.FDIB;
+            tagDIBSECTION DIB = Image.FDIB;
             DIB.DeepCopy();
             if (DIB.dsBmih.biSize == 0)
             {
@@ -115,8 +115,8 @@ namespace Borland.Vcl
                 DIB.dsBmih.biBitCount = (ushort)(DIB.dsBm.bmBitsPixel * DIB.dsBm.bmPlanes);
             }
             FreeContext();
-            Temp.FDIBHandle = Graphics.CopyBitmap(Temp.FHandle, Temp.FPalette, Temp.FPalette, ref DIB, null);
-            Temp.FDIB = DIB;
+            Image.FDIBHandle = Graphics.CopyBitmap(Image.FHandle, Image.FPalette, Image.FPalette, ref DIB, null);
+            Image.FDIB = DIB;
         }
 
         internal TPixelFormat GetPixelFormat()
@@ -148,9 +148,9 @@ namespace Borland.Vcl
                 return;
             }
             ushort[] BitCounts = new ushort[] { 0, 1, 4, 8, 16, 16, 24, 32, 32 };
-            TBitmapImage Temp = FImage;
+            TBitmapImage Image = FImage;
             HandleNeeded();
-            tagDIBSECTION DIB = Temp.FDIB;
+            tagDIBSECTION DIB = Image.FDIB;
             DIB.DeepCopy();
             DIB.dsBmih.biSize = (uint)Marshal.SizeOf(typeof(tagBITMAPINFOHEADER));
             DIB.dsBmih.biWidth = DIB.dsBm.bmWidth;
@@ -160,7 +160,7 @@ namespace Borland.Vcl
             DIB.dsBmih.biCompression = 0;
             DIB.dsBm.bmBitsPixel = DIB.dsBmih.biBitCount;
             DIB.dsBm.bmPlanes = 1;
-            CopyImage(Temp.FHandle, Temp.FPalette, DIB);
+            CopyImage(Image.FHandle, Image.FPalette, DIB);
             Changed(this);
         }
 
@@ -168,9 +168,9 @@ namespace Borland.Vcl
         {
             if (Value == Monochrome)
                 return;
-            TBitmapImage Temp = FImage;
+            TBitmapImage Image = FImage;
             HandleNeeded();
-            tagDIBSECTION DIB = Temp.FDIB;
+            tagDIBSECTION DIB = Image.FDIB;
             DIB.DeepCopy();
             DIB.dsBm.bmPlanes = 1;
             if (Value)
@@ -186,7 +186,7 @@ namespace Borland.Vcl
                 DIB.dsBmih.biBitCount = DIB.dsBm.bmBitsPixel;
                 DIB.dsBmih.biPlanes = 1;
             }
-            CopyImage(Temp.FHandle, Temp.FPalette, DIB);
+            CopyImage(Image.FHandle, Image.FPalette, DIB);
             Changed(this);
         }
 

@@ -40,7 +40,7 @@ namespace Borland.Vcl
       DIB.DeepCopy();
       FreeContext();
       UInt32 LPalette = 0;
-      UInt32 Result = 0;
+      UInt32 LHandle = 0;
       LPalette = 0;
       try
       {
@@ -54,8 +54,8 @@ namespace Borland.Vcl
         {
           LPalette = Graphics.CopyPalette(APalette);
         }
-        Result = Graphics.CopyBitmap(AHandle, APalette, LPalette, ref DIB, FCanvas);
-        NewImage(Result, LPalette, DIB, FImage.FImageFormat, null);
+        LHandle = Graphics.CopyBitmap(AHandle, APalette, LPalette, ref DIB, FCanvas);
+        NewImage(LHandle, LPalette, DIB, FImage.FImageFormat, null);
       }
       catch (Exception Error)
       {
@@ -64,9 +64,9 @@ namespace Borland.Vcl
         object E = Error is RuntimeWrappedException ? ((RuntimeWrappedException)Error).WrappedException : Error;
         Borland.Delphi.Units.System.CurrentException = E;
         Graphics.InternalDeletePalette(LPalette);
-        if (Result != 0)
+        if (LHandle != 0)
         {
-          Windows.DeleteObject(Result);
+          Windows.DeleteObject(LHandle);
         }
         throw;
       }
@@ -115,12 +115,12 @@ namespace Borland.Vcl
     internal TBitmapHandleType GetHandleType()
     {
       TBitmapHandleType Result = TBitmapHandleType.bmDDB;
-      TBitmapImage Temp = FImage;
-      if (((Temp.FHandle == 0) || (Temp.FHandle == Temp.FDIBHandle)))
+      TBitmapImage Image = FImage;
+      if (((Image.FHandle == 0) || (Image.FHandle == Image.FDIBHandle)))
       {
-        if ((Temp.FDIBHandle == 0))
+        if ((Image.FDIBHandle == 0))
         {
-          if ((Temp.FDIB.dsBmih.biSize == 0))
+          if ((Image.FDIB.dsBmih.biSize == 0))
           {
             Result = TBitmapHandleType.bmDDB;
           }
@@ -157,9 +157,9 @@ namespace Borland.Vcl
     internal unsafe Boolean GetMonochrome()
     {
       Boolean Result = false;
-      fixed(tagBITMAP* Temp = &FImage.FDIB.dsBm)
+      fixed(tagBITMAP* bmprecord = &FImage.FDIB.dsBm)
       {
-        Result = ((((Temp)->bmPlanes == 1) && ((Temp)->bmBitsPixel == 1)));
+        Result = ((((bmprecord)->bmPlanes == 1) && ((bmprecord)->bmBitsPixel == 1)));
         return Result;
       }
     }
@@ -268,8 +268,8 @@ namespace Borland.Vcl
     {
       tagDIBSECTION DIB = default(tagDIBSECTION);
       DIB.__Initialize__();
-      TBitmapImage Temp = FImage;
-      if (((Temp.FHandle) != (Value)))
+      TBitmapImage Image = FImage;
+      if (((Image.FHandle) != (Value)))
       {
         FreeContext();
         if (((Value) != 0))
@@ -279,18 +279,18 @@ namespace Borland.Vcl
         UInt32 LPalette = 0;
         // As sole owner, the image hands its palette to the new image instead of copying it.
         // Shared images get a copy, except for the system palette.
-        if ((Temp.FRefCount == 1))
+        if ((Image.FRefCount == 1))
         {
-          LPalette = Temp.FPalette;
-          Temp.FPalette = 0;
+          LPalette = Image.FPalette;
+          Image.FPalette = 0;
         }
-        else if (((Temp.FPalette) == ((System.UInt32)(Graphics.SystemPalette16.Handle))))
+        else if (((Image.FPalette) == ((System.UInt32)(Graphics.SystemPalette16.Handle))))
         {
           LPalette = ((System.UInt32)(Graphics.SystemPalette16.Handle));
         }
         else
         {
-          LPalette = Graphics.CopyPalette(Temp.FPalette);
+          LPalette = Graphics.CopyPalette(Image.FPalette);
         }
         try
         {
@@ -316,23 +316,23 @@ namespace Borland.Vcl
       WDIB.__Initialize__();
       if (((Value) != (GetHandleType())))
       {
-        TBitmapImage Temp = FImage;
-        if (((Temp.FHandle == 0) && (Temp.FDIBHandle == 0)))
+        TBitmapImage Image = FImage;
+        if (((Image.FHandle == 0) && (Image.FDIBHandle == 0)))
         {
           if (((Value) == (TBitmapHandleType.bmDDB)))
           {
-            Temp.FDIB.dsBmih.biSize = 0;
+            Image.FDIB.dsBmih.biSize = 0;
           }
           else
           {
-            Temp.FDIB.dsBmih.biSize = (UInt32)sizeof(tagBITMAPINFOHEADER);
+            Image.FDIB.dsBmih.biSize = (UInt32)sizeof(tagBITMAPINFOHEADER);
           }
         }
         else
         {
           if (((Value) == (TBitmapHandleType.bmDIB)))
           {
-            if (((Temp.FDIBHandle != 0) && ((Temp.FDIBHandle) == (Temp.FHandle))))
+            if (((Image.FDIBHandle != 0) && ((Image.FDIBHandle) == (Image.FHandle))))
             {
               return;
             }
@@ -344,25 +344,25 @@ namespace Borland.Vcl
               // As sole owner, the existing DIB handle and palette are moved into a new image;
               // their fields are cleared first so they are not freed along the way. A shared image
               // is copied instead.
-              if ((Temp.FRefCount == 1))
+              if ((Image.FRefCount == 1))
               {
                 UInt32 LDIBHandle = 0;
-                LDIBHandle = Temp.FDIBHandle;
-                Temp.FDIBHandle = 0;
+                LDIBHandle = Image.FDIBHandle;
+                Image.FDIBHandle = 0;
                 UInt32 LPalette = 0;
-                LPalette = Temp.FPalette;
-                Temp.FPalette = 0;
-                NewImage(LDIBHandle, LPalette, Temp.FDIB, Temp.FImageFormat, null);
+                LPalette = Image.FPalette;
+                Image.FPalette = 0;
+                NewImage(LDIBHandle, LPalette, Image.FDIB, Image.FImageFormat, null);
               }
               else
               {
-                CopyImage(Temp.FDIBHandle, Temp.FPalette, Temp.FDIB);
+                CopyImage(Image.FDIBHandle, Image.FPalette, Image.FDIB);
               }
             }
           }
           else
           {
-            if (((Temp.FHandle != 0) && ((Temp.FHandle) != (Temp.FDIBHandle))))
+            if (((Image.FHandle != 0) && ((Image.FHandle) != (Image.FDIBHandle))))
             {
               return;
             }
@@ -370,31 +370,31 @@ namespace Borland.Vcl
             {
               FreeContext();
               PaletteNeeded();
-              WDIB = Temp.FDIB;
+              WDIB = Image.FDIB;
               WDIB.DeepCopy();
               // biSize 0 makes CopyBitmap produce a device-dependent bitmap.
               WDIB.dsBmih.biSize = 0;
-              Boolean Copy = Temp.FRefCount == 1;
+              Boolean SoleOwner = Image.FRefCount == 1;
               UInt32 LPalette = 0;
-              if (Copy)
+              if (SoleOwner)
               {
-                LPalette = Temp.FPalette;
+                LPalette = Image.FPalette;
               }
               else
               {
-                LPalette = Graphics.CopyPalette(Temp.FPalette);
+                LPalette = Graphics.CopyPalette(Image.FPalette);
               }
               UInt32 LHandle = 0;
-              LHandle = Graphics.CopyBitmap(Temp.FDIBHandle, Temp.FPalette, LPalette, ref WDIB, null);
-              if (Copy)
+              LHandle = Graphics.CopyBitmap(Image.FDIBHandle, Image.FPalette, LPalette, ref WDIB, null);
+              if (SoleOwner)
               {
                 // The sole owner keeps its DIB section and only gains a separate device bitmap as
                 // FHandle.
-                Temp.FHandle = LHandle;
+                Image.FHandle = LHandle;
               }
               else
               {
-                NewImage(LHandle, LPalette, WDIB, Temp.FImageFormat, null);
+                NewImage(LHandle, LPalette, WDIB, Image.FImageFormat, null);
               }
             }
           }
@@ -404,12 +404,12 @@ namespace Borland.Vcl
     }
     internal void SetImageFormat(ImageFormat Value)
     {
-      TBitmapImage Temp = FImage;
+      TBitmapImage Image = FImage;
       // A different format makes the kept encoded bytes stale, so they are dropped and the next
       // save encodes anew.
-      if (!(Object.Equals(Value, Temp.FImageFormat)))
+      if (!(Object.Equals(Value, Image.FImageFormat)))
       {
-        Temp.FImageFormat = Value;
+        Image.FImageFormat = Value;
         object tempVar = FImage.FSaveStream;
         SysUtils.FreeAndNil(ref tempVar);
         FImage.FSaveStream = tempVar as TMemoryStream;
@@ -421,10 +421,10 @@ namespace Borland.Vcl
     /// </summary>
     internal void SetMaskHandle([HBITMAP] UInt32 Value)
     {
-      TBitmapImage Temp = FImage;
-      if (((Temp.FMaskHandle) != (Value)))
+      TBitmapImage Image = FImage;
+      if (((Image.FMaskHandle) != (Value)))
       {
-        Temp.FMaskHandle = Value;
+        Image.FMaskHandle = Value;
         FMaskValid = true;
         FMaskBitsValid = true;
       }
@@ -447,9 +447,9 @@ namespace Borland.Vcl
         // holding the same image.
         if ((FImage.FRefCount > 1))
         {
-          TBitmapImage Temp = FImage;
+          TBitmapImage Image = FImage;
           HandleNeeded();
-          CopyImage(Temp.FHandle, Temp.FPalette, Temp.FDIB);
+          CopyImage(Image.FHandle, Image.FPalette, Image.FDIB);
         }
         Changed(this);
       }
@@ -535,18 +535,18 @@ namespace Borland.Vcl
     }
     protected internal override void Draw(TCanvas ACanvas, [In] TRect Rect)
     {
-      TBitmapImage Temp = FImage;
+      TBitmapImage Image = FImage;
       ACanvas.RequiredState(TCanvasState.csHandleValid | TCanvasState.csFontValid | TCanvasState.csPenValid | TCanvasState.csBrushValid);
       PaletteNeeded();
       UInt32 MemPalette = 0;
       Boolean RestorePalette = false;
       MemPalette = 0;
       RestorePalette = false;
-      if (!(Temp.FPalette == 0))
+      if (!(Image.FPalette == 0))
       {
         // The palette is selected as a background palette and always restored in the finally
         // block.
-        MemPalette = Windows.SelectPalette(ACanvas.FHandle, Temp.FPalette, true);
+        MemPalette = Windows.SelectPalette(ACanvas.FHandle, Image.FPalette, true);
         Windows.RealizePalette(ACanvas.FHandle);
         RestorePalette = true;
       }
@@ -555,15 +555,15 @@ namespace Borland.Vcl
       Boolean LHalftone = false;
       // Halftone is used only when the target has 8 bits per pixel or fewer and fewer than the
       // image. For example, a 24-bit image on an 8-bit display uses halftone.
-      LHalftone = ((DeviceSize <= 8) && (DeviceSize < Temp.FDIB.dsBm.bmBitsPixel * Temp.FDIB.dsBm.bmPlanes));
+      LHalftone = ((DeviceSize <= 8) && (DeviceSize < Image.FDIB.dsBm.bmBitsPixel * Image.FDIB.dsBm.bmPlanes));
       if (LHalftone)
       {
-        TPoint mPoint = default(TPoint);
+        TPoint BrushOrigin = default(TPoint);
         // Setting HALFTONE mode requires the brush origin to be set again afterwards, so it is
         // read and written back.
-        Windows.GetBrushOrgEx(ACanvas.FHandle, out mPoint);
+        Windows.GetBrushOrgEx(ACanvas.FHandle, out BrushOrigin);
         Windows.SetStretchBltMode(ACanvas.FHandle, Windows.HALFTONE);
-        Windows.SetBrushOrgEx(ACanvas.FHandle, mPoint.X, mPoint.Y, out mPoint);
+        Windows.SetBrushOrgEx(ACanvas.FHandle, BrushOrigin.X, BrushOrigin.Y, out BrushOrigin);
       }
       else if (!Monochrome)
       {
@@ -583,9 +583,9 @@ namespace Borland.Vcl
           try
           {
             DC = (UInt32)Graphics.GDICheck((Int32)Windows.CreateCompatibleDC(0));
-            MemMaskHandle = Windows.SelectObject(DC, Temp.FMaskHandle);
+            MemMaskHandle = Windows.SelectObject(DC, Image.FMaskHandle);
             // Source is this bitmap's canvas DC; the mask is selected into a temporary memory DC.
-            Graphics.TransparentStretchBlt(ACanvas.FHandle, Rect.Left, Rect.Top, Rect.Right - Rect.Left, Rect.Bottom - Rect.Top, Canvas.FHandle, 0, 0, Temp.FDIB.dsBm.bmWidth, Temp.FDIB.dsBm.bmHeight, DC, 0, 0);
+            Graphics.TransparentStretchBlt(ACanvas.FHandle, Rect.Left, Rect.Top, Rect.Right - Rect.Left, Rect.Bottom - Rect.Top, Canvas.FHandle, 0, 0, Image.FDIB.dsBm.bmWidth, Image.FDIB.dsBm.bmHeight, DC, 0, 0);
           }
           finally
           {
@@ -595,7 +595,7 @@ namespace Borland.Vcl
         }
         else
         {
-          Windows.StretchBlt(ACanvas.FHandle, Rect.Left, Rect.Top, Rect.Right - Rect.Left, Rect.Bottom - Rect.Top, Canvas.FHandle, 0, 0, Temp.FDIB.dsBm.bmWidth, Temp.FDIB.dsBm.bmHeight, (UInt32)ACanvas.CopyMode);
+          Windows.StretchBlt(ACanvas.FHandle, Rect.Left, Rect.Top, Rect.Right - Rect.Left, Rect.Bottom - Rect.Top, Canvas.FHandle, 0, 0, Image.FDIB.dsBm.bmWidth, Image.FDIB.dsBm.bmHeight, (UInt32)ACanvas.CopyMode);
         }
       }
       finally
@@ -606,8 +606,8 @@ namespace Borland.Vcl
     protected internal override Boolean GetEmpty()
     {
       Boolean Result = false;
-      TBitmapImage Temp = FImage;
-      Result = ((((Temp.FHandle == 0) && (Temp.FDIBHandle == 0)) && (Temp.FSaveStream == null)));
+      TBitmapImage Image = FImage;
+      Result = ((((Image.FHandle == 0) && (Image.FDIBHandle == 0)) && (Image.FSaveStream == null)));
       return Result;
     }
     protected internal override Int32 GetHeight()
@@ -651,11 +651,11 @@ namespace Borland.Vcl
           set_OnChange(SaveOnChange);
         }
       }
-      TBitmapImage Temp = FImage;
+      TBitmapImage Image = FImage;
       // A DIB section serves as the handle when no device bitmap exists.
-      if (Temp.FHandle == 0)
+      if (Image.FHandle == 0)
       {
-        Temp.FHandle = Temp.FDIBHandle;
+        Image.FHandle = Image.FDIBHandle;
       }
     }
     protected internal void MaskHandleNeeded()
@@ -663,48 +663,48 @@ namespace Borland.Vcl
       // The mask is rebuilt if it was never made or if the pixels changed since it was made.
       if (!FMaskValid || !FMaskBitsValid)
       {
-        TBitmapImage Temp = FImage;
-        if (!(Temp.FMaskHandle == 0))
+        TBitmapImage Image = FImage;
+        if (!(Image.FMaskHandle == 0))
         {
-          Graphics.DeselectBitmap(Temp.FMaskHandle);
-          Windows.DeleteObject(Temp.FMaskHandle);
-          Temp.FMaskHandle = 0;
+          Graphics.DeselectBitmap(Image.FMaskHandle);
+          Windows.DeleteObject(Image.FMaskHandle);
+          Image.FMaskHandle = 0;
         }
         FreeContext();
         HandleNeeded();
-        TBitmapImage Temp3 = FImage;
-        Temp3.FMaskHandle = Graphics.CopyBitmapAsMask(Temp3.FHandle, Temp3.FPalette, (UInt32)(Int32)(GetTransparentColor()));
+        TBitmapImage CurrentImage = FImage;
+        CurrentImage.FMaskHandle = Graphics.CopyBitmapAsMask(CurrentImage.FHandle, CurrentImage.FPalette, (UInt32)(Int32)(GetTransparentColor()));
         FMaskValid = true;
         FMaskBitsValid = true;
       }
     }
     protected internal void PaletteNeeded()
     {
-      TBitmapImage Temp = FImage;
-      if (!FIgnorePalette && Temp.FPalette == 0 && !(Temp.FDIBHandle == 0))
+      TBitmapImage Image = FImage;
+      if (!FIgnorePalette && Image.FPalette == 0 && !(Image.FDIBHandle == 0))
       {
-        if (((Temp.FHandle) == (Temp.FDIBHandle)))
+        if (((Image.FHandle) == (Image.FDIBHandle)))
         {
           // A DIB selected into the canvas DC must be deselected before its color table is read.
-          Graphics.DeselectBitmap(Temp.FDIBHandle);
+          Graphics.DeselectBitmap(Image.FDIBHandle);
         }
         UInt32 LDIBHandle = 0;
-        LDIBHandle = Temp.FDIBHandle;
+        LDIBHandle = Image.FDIBHandle;
         // The palette holds 1 << biBitCount entries; for example, 8 bits gives 256.
-        Temp.FPalette = Graphics.PaletteFromDIBColorTable((Int32)LDIBHandle, new UInt32[]{}, 1 << (int)Temp.FDIB.dsBmih.biBitCount);
-        if (((Temp.FPalette) == 0))
+        Image.FPalette = Graphics.PaletteFromDIBColorTable((Int32)LDIBHandle, new UInt32[]{}, 1 << (int)Image.FDIB.dsBmih.biBitCount);
+        if (((Image.FPalette) == 0))
         {
           UInt32 LDC = 0;
           LDC = (uint)Graphics.GDICheck((Int32)Windows.GetDC(0));
           // Without a color table, a halftone palette is made when the screen is shallower than
           // the image.
-          Temp.FHalftone = Temp.FHalftone || Windows.GetDeviceCaps(LDC, Windows.BITSPIXEL) * Windows.GetDeviceCaps(LDC, Windows.PLANES) < (Temp.FDIB.dsBm.bmBitsPixel * Temp.FDIB.dsBm.bmPlanes);
-          if (Temp.FHalftone)
+          Image.FHalftone = Image.FHalftone || Windows.GetDeviceCaps(LDC, Windows.BITSPIXEL) * Windows.GetDeviceCaps(LDC, Windows.PLANES) < (Image.FDIB.dsBm.bmBitsPixel * Image.FDIB.dsBm.bmPlanes);
+          if (Image.FHalftone)
           {
-            Temp.FPalette = Windows.CreateHalftonePalette(LDC);
+            Image.FPalette = Windows.CreateHalftonePalette(LDC);
           }
           Windows.ReleaseDC(0, LDC);
-          if (((Temp.FPalette) == 0))
+          if (((Image.FPalette) == 0))
           {
             // When no palette is possible, IgnorePalette is set so this work is not repeated on
             // every call.
@@ -722,18 +722,18 @@ namespace Borland.Vcl
     }
     protected internal override void SetHeight(Int32 Value)
     {
-      TBitmapImage Temp = FImage;
-      if (((Temp.FDIB.dsBm.bmHeight) != (Value)))
+      TBitmapImage Image = FImage;
+      if (((Image.FDIB.dsBm.bmHeight) != (Value)))
       {
         HandleNeeded();
         tagDIBSECTION DIB = default(tagDIBSECTION);
-        DIB = Temp.FDIB;
+        DIB = Image.FDIB;
         DIB.DeepCopy();
         DIB.dsBm.bmHeight = Value;
         DIB.dsBmih.biHeight = Value;
         // The image is reallocated at the new height through a copy; the old image is released or
         // left to other holders.
-        CopyImage(Temp.FHandle, Temp.FPalette, DIB);
+        CopyImage(Image.FHandle, Image.FPalette, DIB);
         Changed(this);
       }
     }
@@ -743,22 +743,22 @@ namespace Borland.Vcl
       DIB.__Initialize__();
       if (((FImage.FPalette) != (Value)))
       {
-        TBitmapImage Temp = FImage;
+        TBitmapImage Image = FImage;
         // Clearing the palette of an unshared image just deletes it. Any other change rebuilds the
         // bitmap with the new palette.
-        if (((Value) == 0) && (Temp.FRefCount == 1))
+        if (((Value) == 0) && (Image.FRefCount == 1))
         {
-          Graphics.InternalDeletePalette(Temp.FPalette);
-          Temp.FPalette = 0;
+          Graphics.InternalDeletePalette(Image.FPalette);
+          Image.FPalette = 0;
         }
         else
         {
           FreeContext();
           HandleNeeded();
-          DIB = Temp.FDIB;
+          DIB = Image.FDIB;
           DIB.DeepCopy();
           UInt32 LHandle = 0;
-          LHandle = Graphics.CopyBitmap(Temp.FHandle, Temp.FPalette, Value, ref DIB, null);
+          LHandle = Graphics.CopyBitmap(Image.FHandle, Image.FPalette, Value, ref DIB, null);
           try
           {
             NewImage(LHandle, Value, DIB, null, null);
@@ -779,16 +779,16 @@ namespace Borland.Vcl
     }
     protected internal override void SetWidth(Int32 Value)
     {
-      TBitmapImage Temp = FImage;
-      if (((Temp.FDIB.dsBm.bmWidth) != (Value)))
+      TBitmapImage Image = FImage;
+      if (((Image.FDIB.dsBm.bmWidth) != (Value)))
       {
         HandleNeeded();
         tagDIBSECTION DIB = default(tagDIBSECTION);
-        DIB = Temp.FDIB;
+        DIB = Image.FDIB;
         DIB.DeepCopy();
         DIB.dsBm.bmWidth = Value;
         DIB.dsBmih.biWidth = Value;
-        CopyImage(Temp.FHandle, Temp.FPalette, DIB);
+        CopyImage(Image.FHandle, Image.FPalette, DIB);
         Changed(this);
       }
     }
@@ -918,31 +918,31 @@ namespace Borland.Vcl
     /// </summary>
     public void FreeImage()
     {
-      TBitmapImage Temp = FImage;
-      if ((Temp.FRefCount > 1))
+      TBitmapImage Image = FImage;
+      if ((Image.FRefCount > 1))
       {
         HandleNeeded();
         UInt32 LPalette = 0;
         // A halftone palette is not passed on to the copy.
-        if (Temp.FHalftone)
+        if (Image.FHalftone)
         {
           LPalette = 0;
         }
         else
         {
-          LPalette = Temp.FPalette;
+          LPalette = Image.FPalette;
         }
-        CopyImage(Temp.FHandle, LPalette, Temp.FDIB);
+        CopyImage(Image.FHandle, LPalette, Image.FDIB);
       }
-      else if (!(Temp.FHandle == 0) && !(Temp.FHandle == Temp.FDIBHandle))
+      else if (!(Image.FHandle == 0) && !(Image.FHandle == Image.FDIBHandle))
       {
         // A failed DeleteObject raises a GDI error.
-        if (!(Temp.FDIBHandle == 0) && (Windows.DeleteObject(Temp.FDIBHandle) == false))
+        if (!(Image.FDIBHandle == 0) && (Windows.DeleteObject(Image.FDIBHandle) == false))
         {
           Graphics.GDIError();
         }
-        Temp.FDIBHandle = 0;
-        Temp.FDIB.dsBm.bmBits = (IntPtr)(0);
+        Image.FDIBHandle = 0;
+        Image.FDIB.dsBm.bmBits = (IntPtr)(0);
       }
     }
     public Boolean HandleAllocated()
@@ -1074,16 +1074,16 @@ namespace Borland.Vcl
       UInt32 Result = 0;
       HandleNeeded();
       Changing(this);
-      TBitmapImage Temp = FImage;
-      Result = Temp.FHandle;
+      TBitmapImage Image = FImage;
+      Result = Image.FHandle;
       // If the handle is the DIB section, the DIB fields are cleared too so the bits are not used
       // after the transfer.
-      if (((Temp.FHandle) == (Temp.FDIBHandle)))
+      if (((Image.FHandle) == (Image.FDIBHandle)))
       {
-        Temp.FDIBHandle = 0;
-        Temp.FDIB.dsBm.bmBits = (IntPtr)(0);
+        Image.FDIBHandle = 0;
+        Image.FDIB.dsBm.bmBits = (IntPtr)(0);
       }
-      Temp.FHandle = 0;
+      Image.FHandle = 0;
       return Result;
     }
     /// <summary>
@@ -1112,15 +1112,15 @@ namespace Borland.Vcl
     {
       AFormat = Windows.CF_BITMAP;
       HandleNeeded();
-      TBitmapImage Temp = FImage;
+      TBitmapImage Image = FImage;
       tagDIBSECTION DIB = default(tagDIBSECTION);
-      DIB = Temp.FDIB;
+      DIB = Image.FDIB;
       DIB.DeepCopy();
       // The clipboard gets a device-dependent copy; the caller owns both that bitmap and the
       // palette copy.
       DIB.dsBmih.biSize = 0;
       DIB.dsBm.bmBits = (IntPtr)(0);
-      AData = (int)(Graphics.CopyBitmap(Temp.FHandle, Temp.FPalette, Temp.FPalette, ref DIB, FCanvas));
+      AData = (int)(Graphics.CopyBitmap(Image.FHandle, Image.FPalette, Image.FPalette, ref DIB, FCanvas));
       try
       {
         APalette = Graphics.CopyPalette(FImage.FPalette);
