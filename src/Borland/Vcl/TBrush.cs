@@ -24,17 +24,17 @@ namespace Borland.Vcl
                 this.Lock();
                 try
                 {
-                    TBrush brush1 = (TBrush) Source;
+                    TBrush sourceBrush = (TBrush) Source;
                     // Both brushes are locked, this one first and then the source, so the source's
                     // resource cannot change while it is being copied.
-                    brush1.Lock();
+                    sourceBrush.Lock();
                     try
                     {
-                        this.SetBrushData((TBrushData)brush1.FResource);
+                        this.SetBrushData((TBrushData)sourceBrush.FResource);
                     }
                     finally
                     {
-                        brush1.Unlock();
+                        sourceBrush.Unlock();
                     }
                 }
                 finally
@@ -52,9 +52,9 @@ namespace Borland.Vcl
         {
             // A copy is edited instead of the shared resource data, which other brushes may hold.
             // The bitmap is dropped so that a colour or style change never keeps a pattern bitmap.
-            TBrushData data1 = ((TBrushData)this.FResource).Clone();
-            data1.Bitmap = null;
-            return data1;
+            TBrushData brushData = ((TBrushData)this.FResource).Clone();
+            brushData.Bitmap = null;
+            return brushData;
         }
 
         internal void SetBrushData(TBrushData BrushData)
@@ -62,20 +62,20 @@ namespace Borland.Vcl
             this.Lock();
             try
             {
-                TResData obj1 = Graphics.BrushManager.EnterResource(BrushData);
+                TResData newResource = Graphics.BrushManager.EnterResource(BrushData);
                 // EnterResource returns the manager's shared entry for equal data. Changed fires
                 // only when the entry actually differs, so setting the same values again notifies
                 // no one.
-                if (!object.Equals(obj1, this.FResource))
+                if (!object.Equals(newResource, this.FResource))
                 {
-                    TResData obj2 = this.FResource;
-                    this.FResource = obj1;
+                    TResData oldResource = this.FResource;
+                    this.FResource = newResource;
                     this.Changed();
-                    Graphics.BrushManager.FreeResource(obj2);
+                    Graphics.BrushManager.FreeResource(oldResource);
                 }
                 else
                 {
-                    Graphics.BrushManager.FreeResource(obj1);
+                    Graphics.BrushManager.FreeResource(newResource);
                 }
             }
             finally

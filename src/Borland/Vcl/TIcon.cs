@@ -102,28 +102,28 @@ namespace Borland.Vcl
                 {
                     Graphics.InvalidIcon();
                 }
-                TMemoryStream obj2 = new TMemoryStream();
+                TMemoryStream memoryImage = new TMemoryStream();
                 try
                 {
                     // The stock icon is written as three zero 16-bit words, so the data read back
                     // later has stored type 0 and becomes the stock icon again.
                     if (this.GetHandle() == Graphics.StockIcon)
                     {
-                        obj2.WriteBuffer((sbyte)0, 2);
-                        obj2.WriteBuffer((sbyte)0, 2);
-                        obj2.WriteBuffer((sbyte)0, 2);
+                        memoryImage.WriteBuffer((sbyte)0, 2);
+                        memoryImage.WriteBuffer((sbyte)0, 2);
+                        memoryImage.WriteBuffer((sbyte)0, 2);
                     }
                     else
                     {
-                        fImage.FIcon.Save(obj2);
+                        fImage.FIcon.Save(memoryImage);
                     }
                 }
                 catch
                 {
-                    obj2.Free();
+                    memoryImage.Free();
                     throw;
                 }
-                fImage.FMemoryImage = obj2;
+                fImage.FMemoryImage = memoryImage;
             }
         }
 
@@ -141,14 +141,14 @@ namespace Borland.Vcl
 
         protected internal override int GetHeight()
         {
-            int num = this.FImage.FSize.Y;
+            int height = this.FImage.FSize.Y;
             // A size of 0 means the size is not known, so the system icon metrics stand in: 12 for
             // height and 11 for width.
-            if (num == 0)
+            if (height == 0)
             {
-                num = Windows.GetSystemMetrics(12);
+                height = Windows.GetSystemMetrics(12);
             }
-            return num;
+            return height;
         }
 
         [return: HICON]
@@ -164,11 +164,11 @@ namespace Borland.Vcl
             }
             // The caller receives a separate copy of the native handle, and the managed icon is
             // then freed, leaving this image with no icon.
-            uint num = Windows.CopyIcon((uint)(long)fImage.FIcon.Handle);
+            uint handle = Windows.CopyIcon((uint)(long)fImage.FIcon.Handle);
             TObjectHelper.Free(fImage.FIcon);
             fImage.FIcon = null;
             this.Changed(this);
-            return num;
+            return handle;
         }
 
         internal void SetHandle([HICON] uint Value)
@@ -187,12 +187,12 @@ namespace Borland.Vcl
 
         protected internal override int GetWidth()
         {
-            int num = this.FImage.FSize.X;
-            if (num == 0)
+            int width = this.FImage.FSize.X;
+            if (width == 0)
             {
-                num = Windows.GetSystemMetrics(11);
+                width = Windows.GetSystemMetrics(11);
             }
-            return num;
+            return width;
         }
 
         public override void LoadFromClipboardFormat(ushort AFormat, int AData, [HPALETTE] uint APalette)
@@ -227,24 +227,24 @@ namespace Borland.Vcl
 
         public override void LoadFromStream(TStream Stream)
         {
-            TMemoryStream stream = new TMemoryStream();
+            TMemoryStream memoryImage = new TMemoryStream();
             try
             {
                 // Only the bytes from the current position to the end are copied. For a stream of
                 // 100 bytes at position 40, 60 bytes are read.
-                stream.SetSize(Stream.Size - Stream.Position);
-                Stream.ReadBuffer(stream.Memory, (int)stream.Size);
+                memoryImage.SetSize(Stream.Size - Stream.Position);
+                Stream.ReadBuffer(memoryImage.Memory, (int)memoryImage.Size);
                 // Type 0, the stock marker, and type 1, an icon, are accepted; anything else is
                 // rejected before the image changes.
-                if (Graphics.GetStoredIconType(stream) >= 2)
+                if (Graphics.GetStoredIconType(memoryImage) >= 2)
                 {
                     Graphics.InvalidIcon();
                 }
-                this.NewImage(null, stream);
+                this.NewImage(null, memoryImage);
             }
             catch
             {
-                stream.Free();
+                memoryImage.Free();
                 throw;
             }
             this.Changed(this);
