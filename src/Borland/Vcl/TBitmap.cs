@@ -688,10 +688,8 @@ namespace Borland.Vcl
           // A DIB selected into the canvas DC must be deselected before its color table is read.
           Graphics.DeselectBitmap(Image.FDIBHandle);
         }
-        UInt32 LDIBHandle = 0;
-        LDIBHandle = Image.FDIBHandle;
         // The palette holds 1 << biBitCount entries; for example, 8 bits gives 256.
-        Image.FPalette = Graphics.PaletteFromDIBColorTable((Int32)LDIBHandle, new UInt32[]{}, 1 << (int)Image.FDIB.dsBmih.biBitCount);
+        Image.FPalette = Graphics.PaletteFromDIBColorTable((Int32)Image.FDIBHandle, new UInt32[]{}, 1 << (int)Image.FDIB.dsBmih.biBitCount);
         if (((Image.FPalette) == 0))
         {
           UInt32 LDC = 0;
