@@ -21,7 +21,7 @@ namespace Borland.Vcl
 		
 		internal void SetFontData(TFontData FontData)
 		{
-			TResData TempResource;
+			TResData NewResource;
 			TResData OldResource;
 			// The whole exchange of the resource and the change event runs under the owner lock.
 			Lock();
@@ -29,16 +29,16 @@ namespace Borland.Vcl
 			{
 				// EnterResource yields the managed entry for this data. Changed only fires when the
 				// entry actually differs, so assigning an identical value raises no event.
-				TempResource = Units.Graphics.FontManager.EnterResource(FontData);
-				if (!TempResource.Equals(FResource))
+				NewResource = Units.Graphics.FontManager.EnterResource(FontData);
+				if (!NewResource.Equals(FResource))
 				{
 					OldResource = FResource;
-					FResource = TempResource;
+					FResource = NewResource;
 					Changed();
 					Units.Graphics.FontManager.FreeResource(OldResource);
 				}
 				else
-					Units.Graphics.FontManager.FreeResource(TempResource);
+					Units.Graphics.FontManager.FreeResource(NewResource);
 			}
 			finally
 			{
@@ -60,7 +60,6 @@ namespace Borland.Vcl
 			uint result;
 			TFontData FData;
 			tagLOGFONT LogFont = default(tagLOGFONT);
-			string TempName;
 			FData = (TFontData) FResource;
 			// Double-checked: the unlocked test skips locking once a handle exists. The second
 			// test under the manager lock stops two threads that share this resource from both
@@ -85,11 +84,10 @@ namespace Borland.Vcl
 						LogFont.lfUnderline = (((FData.Style & TFontStyles.fsUnderline) != 0) ? ((byte) 1) : ((byte) 0));
 						LogFont.lfStrikeOut = (((FData.Style & TFontStyles.fsStrikeOut) != 0) ? ((byte) 1) : ((byte) 0));
 						LogFont.lfCharSet = (byte) FData.Charset;
-						TempName = FData.Name;
 						// The face name "Default", compared without regard to case, is resolved to
 						// the default font's face name at handle creation; the stored name stays
 						// "Default".
-						if (Units.SysUtils.CompareText(TempName, "Default") == 0)
+						if (Units.SysUtils.CompareText(FData.Name, "Default") == 0)
 							LogFont.lfFaceName = Units.Graphics.DefFontData.Name;
 						else
 							LogFont.lfFaceName = FData.Name;
@@ -742,22 +740,22 @@ namespace Borland.Vcl
 		
 		internal void SetPenData(TPenData PenData)
 		{
-			TResData TempResource;
+			TResData NewResource;
 			TResData OldResource;
 			// The whole exchange of the resource and the change event runs under the owner lock.
 			Lock();
 			try
 			{
-				TempResource = Units.Graphics.PenManager.EnterResource(PenData);
-				if (!TempResource.Equals(FResource))
+				NewResource = Units.Graphics.PenManager.EnterResource(PenData);
+				if (!NewResource.Equals(FResource))
 				{
 					OldResource = FResource;
-					FResource = TempResource;
+					FResource = NewResource;
 					Changed();
 					Units.Graphics.PenManager.FreeResource(OldResource);
 				}
 				else
-					Units.Graphics.PenManager.FreeResource(TempResource);
+					Units.Graphics.PenManager.FreeResource(NewResource);
 			}
 			finally
 			{
