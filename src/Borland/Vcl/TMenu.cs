@@ -634,7 +634,7 @@ namespace Borland.Vcl
                         Menus.ShortCutItems.Push(props.ShortCutItem);
                         try
                         {
-                            Action = DegenerateMenu_TryShortCut(this, ref props, ref props.ShortCutItem.Value, 0);
+                            Action = TryShortCut(this, ref props, ref props.ShortCutItem.Value, 0);
                         }
                         finally
                         {
@@ -699,7 +699,7 @@ namespace Borland.Vcl
             for (; I < helperIndex; I++)
             {
                 Flags = (ushort)Windows.GetMenuState(Message.Menu, (uint)I, (uint)(Windows.MF_BYPOSITION));
-                if (DegenerateMenu_MenuChar(this, Message.Menu, Flags, I, (char)Message.User))
+                if (IsAccelChar(this, Message.Menu, Flags, I, (char)Message.User))
                 {
                     if ((Flags & Windows.MF_DISABLED) != 0)
                     {
@@ -737,7 +737,7 @@ namespace Borland.Vcl
                     for (I = 0; I < helperIndex; I++)
                     {
                         Flags = (ushort)Windows.GetMenuState(Message.Menu, (uint)I, (uint)(Windows.MF_BYPOSITION));
-                        if (DegenerateMenu_MenuCharUsingCaret(this, Message.Menu, Flags, I, (char)Message.User))
+                        if (IsInitialChar(this, Message.Menu, Flags, I, (char)Message.User))
                         {
                             if ((Flags & Windows.MF_DISABLED) != 0)
                             {
@@ -778,7 +778,7 @@ namespace Borland.Vcl
         /// <summary>
         /// Returns the ancestor N levels up, or null if the chain ends first.
         /// </summary>
-        private static TMenuItem DegenerateMenu_WalkParentChain(TMenuItem Item, int N)
+        private static TMenuItem WalkParentChain(TMenuItem Item, int N)
         {
             TMenuItem Result = Item;
             while ((N > 0) && (Result != null))
@@ -794,13 +794,13 @@ namespace Borland.Vcl
         /// parent OnClick handlers build or move children. Level is the distance from the item that
         /// owns the shortcut.
         /// </summary>
-        private static CursorEvent DegenerateMenu_TryShortCut([In] TMenu Self, [In] ref ShortCutState props,
+        private static CursorEvent TryShortCut([In] TMenu Self, [In] ref ShortCutState props,
             ref TMenuItem Item, int Level)
         {
             CursorEvent Result = CursorEvent.crClicked;
             TMenuItem OurParent = Item.Parent;
             if (OurParent != null)
-                Result = DegenerateMenu_TryShortCut(Self, ref props, ref OurParent, Level + 1);
+                Result = TryShortCut(Self, ref props, ref OurParent, Level + 1);
             switch (Result)
             {
                 case CursorEvent.crDisabled:
@@ -821,7 +821,7 @@ namespace Borland.Vcl
                             return Result;
                         };
                     };
-                    Item = DegenerateMenu_WalkParentChain(props.ShortCutItem.Value, Level);
+                    Item = WalkParentChain(props.ShortCutItem.Value, Level);
                     if ((Item == null) || !object.Equals(Item.Parent, OurParent))
                         return Result;
                     // Only the leaf itself (level 0) goes on to be clicked after a move. Ancestor
@@ -855,7 +855,7 @@ namespace Borland.Vcl
             return Result;
         }
 
-        private static bool DegenerateMenu_MenuChar([In] TMenu Self, [HMENU] uint Menu, ushort State, int I, char C)
+        private static bool IsAccelChar([In] TMenu Self, [HMENU] uint Menu, ushort State, int I, char C)
         {
             TMenuItem Item = null;
             uint Handle;
@@ -875,7 +875,7 @@ namespace Borland.Vcl
             return (Item != null) && Forms.IsAccel(C, Item.Caption);
         }
 
-        private static bool DegenerateMenu_MenuCharUsingCaret([In] TMenu Self, [HMENU] uint Menu, ushort State, int I,
+        private static bool IsInitialChar([In] TMenu Self, [HMENU] uint Menu, ushort State, int I,
             char C)
         {
             TMenuItem Item = null;
