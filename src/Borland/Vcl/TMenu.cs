@@ -165,8 +165,8 @@ namespace Borland.Vcl
 
             byte[] dest = new byte[ImageSize];
             Len = 0;
-            int Cnt0 = Windows.GetMenuItemCount(Menu);
-            for (int i = 0; i < Cnt0; i++)
+            int Count = Windows.GetMenuItemCount(Menu);
+            for (int i = 0; i < Count; i++)
             {
                 string S = DoGetMenuString(Menu, (uint)i, (uint)(Windows.MF_BYPOSITION));
                 byte[] chars = Borland.Delphi.Units.System.BytesOf(S);
@@ -176,18 +176,18 @@ namespace Borland.Vcl
                 while ((Len + charsLen + 4) > ImageSize)
                 {
                     ImageSize += ImageSize;
-                    var tmp2 = dest;
+                    var OldDest = dest;
 
                     dest = new byte[ImageSize];
-                    if (tmp2 != null)
+                    if (OldDest != null)
                     {
                         int cnt;
                         // The new buffer is always larger than the old one, so this clamp never
                         // shortens the copy; the whole old content is kept.
-                        if (((cnt = tmp2.Length) > ImageSize))
+                        if (((cnt = OldDest.Length) > ImageSize))
                             cnt = ImageSize;
                         if (cnt > 0)
-                            Array.Copy(tmp2, dest, cnt);
+                            Array.Copy(OldDest, dest, cnt);
                     };
                 };
                 Array.Copy(chars, 0, dest, Len, chars?.Length ?? 0);
@@ -228,8 +228,8 @@ namespace Borland.Vcl
         {
             if (SysUtils.SysLocale.MiddleEast)
             {
-                var tmp = FBiDiMode;
-                var tmp2 = FParentBiDiMode;
+                var SavedBiDiMode = FBiDiMode;
+                var SavedParentBiDiMode = FParentBiDiMode;
                 try
                 {
                     if (BiDiMode == TBiDiMode.bdLeftToRight)
@@ -239,8 +239,8 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    BiDiMode = tmp;
-                    FParentBiDiMode = tmp2;
+                    BiDiMode = SavedBiDiMode;
+                    FParentBiDiMode = SavedParentBiDiMode;
                 };
             };
         }
@@ -257,12 +257,12 @@ namespace Borland.Vcl
         /// </summary>
         protected internal void DoBiDiModeChanged()
         {
-            uint MenuItem;
+            uint MenuHandle;
             tagMENUITEMINFO MII = default(tagMENUITEMINFO);
 
             if (SysUtils.SysLocale.MiddleEast && (WindowHandle != 0))
             {
-                MenuItem = GetHandle();
+                MenuHandle = GetHandle();
                 // 44 is the structure size given to the API, and 80 matches both cch and the
                 // buffer allocated for the type data. The buffer is freed in the finally block
                 // even on the early return.
@@ -272,7 +272,7 @@ namespace Borland.Vcl
                 MII.dwTypeData = Marshal.AllocHGlobal(80);
                 try
                 {
-                    if (Windows.GetMenuItemInfo(MenuItem, 0, LongBool.True, ref MII) != LongBool.False)
+                    if (Windows.GetMenuItemInfo(MenuHandle, 0, LongBool.True, ref MII) != LongBool.False)
                     {
                         // If the item's flags already match the current direction, nothing is
                         // written and the bar is not redrawn.
@@ -285,7 +285,7 @@ namespace Borland.Vcl
                         MII.fType = (MII.fType & 4294942719u) |
                                     (uint)((IsRightToLeft() ? 1 : 0)*(Windows.MFT_RIGHTORDER | Windows.MFT_RIGHTJUSTIFY));
                         MII.fMask = Windows.MIIM_TYPE;
-                        if (Windows.SetMenuItemInfo(MenuItem, 0, LongBool.True, ref MII) != LongBool.False)
+                        if (Windows.SetMenuItemInfo(MenuHandle, 0, LongBool.True, ref MII) != LongBool.False)
                             Windows.DrawMenuBar(WindowHandle);
                     };
                 }
@@ -352,12 +352,12 @@ namespace Borland.Vcl
         /// </summary>
         protected internal bool IsOwnerDraw()
         {
-            int tmp;
+            int OwnerDrawn;
             if (OwnerDraw || (Images != null))
-                tmp = 1;
+                OwnerDrawn = 1;
             else
-                tmp = 0;
-            return tmp != 0;
+                OwnerDrawn = 0;
+            return OwnerDrawn != 0;
         }
 
         protected internal virtual void Loaded()
@@ -600,12 +600,12 @@ namespace Borland.Vcl
         /// </summary>
         public bool IsRightToLeft()
         {
-            int tmp;
+            int RightToLeft;
             if (!SysUtils.SysLocale.MiddleEast || BiDiMode == TBiDiMode.bdLeftToRight)
-                tmp = 0;
+                RightToLeft = 0;
             else
-                tmp = 1;
-            return tmp != 0;
+                RightToLeft = 1;
+            return RightToLeft != 0;
         }
 
         /// <summary>
@@ -617,24 +617,24 @@ namespace Borland.Vcl
         /// </summary>
         public virtual bool IsShortCut(ref TWMKey Message)
         {
-            ShortCutState props;
-            props.ShortCut = Menus.ShortCutFromMessage(Message);
+            ShortCutState Search;
+            Search.ShortCut = Menus.ShortCutFromMessage(Message);
             CursorEvent Action;
             MenuItemHelper ShortCutItemChain = new MenuItemHelper(FItems);
-            props.ShortCutItem = new MenuItemHelper(null);
+            Search.ShortCutItem = new MenuItemHelper(null);
             Menus.ShortCutItems.Push(ShortCutItemChain);
             try
             {
                 do
                 {
                     Action = CursorEvent.crDisabled;
-                    props.ShortCutItem.Value = FindItem((ushort)props.ShortCut, TFindItemKind.fkShortCut);
-                    if (props.ShortCutItem.Value != null)
+                    Search.ShortCutItem.Value = FindItem((ushort)Search.ShortCut, TFindItemKind.fkShortCut);
+                    if (Search.ShortCutItem.Value != null)
                     {
-                        Menus.ShortCutItems.Push(props.ShortCutItem);
+                        Menus.ShortCutItems.Push(Search.ShortCutItem);
                         try
                         {
-                            Action = TryShortCut(this, ref props, ref props.ShortCutItem.Value, 0);
+                            Action = TryShortCut(this, ref Search, ref Search.ShortCutItem.Value, 0);
                         }
                         finally
                         {
@@ -648,7 +648,7 @@ namespace Borland.Vcl
             {
                 Menus.ShortCutItems.Pop();
             }
-            var tmp = (props.ShortCutItem.Value != null) || (ShortCutItemChain.Value == null);
+            var tmp = (Search.ShortCutItem.Value != null) || (ShortCutItemChain.Value == null);
             return tmp;
         }
 
@@ -688,15 +688,15 @@ namespace Borland.Vcl
         {
             ushort Flags;
             int I;
-            int hitIndex2 = -1;
-            int helperIndex;
-            int firstIndex = -1;
-            int SPARE = -1;
+            int FirstMatch = -1;
+            int ItemCount;
+            int Hilite = -1;
+            int NextMatch = -1;
 
             Message.Result = 0;
-            helperIndex = Windows.GetMenuItemCount(Message.Menu);
+            ItemCount = Windows.GetMenuItemCount(Message.Menu);
             I = 0;
-            for (; I < helperIndex; I++)
+            for (; I < ItemCount; I++)
             {
                 Flags = (ushort)Windows.GetMenuState(Message.Menu, (uint)I, (uint)(Windows.MF_BYPOSITION));
                 if (IsAccelChar(this, Message.Menu, Flags, I, (char)Message.User))
@@ -705,36 +705,36 @@ namespace Borland.Vcl
                     {
                         // -2 marks that only disabled items have matched so far; an enabled match
                         // later overwrites it.
-                        if (hitIndex2 < 0)
-                            hitIndex2 = -2;
+                        if (FirstMatch < 0)
+                            FirstMatch = -2;
                         continue;
                     };
-                    if (hitIndex2 < 0)
+                    if (FirstMatch < 0)
                     {
-                        hitIndex2 = I;
+                        FirstMatch = I;
                         Message.Result = 2;
                     }
                     else
                     {
                         Message.Result = 3;
                     };
-                    // When there are several matches, SPARE records a match after the highlighted
+                    // When there are several matches, NextMatch records a match after the highlighted
                     // item, so repeated keys move forward through the matches.
                     if ((Flags & Windows.MF_HILITE) != 0)
-                        firstIndex = I;
-                    else if (firstIndex >= 0)
-                        SPARE = I;
+                        Hilite = I;
+                    else if (Hilite >= 0)
+                        NextMatch = I;
                 };
             };
-            if (hitIndex2 < -1)
+            if (FirstMatch < -1)
             {
                 Message.Result = unchecked((int)Messages.MNC_CLOSE << 16);
             }
             else
             {
-                if (hitIndex2 < 0)
+                if (FirstMatch < 0)
                 {
-                    for (I = 0; I < helperIndex; I++)
+                    for (I = 0; I < ItemCount; I++)
                     {
                         Flags = (ushort)Windows.GetMenuState(Message.Menu, (uint)I, (uint)(Windows.MF_BYPOSITION));
                         if (IsInitialChar(this, Message.Menu, Flags, I, (char)Message.User))
@@ -744,9 +744,9 @@ namespace Borland.Vcl
                                 Message.Result = unchecked((int)Messages.MNC_CLOSE << 16);
                                 break;
                             };
-                            if (hitIndex2 < 0)
+                            if (FirstMatch < 0)
                             {
-                                hitIndex2 = I;
+                                FirstMatch = I;
                                 Message.Result = 2;
                             }
                             else
@@ -754,23 +754,23 @@ namespace Borland.Vcl
                                 Message.Result = 3;
                             };
                             if ((Flags & Windows.MF_HILITE) != 0)
-                                firstIndex = I;
-                            else if (firstIndex >= 0)
-                                SPARE = I;
+                                Hilite = I;
+                            else if (Hilite >= 0)
+                                NextMatch = I;
                         };
                     };
                 };
                 if (Message.Result == 2)
                 {
-                    Message.Result = unchecked((int)(Message.Result << 16) | hitIndex2);
+                    Message.Result = unchecked((int)(Message.Result << 16) | FirstMatch);
                 }
                 else if (Message.Result == 3)
                 {
                     // When no match comes after the highlighted item, selection wraps to the first
                     // match.
-                    if (SPARE < 0)
-                        SPARE = hitIndex2;
-                    Message.Result = unchecked((int)(Message.Result << 16) | SPARE);
+                    if (NextMatch < 0)
+                        NextMatch = FirstMatch;
+                    Message.Result = unchecked((int)(Message.Result << 16) | NextMatch);
                 };
             };
         }
@@ -794,13 +794,13 @@ namespace Borland.Vcl
         /// parent OnClick handlers build or move children. Level is the distance from the item that
         /// owns the shortcut.
         /// </summary>
-        private static CursorEvent TryShortCut([In] TMenu Self, [In] ref ShortCutState props,
+        private static CursorEvent TryShortCut([In] TMenu Self, [In] ref ShortCutState Search,
             ref TMenuItem Item, int Level)
         {
             CursorEvent Result = CursorEvent.crClicked;
             TMenuItem OurParent = Item.Parent;
             if (OurParent != null)
-                Result = TryShortCut(Self, ref props, ref OurParent, Level + 1);
+                Result = TryShortCut(Self, ref Search, ref OurParent, Level + 1);
             switch (Result)
             {
                 case CursorEvent.crDisabled:
@@ -811,17 +811,17 @@ namespace Borland.Vcl
                 // then replaced by the ancestor at this level, but only if that ancestor still has
                 // the same parent.
                 case CursorEvent.crShortCutMoved:
-                    if ((props.ShortCutItem.Value == null) ||
-                        (props.ShortCutItem.Value.ShortCut != props.ShortCut))
+                    if ((Search.ShortCutItem.Value == null) ||
+                        (Search.ShortCutItem.Value.ShortCut != Search.ShortCut))
                     {
-                        props.ShortCutItem.Value = Self.FindItem((ushort)props.ShortCut, TFindItemKind.fkShortCut);
-                        if (props.ShortCutItem.Value == null)
+                        Search.ShortCutItem.Value = Self.FindItem((ushort)Search.ShortCut, TFindItemKind.fkShortCut);
+                        if (Search.ShortCutItem.Value == null)
                         {
                             Result = CursorEvent.crShortCutFreed;
                             return Result;
                         };
                     };
-                    Item = WalkParentChain(props.ShortCutItem.Value, Level);
+                    Item = WalkParentChain(Search.ShortCutItem.Value, Level);
                     if ((Item == null) || !object.Equals(Item.Parent, OurParent))
                         return Result;
                     // Only the leaf itself (level 0) goes on to be clicked after a move. Ancestor
@@ -842,8 +842,8 @@ namespace Borland.Vcl
                 Item.Click();
                 // After the click, if the shortcut item is gone, or is another item that no longer
                 // carries this shortcut, crShortCutMoved is reported so the caller looks again.
-                if ((props.ShortCutItem.Value == null) ||
-                    (!object.Equals(Item, props.ShortCutItem.Value) && (props.ShortCutItem.Value.ShortCut != props.ShortCut)))
+                if ((Search.ShortCutItem.Value == null) ||
+                    (!object.Equals(Item, Search.ShortCutItem.Value) && (Search.ShortCutItem.Value.ShortCut != Search.ShortCut)))
                     Result = CursorEvent.crShortCutMoved;
             }
             catch (Exception Ex)
@@ -858,7 +858,7 @@ namespace Borland.Vcl
         private static bool IsAccelChar([In] TMenu Self, [HMENU] uint Menu, ushort State, int I, char C)
         {
             TMenuItem Item = null;
-            uint Handle;
+            uint ItemID;
             if ((State & Windows.MF_POPUP) != 0)
             {
                 Menu = Windows.GetSubMenu(Menu, (int)I);
@@ -866,10 +866,10 @@ namespace Borland.Vcl
             }
             else
             {
-                Handle = Windows.GetMenuItemID(Menu, (int)I);
-                if (Handle != uint.MaxValue)
+                ItemID = Windows.GetMenuItemID(Menu, (int)I);
+                if (ItemID != uint.MaxValue)
                 {
-                    Item = Self.FindItem((int)Handle, TFindItemKind.fkCommand);
+                    Item = Self.FindItem((int)ItemID, TFindItemKind.fkCommand);
                 };
             };
             return (Item != null) && Forms.IsAccel(C, Item.Caption);
