@@ -648,8 +648,7 @@ namespace Borland.Vcl
             {
                 Menus.ShortCutItems.Pop();
             }
-            var tmp = (Search.ShortCutItem.Value != null) || (ShortCutItemChain.Value == null);
-            return tmp;
+            return (Search.ShortCutItem.Value != null) || (ShortCutItemChain.Value == null);
         }
 
         /// <summary>
@@ -699,7 +698,7 @@ namespace Borland.Vcl
             for (; I < ItemCount; I++)
             {
                 Flags = (ushort)Windows.GetMenuState(Message.Menu, (uint)I, (uint)(Windows.MF_BYPOSITION));
-                if (IsAccelChar(this, Message.Menu, Flags, I, (char)Message.User))
+                if (IsAccelChar(this, Message.Menu, Flags, I, Message.User))
                 {
                     if ((Flags & Windows.MF_DISABLED) != 0)
                     {
@@ -737,7 +736,7 @@ namespace Borland.Vcl
                     for (I = 0; I < ItemCount; I++)
                     {
                         Flags = (ushort)Windows.GetMenuState(Message.Menu, (uint)I, (uint)(Windows.MF_BYPOSITION));
-                        if (IsInitialChar(this, Message.Menu, Flags, I, (char)Message.User))
+                        if (IsInitialChar(this, Message.Menu, Flags, I, Message.User))
                         {
                             if ((Flags & Windows.MF_DISABLED) != 0)
                             {
@@ -861,12 +860,12 @@ namespace Borland.Vcl
             uint ItemID;
             if ((State & Windows.MF_POPUP) != 0)
             {
-                Menu = Windows.GetSubMenu(Menu, (int)I);
+                Menu = Windows.GetSubMenu(Menu, I);
                 Item = Self.FindItem((int)Menu, TFindItemKind.fkHandle);
             }
             else
             {
-                ItemID = Windows.GetMenuItemID(Menu, (int)I);
+                ItemID = Windows.GetMenuItemID(Menu, I);
                 if (ItemID != uint.MaxValue)
                 {
                     Item = Self.FindItem((int)ItemID, TFindItemKind.fkCommand);
@@ -881,7 +880,7 @@ namespace Borland.Vcl
             TMenuItem Item = null;
             if ((State & Windows.MF_POPUP) != 0)
             {
-                Menu = Windows.GetSubMenu(Menu, (int)I);
+                Menu = Windows.GetSubMenu(Menu, I);
                 Item = Self.FindItem((int)Menu, TFindItemKind.fkHandle);
             }
             else
@@ -890,10 +889,9 @@ namespace Borland.Vcl
                 if ((Item != null) && (I < Item.Count))
                     Item = Item[I];
             };
-            var result = (Item != null) && !string.IsNullOrEmpty(Item.Caption) &&
-                         (SysUtils.WideCompareText(Item.Caption[0].ToString(), C.ToString()) == 0) &&
-                         string.IsNullOrEmpty(Menus.GetHotkey(Item.Caption));
-            return result;
+            return (Item != null) && !string.IsNullOrEmpty(Item.Caption) &&
+                   (SysUtils.WideCompareText(Item.Caption[0].ToString(), C.ToString()) == 0) &&
+                   string.IsNullOrEmpty(Menus.GetHotkey(Item.Caption));
         }
 
         [Browsable(false)]
