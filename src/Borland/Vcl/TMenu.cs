@@ -200,12 +200,12 @@ namespace Borland.Vcl
                 };
                 if ((Flags & Windows.MF_MENUBREAK) != 0)
                 {
-                    dest[Len] = (byte)64;
+                    dest[Len] = (byte)'@';
                     Len++;
                 };
                 if ((Flags & Windows.MF_GRAYED) != 0)
                 {
-                    dest[Len] = (byte)35;
+                    dest[Len] = (byte)'#';
                     Len++;
                 };
                 dest[Len] = (byte)';';
@@ -282,7 +282,7 @@ namespace Borland.Vcl
                         // The mask clears the old direction bits, then sets both bits only when
                         // the menu is right-to-left; a bool of 0 or 1 times the flag pair gives
                         // either none or both.
-                        MII.fType = (MII.fType & 4294942719u) |
+                        MII.fType = (MII.fType & ~(uint)(Windows.MFT_RIGHTORDER | Windows.MFT_RIGHTJUSTIFY)) |
                                     (uint)((IsRightToLeft() ? 1 : 0)*(Windows.MFT_RIGHTORDER | Windows.MFT_RIGHTJUSTIFY));
                         MII.fMask = Windows.MIIM_TYPE;
                         if (Windows.SetMenuItemInfo(MenuHandle, 0, LongBool.True, ref MII) != LongBool.False)
@@ -711,11 +711,11 @@ namespace Borland.Vcl
                     if (FirstMatch < 0)
                     {
                         FirstMatch = I;
-                        Message.Result = 2;
+                        Message.Result = Messages.MNC_EXECUTE;
                     }
                     else
                     {
-                        Message.Result = 3;
+                        Message.Result = Messages.MNC_SELECT;
                     };
                     // When there are several matches, NextMatch records a match after the highlighted
                     // item, so repeated keys move forward through the matches.
@@ -746,11 +746,11 @@ namespace Borland.Vcl
                             if (FirstMatch < 0)
                             {
                                 FirstMatch = I;
-                                Message.Result = 2;
+                                Message.Result = Messages.MNC_EXECUTE;
                             }
                             else
                             {
-                                Message.Result = 3;
+                                Message.Result = Messages.MNC_SELECT;
                             };
                             if ((Flags & Windows.MF_HILITE) != 0)
                                 Hilite = I;
@@ -759,11 +759,11 @@ namespace Borland.Vcl
                         };
                     };
                 };
-                if (Message.Result == 2)
+                if (Message.Result == Messages.MNC_EXECUTE)
                 {
                     Message.Result = unchecked((int)(Message.Result << 16) | FirstMatch);
                 }
-                else if (Message.Result == 3)
+                else if (Message.Result == Messages.MNC_SELECT)
                 {
                     // When no match comes after the highlighted item, selection wraps to the first
                     // match.
