@@ -180,7 +180,7 @@ namespace Borland.Vcl
                 uint Last;
                 int Total;
                 uint Elapsed;
-                int Index;
+                int StepSize;
                 uint Delay;
                 int Remainder;
                 switch (Msg.ScrollCode)
@@ -190,7 +190,7 @@ namespace Borland.Vcl
                         // Line scroll in smooth mode: Increment is split into FLineDiv equal steps
                         // plus a remainder. With Increment 8 and FLineDiv 4, that is four steps of
                         // 2 and a remainder of 0.
-                        Index = ((int)((int)(((uint)(this.FIncrement)) / ((uint)(this.FLineDiv)))));
+                        StepSize = ((int)((int)(((uint)(this.FIncrement)) / ((uint)(this.FLineDiv)))));
                         Remainder = ((int)(((int)(this.FIncrement)) % ((int)(this.FLineDiv))));
                         Total = ((int)(this.FLineDiv));
                         break;
@@ -200,7 +200,7 @@ namespace Borland.Vcl
                         // 8.
                         Total = ((int)((int)(this.FPageIncrement)));
                         Remainder = ((int)(((int)(Total)) % ((int)(this.FPageDiv))));
-                        Index = ((int)((int)(((int)(Total)) / ((int)(this.FPageDiv)))));
+                        StepSize = ((int)((int)(((int)(Total)) / ((int)(this.FPageDiv)))));
                         // Total is reused as the step count once the per-step size has been taken
                         // from the page increment.
                         Total = ((int)(this.FPageDiv));
@@ -220,8 +220,7 @@ namespace Borland.Vcl
                         {
                             // Unsigned subtraction keeps the elapsed value right even when
                             // GetTickCount wraps past its maximum.
-                            uint TEMP10 = Current - Last;
-                            Elapsed = TEMP10;
+                            Elapsed = Current - Last;
                             // Sleeping the rest of FDelay spaces the steps at least FDelay
                             // milliseconds apart, so the scroll is seen as an animation rather
                             // than one jump.
@@ -239,16 +238,16 @@ namespace Borland.Vcl
                         switch (Msg.ScrollCode)
                         {
                             case ((short)(0)):
-                                this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(Index)))));
+                                this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(StepSize)))));
                                 break;
                             case ((short)(1)):
-                                this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(Index)))));
+                                this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(StepSize)))));
                                 break;
                             case ((short)(2)):
-                                this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(Index)))));
+                                this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(StepSize)))));
                                 break;
                             case ((short)(3)):
-                                this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(Index)))));
+                                this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(StepSize)))));
                                 break;
                         }
 
@@ -346,8 +345,8 @@ namespace Borland.Vcl
         {
             if (((int)((int)(Value))) != ((int)(ButtonSize)))
             {
-                var temp = ((int)(Value));
-                if (temp == 0)
+                var Requested = ((int)(Value));
+                if (Requested == 0)
                 {
                     Value = ((int)(MultiMon.GetSystemMetrics(ab.SysConsts[((int)((int)(Kind)))])));
                 }
@@ -355,7 +354,7 @@ namespace Borland.Vcl
                 this.FButtonSize = ((int)(Value));
                 this.FUpdateNeeded = true;
                 this.FControl.UpdateScrollBars();
-                if (temp == 0)
+                if (Requested == 0)
                 {
                     this.FButtonSize = ((int)(0));
                 }
@@ -478,8 +477,8 @@ namespace Borland.Vcl
         {
             if (((int)((int)(Value))) != ((int)(Size)))
             {
-                var temp = ((int)(Value));
-                if (temp == 0)
+                var Requested = ((int)(Value));
+                if (Requested == 0)
                 {
                     Value = ((int)(MultiMon.GetSystemMetrics(ac.SysConsts[((int)((int)(Kind)))])));
                 }
@@ -487,7 +486,7 @@ namespace Borland.Vcl
                 this.FSize = ((int)(Value));
                 this.FUpdateNeeded = true;
                 this.FControl.UpdateScrollBars();
-                if (temp == 0)
+                if (Requested == 0)
                 {
                     this.FSize = ((int)(0));
                 }
@@ -650,16 +649,16 @@ namespace Borland.Vcl
                 Mask = ((int)(2097152));
             }
 
-            int TEMP100;
+            int Shown;
             if (this.Visible && (((uint)(Windows.GetWindowLong(this.FControl.Handle, (-16)))) & ((uint)(Mask))) != 0)
             {
-                TEMP100 = 1;
+                Shown = 1;
             }
             else
             {
-                TEMP100 = 0;
+                Shown = 0;
             }
-            return TEMP100 != 0;
+            return Shown != 0;
         }
 
         [Browsable(false)]
@@ -981,8 +980,7 @@ namespace Borland.Vcl
                         // FPosition is added back because Left is already shifted by the current
                         // scroll. This gives the extent in unscrolled content coordinates.
                         int Value = ((int)(((int)(((int)(Self.FPosition)) + ((int)(Control.Left)))) + ((int)(((int)(Control.Width))))));
-                        int TEMP40 = System.Math.Max(((int)((int)(r.NewRange))), ((int)((int)(Value))));
-                        r.NewRange = TEMP40;
+                        r.NewRange = System.Math.Max(((int)((int)(r.NewRange))), ((int)((int)(Value))));
                         break;
                     case TAlign.alRight:
                         r.AlignMargin = ((int)(((int)(r.AlignMargin)) + ((int)(((int)(Control.Width))))));
@@ -1009,8 +1007,7 @@ namespace Borland.Vcl
                         }
 
                         int Value = ((int)(((int)(((int)(Self.FPosition)) + ((int)(Control.Top)))) + ((int)(((int)(Control.Height))))));
-                        int TEMP42 = System.Math.Max(((int)((int)(r.NewRange))), ((int)((int)(Value))));
-                        r.NewRange = TEMP42;
+                        r.NewRange = System.Math.Max(((int)((int)(r.NewRange))), ((int)((int)(Value))));
                         break;
                     case TAlign.alBottom:
                         r.AlignMargin = ((int)(((int)(r.AlignMargin)) + ((int)(((int)(Control.Height))))));
