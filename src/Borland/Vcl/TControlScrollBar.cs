@@ -44,11 +44,11 @@ namespace Borland.Vcl
             this.FPageIncrement = ((TScrollBarInc)(80));
             // The line increment starts at one tenth of the page increment, the same ratio Update
             // keeps in smooth mode.
-            this.FIncrement = ((TScrollBarInc)((ushort)(((ushort)(this.FPageIncrement)) / ((ushort)(10)))));
+            this.FIncrement = ((TScrollBarInc)((ushort)this.FPageIncrement / 10));
             this.FVisible = true;
-            this.FDelay = ((int)(10));
-            this.FLineDiv = ((byte)(4));
-            this.FPageDiv = ((byte)(12));
+            this.FDelay = 10;
+            this.FLineDiv = 4;
+            this.FPageDiv = 12;
             this.FColor = TColor.clBtnHighlight;
             this.FParentColor = true;
             this.FUpdateNeeded = true;
@@ -68,10 +68,10 @@ namespace Borland.Vcl
                 if (this.FControl.AutoScrollEnabled())
                 {
                     RangeMargins NewRange = default(RangeMargins);
-                    NewRange.NewRange = ((int)(0));
-                    NewRange.AlignMargin = ((int)(0));
-                    int i = ((int)((int)(0)));
-                    int stop = ((int)(this.FControl.ControlCount - 1));
+                    NewRange.NewRange = 0;
+                    NewRange.AlignMargin = 0;
+                    int i = 0;
+                    int stop = this.FControl.ControlCount - 1;
                     if (i <= stop)
                     {
                         stop++;
@@ -93,13 +93,13 @@ namespace Borland.Vcl
                     // Example: a child at Left 50 with Width 200 and the position at 0 gives 250.
                     // A right-aligned child 40 wide adds 40, and a Margin of 10 adds 10, for a
                     // range of 300.
-                    DoSetRange(((int)(((int)(NewRange.NewRange + NewRange.AlignMargin)) + ((int)(Margin)))));
+                    DoSetRange(NewRange.NewRange + NewRange.AlignMargin + Margin);
                 }
                 else
                 {
                     // When auto scrolling is disabled on the control, the range drops to zero and
                     // the bar shows nothing to scroll.
-                    DoSetRange((int)0);
+                    DoSetRange(0);
                 }
             }
 
@@ -120,11 +120,11 @@ namespace Borland.Vcl
             int Result;
             if (this.Kind == TScrollBarKind.sbVertical)
             {
-                Result = ((int)(FControl.ClientHeight + Borland.Vcl.TControlScrollBar.GetScrollBarAdjustment(this, ref r, ((ushort)(0)), ((ushort)(21)))));
+                Result = FControl.ClientHeight + Borland.Vcl.TControlScrollBar.GetScrollBarAdjustment(this, ref r, 0, 21);
             }
             else
             {
-                Result = ((int)(FControl.ClientWidth + Borland.Vcl.TControlScrollBar.GetScrollBarAdjustment(this, ref r, ((ushort)(1)), ((ushort)(20)))));
+                Result = FControl.ClientWidth + Borland.Vcl.TControlScrollBar.GetScrollBarAdjustment(this, ref r, 1, 20);
             }
 
             return Result;
@@ -190,26 +190,26 @@ namespace Borland.Vcl
                         // Line scroll in smooth mode: Increment is split into FLineDiv equal steps
                         // plus a remainder. With Increment 8 and FLineDiv 4, that is four steps of
                         // 2 and a remainder of 0.
-                        StepSize = ((int)((int)(((uint)(this.FIncrement)) / ((uint)(this.FLineDiv)))));
-                        Remainder = ((int)(((int)(this.FIncrement)) % ((int)(this.FLineDiv))));
-                        Total = ((int)(this.FLineDiv));
+                        StepSize = (int)((uint)this.FIncrement / this.FLineDiv);
+                        Remainder = (int)this.FIncrement % this.FLineDiv;
+                        Total = this.FLineDiv;
                         break;
                     default:
                         // Page scroll in smooth mode: FPageIncrement is split into FPageDiv steps.
                         // With the default 80 and FPageDiv 12, each step is 6 and the remainder is
                         // 8.
-                        Total = ((int)((int)(this.FPageIncrement)));
-                        Remainder = ((int)(((int)(Total)) % ((int)(this.FPageDiv))));
-                        StepSize = ((int)((int)(((int)(Total)) / ((int)(this.FPageDiv)))));
+                        Total = (int)this.FPageIncrement;
+                        Remainder = Total % this.FPageDiv;
+                        StepSize = Total / this.FPageDiv;
                         // Total is reused as the step count once the per-step size has been taken
                         // from the page increment.
-                        Total = ((int)(this.FPageDiv));
+                        Total = this.FPageDiv;
                         break;
                 }
 
                 // Last starts at zero, so the first step's elapsed time is the full tick count,
                 // which normally exceeds FDelay, so the first step usually runs without sleeping.
-                Last = ((uint)(0));
+                Last = 0;
                 // When Total is zero no stepped movement happens and only the remainder below is
                 // applied.
                 if (Total > 0)
@@ -226,28 +226,28 @@ namespace Borland.Vcl
                             // than one jump.
                             if (Elapsed < this.FDelay)
                             {
-                                Delay = ((uint)(((uint)(this.FDelay)) - ((uint)(Elapsed))));
-                                Thread.Sleep((int)((int)(Delay)));
+                                Delay = (uint)this.FDelay - Elapsed;
+                                Thread.Sleep((int)Delay);
                             }
 
                         }
 
-                        Last = ((uint)(Current));
+                        Last = Current;
                         // SetPosition clamps each step to 0..FCalcRange, so steps past either end
                         // leave the position unchanged.
                         switch (Msg.ScrollCode)
                         {
                             case ((short)(0)):
-                                this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(StepSize)))));
+                                this.SetPosition(this.FPosition - StepSize);
                                 break;
                             case ((short)(1)):
-                                this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(StepSize)))));
+                                this.SetPosition(this.FPosition + StepSize);
                                 break;
                             case ((short)(2)):
-                                this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(StepSize)))));
+                                this.SetPosition(this.FPosition - StepSize);
                                 break;
                             case ((short)(3)):
-                                this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(StepSize)))));
+                                this.SetPosition(this.FPosition + StepSize);
                                 break;
                         }
 
@@ -263,16 +263,16 @@ namespace Borland.Vcl
                     switch (Msg.ScrollCode)
                     {
                         case ((short)(0)):
-                            this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(Remainder)))));
+                            this.SetPosition(this.FPosition - Remainder);
                             break;
                         case ((short)(1)):
-                            this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(Remainder)))));
+                            this.SetPosition(this.FPosition + Remainder);
                             break;
                         case ((short)(2)):
-                            this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(Remainder)))));
+                            this.SetPosition(this.FPosition - Remainder);
                             break;
                         case ((short)(3)):
-                            this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(Remainder)))));
+                            this.SetPosition(this.FPosition + Remainder);
                             break;
                     }
                 }
@@ -282,29 +282,29 @@ namespace Borland.Vcl
                 switch (Msg.ScrollCode)
                 {
                     case ((short)(0)):
-                        this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(((ushort)(this.FIncrement)))))));
+                        this.SetPosition(this.FPosition - (ushort)this.FIncrement);
                         break;
                     case ((short)(1)):
-                        this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(((ushort)(this.FIncrement)))))));
+                        this.SetPosition(this.FPosition + (ushort)this.FIncrement);
                         break;
                     case ((short)(2)):
                         // Page scroll in normal mode moves by the full client size
                         // (ControlSize(true, false)), not by FPageIncrement.
-                        this.SetPosition(((int)(((int)(this.FPosition)) - ((int)(this.ControlSize(true, false))))));
+                        this.SetPosition(this.FPosition - this.ControlSize(true, false));
                         break;
                     case ((short)(3)):
-                        this.SetPosition(((int)(((int)(this.FPosition)) + ((int)(this.ControlSize(true, false))))));
+                        this.SetPosition(this.FPosition + this.ControlSize(true, false));
                         break;
                     case ((short)(4)):
                         // Scroll messages carry only a 16-bit position, so for ranges above 32767
                         // the 32-bit track position is read back from the window.
-                        if (((int)(this.FCalcRange)) > ((int)(((short)(32767)))))
+                        if (this.FCalcRange > 32767)
                         {
-                            this.SetPosition(((int)(Borland.Vcl.TControlScrollBar.GetThumbTrackPosition(ref Msg, this))));
+                            this.SetPosition(Borland.Vcl.TControlScrollBar.GetThumbTrackPosition(ref Msg, this));
                         }
                         else
                         {
-                            this.SetPosition(((int)(((int)(Msg.Pos)))));
+                            this.SetPosition(Msg.Pos);
                         }
 
                         break;
@@ -313,24 +313,24 @@ namespace Borland.Vcl
                         // only when the thumb is released (code 4).
                         if (this.FTracking)
                         {
-                            if (((int)(this.FCalcRange)) > ((int)(((short)(32767)))))
+                            if (this.FCalcRange > 32767)
                             {
-                                this.SetPosition(((int)(Borland.Vcl.TControlScrollBar.GetThumbTrackPosition(ref Msg, this))));
+                                this.SetPosition(Borland.Vcl.TControlScrollBar.GetThumbTrackPosition(ref Msg, this));
                             }
                             else
                             {
-                                this.SetPosition(((int)(((int)(Msg.Pos)))));
+                                this.SetPosition(Msg.Pos);
                             }
                         }
 
                         break;
                     case ((short)(6)):
-                        this.SetPosition((int)0);
+                        this.SetPosition(0);
                         break;
                     case ((short)(7)):
                         // FCalcRange is the largest reachable position, so scrolling to the bottom
                         // sets the position to that maximum.
-                        this.SetPosition(((int)((int)(this.FCalcRange))));
+                        this.SetPosition(this.FCalcRange);
                         break;
                 }
             }
@@ -343,20 +343,20 @@ namespace Borland.Vcl
         /// </summary>
         internal void SetButtonSize(int Value)
         {
-            if (((int)((int)(Value))) != ((int)(ButtonSize)))
+            if (Value != ButtonSize)
             {
-                var Requested = ((int)(Value));
+                var Requested = Value;
                 if (Requested == 0)
                 {
-                    Value = ((int)(MultiMon.GetSystemMetrics(ab.SysConsts[((int)((int)(Kind)))])));
+                    Value = MultiMon.GetSystemMetrics(ab.SysConsts[(int)Kind]);
                 }
 
-                this.FButtonSize = ((int)(Value));
+                this.FButtonSize = Value;
                 this.FUpdateNeeded = true;
                 this.FControl.UpdateScrollBars();
                 if (Requested == 0)
                 {
-                    this.FButtonSize = ((int)(0));
+                    this.FButtonSize = 0;
                 }
             }
         }
@@ -396,44 +396,44 @@ namespace Borland.Vcl
         {
             if ((TComponentHelper.get_ComponentState(this.FControl) & TComponentState.csReading) != 0)
             {
-                this.FPosition = ((int)(Value));
+                this.FPosition = Value;
             }
             else
             {
                 // Clamp to 0..FCalcRange. FCalcRange is zero when the bar is hidden or the content
                 // fits, so the position then always becomes 0.
-                if (((int)(Value)) > ((int)(this.FCalcRange)))
+                if (Value > this.FCalcRange)
                 {
-                    Value = ((int)((int)(this.FCalcRange)));
+                    Value = this.FCalcRange;
                 }
-                else if (((int)(Value)) < ((int)(0)))
+                else if (Value < 0)
                 {
-                    Value = ((int)(0));
+                    Value = 0;
                 }
 
                 ushort Code;
                 if (this.Kind == TScrollBarKind.sbHorizontal)
                 {
-                    Code = ((ushort)(((ushort)(0))));
+                    Code = 0;
                 }
                 else
                 {
-                    Code = ((ushort)(((ushort)(1))));
+                    Code = 1;
                 }
 
-                if (((int)(Value)) != ((int)(this.FPosition)))
+                if (Value != this.FPosition)
                 {
-                    int old = ((int)(this.FPosition));
-                    this.FPosition = ((int)(Value));
+                    int old = this.FPosition;
+                    this.FPosition = Value;
                     if (this.Kind == TScrollBarKind.sbHorizontal)
                     {
                         // Content moves opposite to the position change. Raising the position from
                         // 10 to 30 calls ScrollBy with -20.
-                        this.FControl.ScrollBy(((int)(((int)(old)) - ((int)(Value)))), ((int)((int)(0))));
+                        this.FControl.ScrollBy(old - Value, 0);
                     }
                     else
                     {
-                        this.FControl.ScrollBy(((int)((int)(0))), ((int)(((int)(old)) - ((int)(Value)))));
+                        this.FControl.ScrollBy(0, old - Value);
                     }
 
                     // At design time the form designer is told of the change so the new position
@@ -450,9 +450,9 @@ namespace Borland.Vcl
 
                 // The window's scroll position is synced even when FPosition did not change, so a
                 // clamped value or a stale bar is still corrected.
-                if (((int)(Windows.GetScrollPos(this.FControl.Handle, Code))) != ((int)(this.FPosition)))
+                if (Windows.GetScrollPos(this.FControl.Handle, Code) != this.FPosition)
                 {
-                    Windows.SetScrollPos(this.FControl.Handle, ((ushort)(Code)), ((int)(this.FPosition)), (LongBool)(-1));
+                    Windows.SetScrollPos(this.FControl.Handle, Code, this.FPosition, (LongBool)(-1));
                 }
             }
 
@@ -466,7 +466,7 @@ namespace Borland.Vcl
         {
             this.FControl.FAutoScroll = false;
             this.FScaled = true;
-            this.DoSetRange(((int)((int)(Value))));
+            this.DoSetRange(Value);
         }
 
         /// <summary>
@@ -475,20 +475,20 @@ namespace Borland.Vcl
         /// </summary>
         internal void SetSize(int Value)
         {
-            if (((int)((int)(Value))) != ((int)(Size)))
+            if (Value != Size)
             {
-                var Requested = ((int)(Value));
+                var Requested = Value;
                 if (Requested == 0)
                 {
-                    Value = ((int)(MultiMon.GetSystemMetrics(ac.SysConsts[((int)((int)(Kind)))])));
+                    Value = MultiMon.GetSystemMetrics(ac.SysConsts[(int)Kind]);
                 }
 
-                this.FSize = ((int)(Value));
+                this.FSize = Value;
                 this.FUpdateNeeded = true;
                 this.FControl.UpdateScrollBars();
                 if (Requested == 0)
                 {
-                    this.FSize = ((int)(0));
+                    this.FSize = 0;
                 }
             }
         }
@@ -505,9 +505,9 @@ namespace Borland.Vcl
 
         internal void SetThumbSize(int Value)
         {
-            if (((int)((int)(Value))) != ((int)(ThumbSize)))
+            if (Value != ThumbSize)
             {
-                this.FThumbSize = ((int)((int)(Value)));
+                this.FThumbSize = Value;
                 this.FUpdateNeeded = true;
                 this.FControl.UpdateScrollBars();
             }
@@ -535,18 +535,18 @@ namespace Borland.Vcl
         internal unsafe void Update(bool ControlSB, bool AssumeSB)
         {
             this.FCalcRange = 0;
-            ushort Code = ((ushort)(((ushort)(0))));
+            ushort Code = 0;
             if (this.Kind == TScrollBarKind.sbVertical)
             {
-                Code = ((ushort)(((ushort)(1))));
+                Code = 1;
             }
 
             if (this.@Visible)
             {
                 // The maximum position is the content range minus the visible size. With a range
                 // of 1000 and a client size of 300, FCalcRange is 700.
-                this.FCalcRange = ((int)(((int)(((int)(this.get_Range())) - ((int)(this.ControlSize(ControlSB, AssumeSB)))))));
-                if (((int)(this.FCalcRange)) < ((int)(0)))
+                this.FCalcRange = this.get_Range() - this.ControlSize(ControlSB, AssumeSB);
+                if (this.FCalcRange < 0)
                 {
                     this.FCalcRange = 0;
                 }
@@ -555,36 +555,36 @@ namespace Borland.Vcl
             tagSCROLLINFO si = default(tagSCROLLINFO);
             si.cbSize = ((uint)(sizeof(tagSCROLLINFO)));
             si.fMask = ((uint)(23));
-            si.nMin = ((int)(0));
+            si.nMin = 0;
             // When nothing can scroll, nMax is 0 so the system can hide or disable the bar.
-            if (((int)(this.FCalcRange)) > 0)
+            if (this.FCalcRange > 0)
             {
-                si.nMax = ((int)((int)(this.get_Range())));
+                si.nMax = this.get_Range();
             }
             else
             {
-                si.nMax = ((int)(0));
+                si.nMax = 0;
             }
 
             // The page is one larger than the client size because nMax is inclusive. A range of
             // 1000 and a page of 301 then give a maximum thumb position of 700, which matches
             // FCalcRange.
-            si.nPage = ((uint)(((int)(this.ControlSize(ControlSB, AssumeSB))) + 1));
-            si.nPos = ((int)((int)(this.FPosition)));
-            si.nTrackPos = ((int)((int)(this.FPosition)));
+            si.nPage = (uint)(this.ControlSize(ControlSB, AssumeSB) + 1);
+            si.nPos = this.FPosition;
+            si.nTrackPos = this.FPosition;
             // The flag is cleared before the system call, so any property change during the update
             // marks the bar dirty again.
             this.FUpdateNeeded = false;
             Windows.SetScrollInfo(this.FControl.Handle, Code, ref si, (LongBool)(-1));
             // Re-setting the current position clamps it to the new FCalcRange and scrolls the
             // content if the range shrank below it.
-            SetPosition((int)(FPosition));
+            SetPosition(FPosition);
             // The page increment follows the client size at 90 percent. A client size of 300 gives
             // 270, and smooth mode then derives a line increment of 27.
-            this.FPageIncrement = ((TScrollBarInc)(((ushort)(((int)((int)(((int)(this.ControlSize(true, false))) * 9))) / 10))));
+            this.FPageIncrement = ((TScrollBarInc)((ushort)(this.ControlSize(true, false) * 9 / 10)));
             if (this.Smooth)
             {
-                this.FIncrement = ((TScrollBarInc)((ushort)(((ushort)(this.FPageIncrement)) / ((ushort)(10)))));
+                this.FIncrement = ((TScrollBarInc)((ushort)this.FPageIncrement / 10));
             }
 
         }
@@ -619,11 +619,11 @@ namespace Borland.Vcl
             {
                 if (!FControl.UseRightToLeftScrollBar())
                 {
-                    this.Position = (int)0;
+                    this.Position = 0;
                 }
                 else
                 {
-                    this.Position = ((int)((int)(this.get_Range())));
+                    this.Position = this.get_Range();
                 }
             }
         }
@@ -681,7 +681,7 @@ namespace Borland.Vcl
 
             set
             {
-                this.SetButtonSize(((int)((int)(value))));
+                this.SetButtonSize(value);
             }
         }
 
@@ -695,7 +695,7 @@ namespace Borland.Vcl
 
             set
             {
-                this.SetColor(((TColor)(((TColor)value))));
+                this.SetColor(value);
             }
         }
 
@@ -706,7 +706,7 @@ namespace Borland.Vcl
 
         public void set_Increment(TScrollBarInc Value)
         {
-            this.FIncrement = ((TScrollBarInc)(((TScrollBarInc)Value)));
+            this.FIncrement = Value;
         }
 
         public bool stored_Increment()
@@ -724,7 +724,7 @@ namespace Borland.Vcl
 
             set
             {
-                this.FMargin = ((ushort)(((ushort)value)));
+                this.FMargin = value;
             }
         }
 
@@ -752,7 +752,7 @@ namespace Borland.Vcl
 
             set
             {
-                this.SetPosition(((int)((int)(value))));
+                this.SetPosition(value);
             }
         }
 
@@ -763,7 +763,7 @@ namespace Borland.Vcl
 
         public void set_Range(int Value)
         {
-            this.SetRange(((int)((int)(Value))));
+            this.SetRange(Value);
         }
 
         public bool stored_Range()
@@ -795,7 +795,7 @@ namespace Borland.Vcl
 
             set
             {
-                this.SetSize(((int)((int)(value))));
+                this.SetSize(value);
             }
         }
 
@@ -809,7 +809,7 @@ namespace Borland.Vcl
 
             set
             {
-                this.SetStyle(((TScrollBarStyle)value));
+                this.SetStyle(value);
             }
         }
 
@@ -823,7 +823,7 @@ namespace Borland.Vcl
 
             set
             {
-                this.SetThumbSize(((int)((int)(value))));
+                this.SetThumbSize(value);
             }
         }
 
@@ -972,18 +972,18 @@ namespace Borland.Vcl
                 {
                     case TAlign.alNone:
                     case TAlign.alLeft:
-                        if (Control.Align != TAlign.alLeft && (((int)((int)Control.Anchors)) & ((int)((TAnchors.akLeft | TAnchors.akRight)))) != ((int)(TAnchors.akLeft)))
+                        if (Control.Align != TAlign.alLeft && (Control.Anchors & (TAnchors.akLeft | TAnchors.akRight)) != TAnchors.akLeft)
                         {
                             break;
                         }
 
                         // FPosition is added back because Left is already shifted by the current
                         // scroll. This gives the extent in unscrolled content coordinates.
-                        int Value = ((int)(((int)(((int)(Self.FPosition)) + ((int)(Control.Left)))) + ((int)(((int)(Control.Width))))));
-                        r.NewRange = System.Math.Max(((int)((int)(r.NewRange))), ((int)((int)(Value))));
+                        int Value = Self.FPosition + Control.Left + Control.Width;
+                        r.NewRange = System.Math.Max(r.NewRange, Value);
                         break;
                     case TAlign.alRight:
-                        r.AlignMargin = ((int)(((int)(r.AlignMargin)) + ((int)(((int)(Control.Width))))));
+                        r.AlignMargin = r.AlignMargin + Control.Width;
                         break;
                 }
             }
@@ -1001,16 +1001,16 @@ namespace Borland.Vcl
                 {
                     case TAlign.alNone:
                     case TAlign.alTop:
-                        if (Control.Align != TAlign.alTop && (((int)((int)Control.Anchors)) & ((int)((TAnchors.akTop | TAnchors.akBottom)))) != ((int)(TAnchors.akTop)))
+                        if (Control.Align != TAlign.alTop && (Control.Anchors & (TAnchors.akTop | TAnchors.akBottom)) != TAnchors.akTop)
                         {
                             break;
                         }
 
-                        int Value = ((int)(((int)(((int)(Self.FPosition)) + ((int)(Control.Top)))) + ((int)(((int)(Control.Height))))));
-                        r.NewRange = System.Math.Max(((int)((int)(r.NewRange))), ((int)((int)(Value))));
+                        int Value = Self.FPosition + Control.Top + Control.Height;
+                        r.NewRange = System.Math.Max(r.NewRange, Value);
                         break;
                     case TAlign.alBottom:
-                        r.AlignMargin = ((int)(((int)(r.AlignMargin)) + ((int)(((int)(Control.Height))))));
+                        r.AlignMargin = r.AlignMargin + Control.Height;
                         break;
                 }
             }
@@ -1020,7 +1020,7 @@ namespace Borland.Vcl
         private static bool HasWindowScrollBar([In] TControlScrollBar Self, ushort Code)
         {
             int Mask = ((int)(1048576));
-            if (Code == ((ushort)(((ushort)(1)))))
+            if (Code == 1)
             {
                 Mask = ((int)(2097152));
             }
@@ -1035,16 +1035,16 @@ namespace Borland.Vcl
         /// </summary>
         private static int GetScrollBarAdjustment([In] TControlScrollBar Self, [In] ref ScrollBarState r, ushort Code, ushort Metric)
         {
-            int Result = ((int)((int)(0)));
-            if (!((bool)r.ControlSB))
+            int Result = 0;
+            if (!r.ControlSB)
             {
-                if (r.AssumeSB && !Borland.Vcl.TControlScrollBar.HasWindowScrollBar(Self, ((ushort)(Code))))
+                if (r.AssumeSB && !Borland.Vcl.TControlScrollBar.HasWindowScrollBar(Self, Code))
                 {
-                    Result = ((int)((((int)(0)) - ((int)(((int)(MultiMon.GetSystemMetrics(Metric))) - ((int)(r.BorderAdjust)))))));
+                    Result = 0 - (MultiMon.GetSystemMetrics(Metric) - r.BorderAdjust);
                 }
-                else if (!r.AssumeSB && Borland.Vcl.TControlScrollBar.HasWindowScrollBar(Self, ((ushort)(Code))))
+                else if (!r.AssumeSB && Borland.Vcl.TControlScrollBar.HasWindowScrollBar(Self, Code))
                 {
-                    Result = ((int)(((int)(MultiMon.GetSystemMetrics(Metric))) - ((int)(r.BorderAdjust))));
+                    Result = MultiMon.GetSystemMetrics(Metric) - r.BorderAdjust;
                 }
             }
 
@@ -1063,16 +1063,16 @@ namespace Borland.Vcl
                 tagSCROLLINFO si = default(tagSCROLLINFO);
                 si.cbSize = ((uint)(sizeof(tagSCROLLINFO)));
                 si.fMask = ((uint)16);
-                Code = ((int)(((int)((int)(0)))));
+                Code = 0;
                 if (Self.FKind == TScrollBarKind.sbVertical)
                 {
-                    Code = ((int)((int)(1)));
+                    Code = 1;
                 }
 
-                Result = ((int)(Msg.Pos));
-                if (Windows.GetScrollInfo(Self.FControl.Handle, ((int)((int)(Code))), ref si) != (LongBool)0)
+                Result = Msg.Pos;
+                if (Windows.GetScrollInfo(Self.FControl.Handle, Code, ref si) != (LongBool)0)
                 {
-                    Result = ((int)(si.nTrackPos));
+                    Result = si.nTrackPos;
                 }
 
             }
