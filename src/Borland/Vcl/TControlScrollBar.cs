@@ -120,11 +120,11 @@ namespace Borland.Vcl
             int Result;
             if (this.Kind == TScrollBarKind.sbVertical)
             {
-                Result = FControl.ClientHeight + Borland.Vcl.TControlScrollBar.GetScrollBarAdjustment(this, ref r, 0, 21);
+                Result = FControl.ClientHeight + Borland.Vcl.TControlScrollBar.GetScrollBarAdjustment(this, ref r, Windows.SB_HORZ, 21);
             }
             else
             {
-                Result = FControl.ClientWidth + Borland.Vcl.TControlScrollBar.GetScrollBarAdjustment(this, ref r, 1, 20);
+                Result = FControl.ClientWidth + Borland.Vcl.TControlScrollBar.GetScrollBarAdjustment(this, ref r, Windows.SB_VERT, 20);
             }
 
             return Result;
@@ -298,7 +298,7 @@ namespace Borland.Vcl
                     case ((short)(4)):
                         // Scroll messages carry only a 16-bit position, so for ranges above 32767
                         // the 32-bit track position is read back from the window.
-                        if (this.FCalcRange > 32767)
+                        if (this.FCalcRange > short.MaxValue)
                         {
                             this.SetPosition(Borland.Vcl.TControlScrollBar.GetThumbTrackPosition(ref Msg, this));
                         }
@@ -313,7 +313,7 @@ namespace Borland.Vcl
                         // only when the thumb is released (code 4).
                         if (this.FTracking)
                         {
-                            if (this.FCalcRange > 32767)
+                            if (this.FCalcRange > short.MaxValue)
                             {
                                 this.SetPosition(Borland.Vcl.TControlScrollBar.GetThumbTrackPosition(ref Msg, this));
                             }
@@ -414,11 +414,11 @@ namespace Borland.Vcl
                 ushort Code;
                 if (this.Kind == TScrollBarKind.sbHorizontal)
                 {
-                    Code = 0;
+                    Code = Windows.SB_HORZ;
                 }
                 else
                 {
-                    Code = 1;
+                    Code = Windows.SB_VERT;
                 }
 
                 if (Value != this.FPosition)
@@ -452,7 +452,7 @@ namespace Borland.Vcl
                 // clamped value or a stale bar is still corrected.
                 if (Windows.GetScrollPos(this.FControl.Handle, Code) != this.FPosition)
                 {
-                    Windows.SetScrollPos(this.FControl.Handle, Code, this.FPosition, (LongBool)(-1));
+                    Windows.SetScrollPos(this.FControl.Handle, Code, this.FPosition, LongBool.True);
                 }
             }
 
@@ -535,10 +535,10 @@ namespace Borland.Vcl
         internal unsafe void Update(bool ControlSB, bool AssumeSB)
         {
             this.FCalcRange = 0;
-            ushort Code = 0;
+            ushort Code = Windows.SB_HORZ;
             if (this.Kind == TScrollBarKind.sbVertical)
             {
-                Code = 1;
+                Code = Windows.SB_VERT;
             }
 
             if (this.@Visible)
@@ -554,7 +554,7 @@ namespace Borland.Vcl
 
             tagSCROLLINFO si = default(tagSCROLLINFO);
             si.cbSize = ((uint)(sizeof(tagSCROLLINFO)));
-            si.fMask = ((uint)(23));
+            si.fMask = (uint)Windows.SIF_ALL;
             si.nMin = 0;
             // When nothing can scroll, nMax is 0 so the system can hide or disable the bar.
             if (this.FCalcRange > 0)
@@ -575,7 +575,7 @@ namespace Borland.Vcl
             // The flag is cleared before the system call, so any property change during the update
             // marks the bar dirty again.
             this.FUpdateNeeded = false;
-            Windows.SetScrollInfo(this.FControl.Handle, Code, ref si, (LongBool)(-1));
+            Windows.SetScrollInfo(this.FControl.Handle, Code, ref si, LongBool.True);
             // Re-setting the current position clamps it to the new FCalcRange and scrolls the
             // content if the range shrank below it.
             SetPosition(FPosition);
@@ -1020,7 +1020,7 @@ namespace Borland.Vcl
         private static bool HasWindowScrollBar([In] TControlScrollBar Self, ushort Code)
         {
             int Mask = ((int)(1048576));
-            if (Code == 1)
+            if (Code == Windows.SB_VERT)
             {
                 Mask = ((int)(2097152));
             }
@@ -1062,15 +1062,15 @@ namespace Borland.Vcl
                 int Code;
                 tagSCROLLINFO si = default(tagSCROLLINFO);
                 si.cbSize = ((uint)(sizeof(tagSCROLLINFO)));
-                si.fMask = ((uint)16);
-                Code = 0;
+                si.fMask = (uint)Windows.SIF_TRACKPOS;
+                Code = Windows.SB_HORZ;
                 if (Self.FKind == TScrollBarKind.sbVertical)
                 {
-                    Code = 1;
+                    Code = Windows.SB_VERT;
                 }
 
                 Result = Msg.Pos;
-                if (Windows.GetScrollInfo(Self.FControl.Handle, Code, ref si) != (LongBool)0)
+                if (Windows.GetScrollInfo(Self.FControl.Handle, Code, ref si) != LongBool.False)
                 {
                     Result = si.nTrackPos;
                 }
