@@ -185,8 +185,8 @@ namespace Borland.Vcl
                 int Remainder;
                 switch (Msg.ScrollCode)
                 {
-                    case ((short)(0)):
-                    case ((short)(1)):
+                    case 0:
+                    case 1:
                         // Line scroll in smooth mode: Increment is split into FLineDiv equal steps
                         // plus a remainder. With Increment 8 and FLineDiv 4, that is four steps of
                         // 2 and a remainder of 0.
@@ -237,16 +237,16 @@ namespace Borland.Vcl
                         // leave the position unchanged.
                         switch (Msg.ScrollCode)
                         {
-                            case ((short)(0)):
+                            case 0:
                                 this.SetPosition(this.FPosition - StepSize);
                                 break;
-                            case ((short)(1)):
+                            case 1:
                                 this.SetPosition(this.FPosition + StepSize);
                                 break;
-                            case ((short)(2)):
+                            case 2:
                                 this.SetPosition(this.FPosition - StepSize);
                                 break;
-                            case ((short)(3)):
+                            case 3:
                                 this.SetPosition(this.FPosition + StepSize);
                                 break;
                         }
@@ -262,16 +262,16 @@ namespace Borland.Vcl
                 {
                     switch (Msg.ScrollCode)
                     {
-                        case ((short)(0)):
+                        case 0:
                             this.SetPosition(this.FPosition - Remainder);
                             break;
-                        case ((short)(1)):
+                        case 1:
                             this.SetPosition(this.FPosition + Remainder);
                             break;
-                        case ((short)(2)):
+                        case 2:
                             this.SetPosition(this.FPosition - Remainder);
                             break;
-                        case ((short)(3)):
+                        case 3:
                             this.SetPosition(this.FPosition + Remainder);
                             break;
                     }
@@ -281,21 +281,21 @@ namespace Borland.Vcl
             {
                 switch (Msg.ScrollCode)
                 {
-                    case ((short)(0)):
+                    case 0:
                         this.SetPosition(this.FPosition - (ushort)this.FIncrement);
                         break;
-                    case ((short)(1)):
+                    case 1:
                         this.SetPosition(this.FPosition + (ushort)this.FIncrement);
                         break;
-                    case ((short)(2)):
+                    case 2:
                         // Page scroll in normal mode moves by the full client size
                         // (ControlSize(true, false)), not by FPageIncrement.
                         this.SetPosition(this.FPosition - this.ControlSize(true, false));
                         break;
-                    case ((short)(3)):
+                    case 3:
                         this.SetPosition(this.FPosition + this.ControlSize(true, false));
                         break;
-                    case ((short)(4)):
+                    case 4:
                         // Scroll messages carry only a 16-bit position, so for ranges above 32767
                         // the 32-bit track position is read back from the window.
                         if (this.FCalcRange > short.MaxValue)
@@ -308,7 +308,7 @@ namespace Borland.Vcl
                         }
 
                         break;
-                    case ((short)(5)):
+                    case 5:
                         // With Tracking off, thumb-track messages are ignored and content moves
                         // only when the thumb is released (code 4).
                         if (this.FTracking)
@@ -324,10 +324,10 @@ namespace Borland.Vcl
                         }
 
                         break;
-                    case ((short)(6)):
+                    case 6:
                         this.SetPosition(0);
                         break;
-                    case ((short)(7)):
+                    case 7:
                         // FCalcRange is the largest reachable position, so scrolling to the bottom
                         // sets the position to that maximum.
                         this.SetPosition(this.FCalcRange);
@@ -643,10 +643,10 @@ namespace Borland.Vcl
         /// </summary>
         public bool IsScrollBarVisible()
         {
-            int Mask = ((int)(1048576));
+            int Mask = 1048576;
             if (Kind == TScrollBarKind.sbVertical)
             {
-                Mask = ((int)(2097152));
+                Mask = 2097152;
             }
 
             int Shown;
@@ -1019,10 +1019,10 @@ namespace Borland.Vcl
 
         private static bool HasWindowScrollBar([In] TControlScrollBar Self, ushort Code)
         {
-            int Mask = ((int)(1048576));
+            int Mask = 1048576;
             if (Code == Windows.SB_VERT)
             {
-                Mask = ((int)(2097152));
+                Mask = 2097152;
             }
 
             return (((uint)(Windows.GetWindowLong(Self.FControl.Handle, (-16)))) & ((uint)(Mask))) != 0;
