@@ -124,7 +124,7 @@ namespace Borland.Vcl
             tagMSG Msg;
             while (!this.FTerminated && Windows.PeekMessage(out Msg, 0u, 0u, 0u, 1u) != (LongBool)0)
             {
-                if (Msg.message == 18u)
+                if (Msg.message == Messages.WM_QUIT)
                     this.FTerminated = true;
                 else
                     this.DispatchOne(ref Msg);
@@ -138,7 +138,7 @@ namespace Borland.Vcl
         /// </summary>
         private void DispatchOne(ref tagMSG Msg)
         {
-            if (Msg.message == 256u || Msg.message == 257u || Msg.message == 258u || Msg.message == 260u || Msg.message == 262u)
+            if (Msg.message == Messages.WM_KEYDOWN || Msg.message == Messages.WM_KEYUP || Msg.message == Messages.WM_CHAR || Msg.message == Messages.WM_SYSKEYDOWN || Msg.message == Messages.WM_SYSCHAR)
             {
                 object Key = new TMessage(Msg.message, Msg.wParam, Msg.lParam);
                 if (Borland.Vcl.Units.Controls.DoControlMsg(Msg.hwnd, ref Key) && ((TMessage)Key).Result != 0)

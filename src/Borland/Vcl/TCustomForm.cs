@@ -149,7 +149,7 @@ namespace Borland.Vcl
         public void Release()
         {
             if (this.HandleAllocated())
-                Windows.PostMessage(this.Handle, 45089u, 0, 0);
+                Windows.PostMessage(this.Handle, Messages.CM_RELEASE, 0, 0);
             else
                 this.Dispose();
         }
@@ -251,13 +251,13 @@ namespace Borland.Vcl
                 if (this.FActiveControl == null && (TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0)
                     this.FActiveControl = this.FindNextControl(null, true, true, false);
                 this.SetWindowFocus();
-                this.Perform(45056u, 0, 0);
+                this.Perform(Messages.CM_ACTIVATE, 0, 0);
             }
             else
             {
                 if (object.Equals(Forms.Screen.FActiveCustomForm, this))
                     Forms.Screen.FActiveCustomForm = null;
-                this.Perform(45057u, 0, 0);
+                this.Perform(Messages.CM_DEACTIVATE, 0, 0);
             }
         }
 
@@ -338,7 +338,7 @@ namespace Borland.Vcl
                 TWinControl C = Old;
                 while (C != null && !object.Equals(C, this) && !C.ContainsControl(Control))
                 {
-                    C.Perform(45083u, 0, 0);
+                    C.Perform(Messages.CM_EXIT, 0, 0);
                     C = C.Parent;
                 }
                 this.EnterChain(Control, C);
@@ -357,7 +357,7 @@ namespace Borland.Vcl
             if (Control == null || object.Equals(Control, Stop) || object.Equals(Control, this))
                 return;
             this.EnterChain(Control.Parent, Stop);
-            Control.Perform(45082u, 0, 0);
+            Control.Perform(Messages.CM_ENTER, 0, 0);
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Borland.Vcl
             uint Parent = Windows.GetParent(Window);
             if (Parent == 0)
                 return false;
-            Windows.SendMessage(Parent, 20u, (int)DC, 0);
+            Windows.SendMessage(Parent, Messages.WM_ERASEBKGND, (int)DC, 0);
             return true;
         }
 
@@ -34,7 +34,7 @@ namespace Borland.Vcl
         /// </summary>
         public void PaintBorder(TWinControl Control, bool EraseLRCorner)
         {
-            Windows.DefWindowProc(Control.Handle, 133u, 1, 0);
+            Windows.DefWindowProc(Control.Handle, Messages.WM_NCPAINT, 1, 0);
         }
     }
 }
