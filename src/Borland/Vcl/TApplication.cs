@@ -154,8 +154,7 @@ namespace Borland.Vcl
         /// </summary>
         public void HandleException(object Sender)
         {
-            object E = Borland.Delphi.Units.System.__n27183e02080b4dd4d85181a9;
-            Exception Ex = E as Exception;
+            Exception Ex = Borland.Delphi.Units.System.__n27183e02080b4dd4d85181a9 as Exception;
             if (Ex == null)
                 return;
             // A handler called through reflection (message dispatch) arrives wrapped.
