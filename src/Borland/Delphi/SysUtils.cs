@@ -42,7 +42,7 @@ namespace Borland.Vcl.Units
     public sealed class SysUtils
     {
         public static TSysLocale SysLocale;
-        /// <summary>2 is Windows NT. Elsewhere the Win32 stand-in reports Windows NT 5.1.</summary>
+        /// <summary>2 is Windows NT. On other systems the values are those of Windows NT 5.1.</summary>
         public static int Win32Platform;
         public static int Win32MajorVersion;
         public static int Win32MinorVersion;
