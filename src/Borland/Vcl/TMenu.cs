@@ -545,7 +545,7 @@ namespace Borland.Vcl
         /// </summary>
         public TMenuItem FindItem(int Value, TFindItemKind Kind)
         {
-            FontHelper Finder = new FontHelper();
+            MenuItemFinder Finder = new MenuItemFinder();
             Finder.Value = Value;
             Finder.Kind = Kind;
             Menus.IterateMenus(new TIterator(Finder.Find), FItems.FMerged, FItems);
@@ -619,7 +619,7 @@ namespace Borland.Vcl
         {
             ShortCutState Search;
             Search.ShortCut = Menus.ShortCutFromMessage(Message);
-            CursorEvent Action;
+            ClickResult Action;
             MenuItemHelper ShortCutItemChain = new MenuItemHelper(FItems);
             Search.ShortCutItem = new MenuItemHelper(null);
             Menus.ShortCutItems.Push(ShortCutItemChain);
@@ -627,7 +627,7 @@ namespace Borland.Vcl
             {
                 do
                 {
-                    Action = CursorEvent.crDisabled;
+                    Action = ClickResult.crDisabled;
                     Search.ShortCutItem.Value = FindItem((ushort)Search.ShortCut, TFindItemKind.fkShortCut);
                     if (Search.ShortCutItem.Value != null)
                     {
@@ -642,7 +642,7 @@ namespace Borland.Vcl
                         }
                     };
                 }
-                while (!(ShortCutItemChain.Value == null) && (Action == CursorEvent.crShortCutMoved));
+                while (!(ShortCutItemChain.Value == null) && (Action == ClickResult.crShortCutMoved));
             }
             finally
             {
@@ -793,30 +793,30 @@ namespace Borland.Vcl
         /// parent OnClick handlers build or move children. Level is the distance from the item that
         /// owns the shortcut.
         /// </summary>
-        private static CursorEvent TryShortCut([In] TMenu Self, [In] ref ShortCutState Search,
+        private static ClickResult TryShortCut([In] TMenu Self, [In] ref ShortCutState Search,
             ref TMenuItem Item, int Level)
         {
-            CursorEvent Result = CursorEvent.crClicked;
+            ClickResult Result = ClickResult.crClicked;
             TMenuItem OurParent = Item.Parent;
             if (OurParent != null)
                 Result = TryShortCut(Self, ref Search, ref OurParent, Level + 1);
             switch (Result)
             {
-                case CursorEvent.crDisabled:
+                case ClickResult.crDisabled:
                     return Result;
-                case CursorEvent.crShortCutFreed:
+                case ClickResult.crShortCutFreed:
                     return Result;
                 // A parent click moved the shortcut, so the shortcut is looked up again. Item is
                 // then replaced by the ancestor at this level, but only if that ancestor still has
                 // the same parent.
-                case CursorEvent.crShortCutMoved:
+                case ClickResult.crShortCutMoved:
                     if ((Search.ShortCutItem.Value == null) ||
                         (Search.ShortCutItem.Value.ShortCut != Search.ShortCut))
                     {
                         Search.ShortCutItem.Value = Self.FindItem((ushort)Search.ShortCut, TFindItemKind.fkShortCut);
                         if (Search.ShortCutItem.Value == null)
                         {
-                            Result = CursorEvent.crShortCutFreed;
+                            Result = ClickResult.crShortCutFreed;
                             return Result;
                         };
                     };
@@ -826,12 +826,12 @@ namespace Borland.Vcl
                     // Only the leaf itself (level 0) goes on to be clicked after a move. Ancestor
                     // levels keep the crShortCutMoved result so that callers re-resolve.
                     if (Level == 0)
-                        Result = CursorEvent.crClicked;
+                        Result = ClickResult.crClicked;
                     break;
             };
             if (!Item.Enabled)
             {
-                Result = CursorEvent.crDisabled;
+                Result = ClickResult.crDisabled;
                 return Result;
             };
             try
@@ -843,7 +843,7 @@ namespace Borland.Vcl
                 // carries this shortcut, crShortCutMoved is reported so the caller looks again.
                 if ((Search.ShortCutItem.Value == null) ||
                     (!object.Equals(Item, Search.ShortCutItem.Value) && (Search.ShortCutItem.Value.ShortCut != Search.ShortCut)))
-                    Result = CursorEvent.crShortCutMoved;
+                    Result = ClickResult.crShortCutMoved;
             }
             catch (Exception Ex)
             {

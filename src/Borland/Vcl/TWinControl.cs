@@ -2573,7 +2573,7 @@ namespace Borland.Vcl
                         (FWinControls[I] as TWinControl).DestroyHandle();
                 }
 
-                ImageListHelper ChildDestroyer = new ImageListHelper();
+                ChildWindowDestroyer ChildDestroyer = new ChildWindowDestroyer();
                 ChildDestroyer.FParent = WindowHandle;
                 Borland.Vcl.Units.Windows.EnumChildWindows(WindowHandle, new TFNWndEnumProc(ChildDestroyer.DestroyChildWindow), 0);
                 this.DestroyWnd();

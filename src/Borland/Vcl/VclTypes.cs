@@ -231,7 +231,7 @@ namespace Borland.Vcl
 	{
 		public TStream Stream;
 	}
-   internal enum CursorEvent:byte
+   internal enum ClickResult:byte
 	{
 		crDisabled,
 		crClicked,

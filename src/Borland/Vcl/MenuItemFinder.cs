@@ -8,7 +8,7 @@ namespace Borland.Vcl
     /// shortcut (by Kind) equals Value.
     /// </summary>
     [TUnitName("Borland.Vcl.Menus")]
-    public class FontHelper
+    public class MenuItemFinder
     {
         public int Value;
         public TFindItemKind Kind;

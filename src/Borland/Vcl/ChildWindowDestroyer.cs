@@ -7,7 +7,7 @@ namespace Borland.Vcl
 	/// Enumeration state of TWinControl.DestroyHandle: destroys the native windows still left
 	/// directly under FParent.
 	/// </summary>
-	internal sealed class ImageListHelper
+	internal sealed class ChildWindowDestroyer
 	{
 		[HWND]
 		internal uint FParent;
