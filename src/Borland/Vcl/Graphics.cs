@@ -127,30 +127,22 @@ namespace Borland.Vcl
 		}
 		protected internal int GetHeight()
 		{
-			int result;
-			result = ((TFontData) FResource).Height;
-			return result;
+			return ((TFontData) FResource).Height;
 		}
 		
 		[return: TFontName]
 		protected internal string GetName()
 		{
-			string result;
-			result = ((TFontData) FResource).Name;
-			return result;
+			return ((TFontData) FResource).Name;
 		}
 		
 		protected internal int GetOrientation()
 		{
-			int result;
-			result = ((TFontData) FResource).Orientation;
-			return result;
+			return ((TFontData) FResource).Orientation;
 		}
 		protected internal TFontPitch GetPitch()
 		{
-			TFontPitch result;
-			result = ((TFontData) FResource).Pitch;
-			return result;
+			return ((TFontData) FResource).Pitch;
 		}
 		protected internal int GetSize()
 		{
@@ -163,15 +155,11 @@ namespace Borland.Vcl
 		}
 		protected internal TFontStyles GetStyle()
 		{
-			TFontStyles result;
-			result = ((TFontData) FResource).Style;
-			return result;
+			return ((TFontData) FResource).Style;
 		}
 		protected internal TFontCharset GetCharset()
 		{
-			TFontCharset result;
-			result = ((TFontData) FResource).Charset;
-			return result;
+			return ((TFontData) FResource).Charset;
 		}
 		protected internal void SetColor( TColor Value)
 		{
@@ -298,9 +286,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				IChangeNotifier result;
-				result = FNotify;
-				return result;
+				return FNotify;
 			}
 			set
 			{
@@ -313,9 +299,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				uint result;
-				result = GetHandle();
-				return result;
+				return GetHandle();
 			}
 			set
 			{
@@ -328,9 +312,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				int result;
-				result = FPixelsPerInch;
-				return result;
+				return FPixelsPerInch;
 			}
 			set
 			{
@@ -343,9 +325,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TFontCharset result;
-				result = GetCharset();
-				return result;
+				return GetCharset();
 			}
 			set
 			{
@@ -358,9 +338,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TColor result;
-				result = FColor;
-				return result;
+				return FColor;
 			}
 			set
 			{
@@ -373,9 +351,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				int result;
-				result = GetHeight();
-				return result;
+				return GetHeight();
 			}
 			set
 			{
@@ -388,9 +364,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				string result;
-				result = GetName();
-				return result;
+				return GetName();
 			}
 			set
 			{
@@ -403,9 +377,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				int result;
-				result = GetOrientation();
-				return result;
+				return GetOrientation();
 			}
 			set
 			{
@@ -418,9 +390,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TFontPitch result;
-				result = GetPitch();
-				return result;
+				return GetPitch();
 			}
 			set
 			{
@@ -432,9 +402,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				int result;
-				result = GetSize();
-				return result;
+				return GetSize();
 			}
 			set
 			{
@@ -447,9 +415,7 @@ namespace Borland.Vcl
 		/// </summary>
 		public bool stored_Size()
 		{
-			bool result;
-			result = false;
-			return result;
+			return false;
 		}
 		
 		[System.ComponentModel.Browsable(true)]
@@ -457,9 +423,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TFontStyles result;
-				result = GetStyle();
-				return result;
+				return GetStyle();
 			}
 			set
 			{
@@ -478,9 +442,7 @@ namespace Borland.Vcl
 			
 			public override object CreateInstance()
 			{
-				object result;
-				result = new TFont();
-				return result;
+				return new TFont();
 			}
 			
 			/// <summary>
@@ -528,9 +490,7 @@ namespace Borland.Vcl
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public TNotifyEvent get_OnChange()
 		{
-			TNotifyEvent result;
-			result = FOnChange;
-			return result;
+			return FOnChange;
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
@@ -566,9 +526,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				object result;
-				result = FOwnerLock;
-				return result;
+				return FOwnerLock;
 			}
 			set
 			{
@@ -635,72 +593,54 @@ namespace Borland.Vcl
 		[return: Borland.Delphi.TAliasTypeAttribute(typeof(ClassFactoryBase))]
 		public ClassFactoryBase ClassType()
 		{
-			ClassFactoryBase result;
-			result = TObjectHelper.ClassType(this);
-			return result;
+			return TObjectHelper.ClassType(this);
 		}
 		
 		[Borland.Delphi.TMethodAttribute(4)]
 		public static string ClassName(TGraphicsObject.GraphicsObjectClass Self)
 		{
-			string result;
-			result = TObjectHelper.ClassName(Self);
-			return result;
+			return TObjectHelper.ClassName(Self);
 		}
 		
 		[Borland.Delphi.TMethodAttribute(4)]
 		public static bool ClassNameIs(TGraphicsObject.GraphicsObjectClass Self, [System.Runtime.InteropServices.In] string  Name)
 		{
-			bool result;
-			result = TObjectHelper.ClassNameIs(Self, Name);
-			return result;
+			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 		
 		[Borland.Delphi.TMethodAttribute(4)]
 		[return: Borland.Delphi.TAliasTypeAttribute(typeof(ClassFactoryBase))]
 		public static ClassFactoryBase ClassParent(TGraphicsObject.GraphicsObjectClass Self)
 		{
-			ClassFactoryBase result;
-			result = TObjectHelper.ClassParent(Self);
-			return result;
+			return TObjectHelper.ClassParent(Self);
 		}
 		
 		[Borland.Delphi.TMethodAttribute(4)]
 		public static Type ClassInfo(TGraphicsObject.GraphicsObjectClass Self)
 		{
-			Type result;
-			result = TObjectHelper.ClassInfo(Self);
-			return result;
+			return TObjectHelper.ClassInfo(Self);
 		}
 		
 		[Borland.Delphi.TMethodAttribute(4)]
 		public static bool InheritsFrom(TGraphicsObject.GraphicsObjectClass Self, ClassFactoryBase  AClass)
 		{
-			bool result;
-			result = TObjectHelper.InheritsFrom(Self, AClass);
-			return result;
+			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
 		
 		[Borland.Delphi.TMethodAttribute(4)]
 		public static System.Reflection.MemberInfo MethodAddress(TGraphicsObject.GraphicsObjectClass Self, [System.Runtime.InteropServices.In] string  AName)
 		{
-			System.Reflection.MemberInfo result;
-			result = TObjectHelper.MethodAddress(Self, AName);
-			return result;
+			return TObjectHelper.MethodAddress(Self, AName);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
 		public static string MethodName(TGraphicsObject.GraphicsObjectClass Self, System.Reflection.MemberInfo ACode)
 		{
-			string result;
-			result = TObjectHelper.MethodName(Self, ACode);
-			return result;
+			return TObjectHelper.MethodName(Self, ACode);
 		}
 		
 		public object FieldAddress([System.Runtime.InteropServices.In] string  AName)
 		{
-			object result;
-			result = TObjectHelper.FieldAddress(this, AName);
-			return result;
+			return TObjectHelper.FieldAddress(this, AName);
 		}
 		
 
@@ -719,9 +659,7 @@ namespace Borland.Vcl
 			
 			public virtual object CreateInstance()
 			{
-				object result;
-				result = new TGraphicsObject();
-				return result;
+				return new TGraphicsObject();
 			}
 			public  static TGraphicsObject.GraphicsObjectClass Prototype = new TGraphicsObject.GraphicsObjectClass();
 		}
@@ -766,9 +704,7 @@ namespace Borland.Vcl
 
 		protected internal TColor GetColor()
 		{
-			TColor result;
-			result = ((TPenData) FResource).Color;
-			return result;
+			return ((TPenData) FResource).Color;
 		}
 		
 		protected internal void SetColor(TColor Value)
@@ -833,9 +769,7 @@ namespace Borland.Vcl
 		
 		protected internal TPenStyle GetStyle()
 		{
-			TPenStyle result;
-			result = ((TPenData) FResource).Style;
-			return result;
+			return ((TPenData) FResource).Style;
 		}
 		
 		protected internal void SetStyle(TPenStyle Value)
@@ -848,9 +782,7 @@ namespace Borland.Vcl
 		
 		protected internal int GetWidth()
 		{
-			int result;
-			result = ((TPenData) FResource).Width;
-			return result;
+			return ((TPenData) FResource).Width;
 		}
 		
 		protected internal void SetWidth(int Value)
@@ -909,9 +841,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				uint result;
-				result = GetHandle();
-				return result;
+				return GetHandle();
 			}
 			set
 			{
@@ -924,9 +854,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TColor result;
-				result = GetColor();
-				return result;
+				return GetColor();
 			}
 			set
 			{
@@ -939,9 +867,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TPenMode result;
-				result = FMode;
-				return result;
+				return FMode;
 			}
 			set
 			{
@@ -954,9 +880,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TPenStyle result;
-				result = GetStyle();
-				return result;
+				return GetStyle();
 			}
 			set
 			{
@@ -969,9 +893,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				int result;
-				result = GetWidth();
-				return result;
+				return GetWidth();
 			}
 			set
 			{
@@ -990,9 +912,7 @@ namespace Borland.Vcl
 			
 			public override object CreateInstance()
 			{
-				object result;
-				result = new TPen();
-				return result;
+				return new TPen();
 			}
 			/// <summary>
 			/// This single instance is the metaclass through which TPen instances are created by
